@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChairMatrixData
+{
+    public int count;
+    public float space;
+}

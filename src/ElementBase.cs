@@ -1,0 +1,105 @@
+using UnityEngine;
+using System;
+using LitJson;
+
+public class ElementBase : MonoBehaviour
+{
+    protected ElementDataBase dx;
+    public ElementGroup group;
+    protected string cacheMapPath;
+
+    protected Material m_Mat;
+    public Action<ElementBase> OnSelectedEvent;
+    public Action<ElementBase> OnUnselectEvent;
+    public virtual ElementDataBase Data
+    {
+        get { return dx; }
+        set { dx = value; ChangeItem(); }
+    }
+    protected virtual void Awake()
+    {
+        m_Mat = GetComponentInChildren<Renderer>().sharedMaterial;
+    }
+    protected void OnEnable()
+    {
+        ElementManager.EnableItem(this);
+    }
+    protected void OnDisable()
+    {
+        ElementManager.DisableItem(this);
+    }
+    public virtual int GetChangeUnitCount()
+    {
+        return 1;
+    }
+    public virtual void SetPosition(Vector3 position)
+    {
+        dx.Position = position;
+        transform.localPosition = position;
+    }
+    public virtual void SetEulerAngles(Vector3 eulerAngles)
+    {
+        dx.EulerAngles = eulerAngles;
+        transform.localEulerAngles = eulerAngles;
+    }
+    public virtual void SetScale(Vector3 scale)
+    {
+        dx.Scale = scale;
+        transform.localScale = scale;
+    }
+    public virtual Texture2D SetMap(string mapPath)
+    {
+        if (string.IsNullOrEmpty(mapPath)) return null;
+        if (mapPath == cacheMapPath) return null;
+
+        Texture2D tex2D = null;
+        byte[] bytes = FileTool.Open(mapPath);
+        if (bytes != null)
+        {
+            tex2D = new Texture2D(512, 512);
+            tex2D.LoadImage(bytes);
+            if (m_Mat != null)
+            {
+                m_Mat.mainTexture = tex2D;
+            }
+            if (dx != null && !string.IsNullOrEmpty(dx.MapPath))
+            {
+                FileTool.Delete(mapPath);
+                dx.MapPath = mapPath;
+            }
+            cacheMapPath = mapPath;
+        }
+        return tex2D;
+    }
+
+    public virtual void SetColor(Color color)
+    {
+        if (m_Mat != null)
+        {
+            m_Mat.color = color;
+        }
+        dx.Color = color;
+    }
+    public virtual void ChangeItem()
+    {
+        SetScale(dx.Scale);
+        SetPosition(dx.Position);
+        SetEulerAngles(dx.EulerAngles);
+        SetColor(dx.Color);
+        SetMap(dx.MapPath);
+    }
+    public void SendSelectedEvent()
+    {
+        if (OnSelectedEvent != null)
+        {
+            OnSelectedEvent(this);
+        }
+    }
+    public void SendUnselectEvent()
+    {
+        if (OnUnselectEvent != null)
+        {
+            OnUnselectEvent(this);
+        }
+    }
+}

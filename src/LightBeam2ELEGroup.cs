@@ -1,0 +1,793 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class LightBeam2ELEGroup : ElementGroup
+{
+    public static LightBeam2ELEGroup current;
+
+    public static bool isShowBeamlight = true;
+
+
+    protected override void Awake()
+    {
+        current = this;
+        base.Awake();
+    }
+    protected LightBeam2ELEGroupData m_Data;
+    public LightBeam2ELEGroupData Data
+    {
+        get { return m_Data; }
+        set
+        {
+            m_Data = value;
+            base.Data = value;
+            createBeamLights();
+        }
+    }
+    public void ChangeBeamLight()
+    {
+        if (Data == null)
+        {
+            return;
+        }
+        isShowBeamlight = !isShowBeamlight;
+        Lightbeam[] beam= GetComponentsInChildren<Lightbeam>();
+        foreach(Lightbeam be in beam)
+        {
+            be.GetComponent<MeshRenderer>().enabled = isShowBeamlight;
+        }
+
+
+    }
+    
+    public GameObject containerPre;
+    public Transform left;
+    public Transform right;
+    public Transform middle;
+    public Light fontLight;
+    public void ChangeMiddle(bool isShowMiddle)
+    {
+        Data.isShowM = isShowMiddle;
+        Change();
+    }
+    public void ChangeSide(bool isShowSide)
+    {
+        Data.isShowSide = isShowSide;
+        Change();
+    }
+    public override void Change()
+    {
+        middle.gameObject.SetActive(Data.isShowM&& LightFrameELEGroup.current.Data.isShowFront);
+        left.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
+        right.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
+        base.Change();
+    }
+    protected Dictionary<Transform, GameObject> Beam2Hud = new Dictionary<Transform, GameObject>();
+
+
+    public void Change(LightBeam2ELE lightBeam, int count, float beamLightWidth, float posX, float posY, float posZ, float hRotation, float vRotation, float rotation, float eulerAnglesX, float angle, float wholeAngle, float angleZ, float intension, Color color)
+    {
+        lightBeam.Data.Count = count;
+        lightBeam.Data.beamLightWidth = beamLightWidth;
+
+        lightBeam.Data.Position = new Vector3(posX, posY, posZ);
+        lightBeam.Data.hRotation = hRotation;
+        lightBeam.Data.vRotation = vRotation;
+
+        lightBeam.Data.rotation = rotation;
+        lightBeam.Data.EulerAngles = new Vector3(eulerAnglesX, 0, 0);
+        lightBeam.Data.angle = angle;
+        lightBeam.Data.wholeAngle = wholeAngle;
+        lightBeam.Data.angleZ = angleZ;
+        lightBeam.Data.intension = intension;
+        lightBeam.Data.Color = color;
+        currentBeam = lightBeam;
+        int index = 0;
+        for (int i = 0; i < currentBeam.transform.parent.childCount; i++)
+        {
+            if (currentBeam.transform.parent.GetChild(i)==currentBeam.transform)
+            {
+                index = i;
+            }
+        }
+        Vector3 start = new Vector3(-currentBeam.Data.beamLightWidth / 2, 0);
+        Vector3 end = new Vector3(currentBeam.Data.beamLightWidth / 2, 0);
+        if (lightBeam.Data.isMiddle)
+        {
+            Transform ltr;
+            if (currentBeam.transform.parent.name.Substring(0, 1) == "L")
+            {
+                createBeamLightML(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
+                     ltr = right.transform.Find("Right" + currentBeam.transform.parent.name[4]);
+                currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
+                     createBeamLightMR(lightBeam.Data, ltr, lightBeam.Data.Count, start, end, lightBeam.Data.Color,index);
+            }
+            else if (currentBeam.transform.parent.name.Substring(0, 1) == "R")
+            {
+                createBeamLightMR(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
+                ltr = left.transform.Find("Left" + currentBeam.transform.parent.name[5]);
+
+                currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
+
+              
+                createBeamLightML(lightBeam.Data, ltr, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
+            }
+        }
+        else
+        {
+            createBeamLight(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color);
+        }
+        updateAngle(currentELEData);
+        currentBeam = null;
+        Change();
+    }
+    LightBeam2ELE currentBeam;
+    LightBeam2ELEData currentELEData;
+
+    void createBeamLights()
+    {
+
+        LightBeam2ELE[] lightBeamEles = middle.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamEle in lightBeamEles)
+        {
+            RemoveElement(lightBeamEle);
+        }
+        LightBeam2ELE[] lightBeamlEles = left.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamlEle in lightBeamlEles)
+        {
+            RemoveElement(lightBeamlEle);
+        }
+        LightBeam2ELE[] lightBeamrEles = right.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamrEle in lightBeamrEles)
+        {
+            RemoveElement(lightBeamrEle);
+
+        }
+        Beam2Hud.Clear();
+        int index=0;
+        foreach (LightBeam2ELEData beamLightELEData in Data.childDatas)
+        {
+            if (beamLightELEData.isMiddle)
+            {
+                Transform container = GetContainer();
+                container.name = "Left" + index;
+                container.SetParent(left);
+                Vector3 start = new Vector3(-beamLightELEData.beamLightWidth / 2, 0);
+                Vector3 end = new Vector3(beamLightELEData.beamLightWidth / 2, 0);
+               
+                createBeamLightML(beamLightELEData, container, beamLightELEData.Count, start, end, beamLightELEData.Color, 0);
+
+
+
+             Transform   containerr = GetContainer();
+
+                containerr.name = "Right" + index;
+                containerr.SetParent(right);
+                Vector3 startr = new Vector3(-beamLightELEData.beamLightWidth / 2, 0);
+                Vector3 endr = new Vector3(beamLightELEData.beamLightWidth / 2, 0);
+               
+                createBeamLightMR(beamLightELEData, containerr, beamLightELEData.Count, startr, endr, beamLightELEData.Color, 0);
+                index++;
+            }
+            else
+            {
+                Transform container = GetContainer();
+                container.SetParent(middle);
+                Vector3 start = new Vector3(-beamLightELEData.beamLightWidth / 2, 0);
+                Vector3 end = new Vector3(beamLightELEData.beamLightWidth / 2, 0);
+               
+                createBeamLight(beamLightELEData, container, beamLightELEData.Count, start, end, beamLightELEData.Color);
+            }
+                
+            updateAngle(beamLightELEData);
+        }
+        foreach (Transform te in left.transform)
+        {
+            if (te.childCount == 0)
+            {
+                Destroy(te.gameObject);
+            }
+        }
+        foreach (Transform te in right.transform)
+        {
+            if (te.childCount == 0)
+            {
+                Destroy(te.gameObject);
+            }
+        }
+        foreach (Transform te in middle.transform)
+        {
+            if (te.childCount == 0)
+            {
+                Destroy(te.gameObject);
+            }
+        }
+       
+    }
+    void createBeamLight(LightBeam2ELEData data, Transform container, int count, Vector3 start, Vector3 end, Color color)
+    {
+        if (data != null)
+        {
+            currentELEData = data;
+        }
+        LightBeam2ELE[] lightBeamEles = container.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamEle in lightBeamEles)
+        {
+            if (lightBeamEle == currentBeam)
+            {
+                continue;
+            }
+            RemoveElement(lightBeamEle);
+        }
+        float wholeStartAngle = 0;
+        float angleOffset = 0;
+        float width = 0, top = 0, bottom = 0;
+        bool useAngle = false,useAnglez=false;
+        if (data != null)
+        {
+            if (data.wholeAngle >= 0 || count <= 1)
+            {
+                wholeStartAngle = data.Count > 1 ? data.wholeAngle : 0;
+                angleOffset = data.Count > 1 ? 2 * data.wholeAngle / (data.Count - 1) : data.wholeAngle;
+            }
+            else
+            {
+                if (data.wholeAngle <= -89.5f)
+                {
+                    useAnglez=true;
+                }
+                else
+                {
+                    width = Vector2.Distance(start, end);
+                    top = width / 2;
+                    bottom = width / (count - 1);
+                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    useAngle = true;
+                }
+            }
+        }
+        float eGroupH = (count - 1) / 2f;
+        for (int index = 0; index < count; index++)
+        {
+            if (data != null)
+            {
+                LightBeam2ELE lightBeamEle;
+                if (index == 0 && currentBeam != null)
+                {
+                    lightBeamEle = currentBeam;
+                }
+                else
+                {
+                    lightBeamEle = ElementManager.Get<LightBeam2ELE>(data.Id, data.Model);
+                }
+                lightBeamEle.transform.SetParent(container.transform);
+                lightBeamEle.Data = currentELEData;
+                lightBeamEle.SetColor(currentELEData.Color);
+                lightBeamEle.SetIntension(currentELEData.intension);
+                fontLight.color= currentELEData.Color;
+                float y = wholeStartAngle - index * angleOffset;
+                if (useAngle)
+                {
+                    if (Mathf.Abs(eGroupH - index) < 0.1f)
+                    {
+                        y = 0;
+                    }
+                    else
+                    {
+                        y = Mathf.Atan2(Mathf.Abs(top - bottom * index), width) * Mathf.Rad2Deg;
+                        y *= index < eGroupH ? -1 : 1;
+                      
+                        
+                    }
+                }
+                if (useAnglez)
+                {
+                    if (Mathf.Abs(eGroupH - index) < 0.1f)
+                    {
+                        y = 0;
+                    }
+                    else
+                    {
+                        y = index < eGroupH ? -90 : 90;
+                    }
+                }
+                lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
+
+                lightBeamEle.transform.Find("LightPart").Rotate(-Vector3.forward * data.angleZ, Space.World);
+
+                AddElement(lightBeamEle);
+            }
+        }
+        if (!Beam2Hud.ContainsKey(container))
+        {
+            GameObject hudgo = HudManager.instance.GetHud(container, "Beam灯");
+            hudgo.name = "Beam2Hud";
+            hudgo.transform.localPosition += new Vector3(0, 2, 0);
+            UIEventListener.Get(hudgo).onClick = changeBeam;
+            Beam2Hud.Add(container, hudgo);
+        }
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
+        container.name = "Middle";
+        container.localEulerAngles = new Vector3(0, currentELEData.hRotation, -currentELEData.vRotation);
+        middle.gameObject.SetActive(Data.isShowM && LightFrameELEGroup.current.Data.isShowFront);
+
+        Vector3 centerHintPostion = container.localPosition;
+        centerHintPostion.z = currentELEData.Position.z;
+        centerHintPostion.x = currentELEData.Position.x;
+        centerHintPostion.y = currentELEData.Position.y;
+        container.localPosition = centerHintPostion;
+        SetPosition();
+       
+        
+    }
+    void createBeamLightML(LightBeam2ELEData data, Transform container, int count, Vector3 start, Vector3 end, Color color, int index)
+    {
+        if (data != null)
+        {
+            currentELEData = data;
+        }
+        LightBeam2ELE[] lightBeamEles = container.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamEle in lightBeamEles)
+        {
+            if (lightBeamEle == currentBeam)
+            {
+                continue;
+            }
+            RemoveElement(lightBeamEle);
+        }
+        float wholeStartAngle = 0;
+        float angleOffset = 0;
+        float width = 0, top = 0, bottom = 0;
+        bool useAngle = false, useAnglez = false;
+        if (data != null)
+        {
+            if (data.wholeAngle >= 0 || count <= 1)
+            {
+                wholeStartAngle = data.Count > 1 ? data.wholeAngle : 0;
+                angleOffset = data.Count > 1 ? 2 * data.wholeAngle / (data.Count - 1) : data.wholeAngle;
+            }
+            else
+            {
+                if (data.wholeAngle <= -89.5f)
+                {
+                    useAnglez = true;
+                }
+                else
+                {
+                    width = Vector2.Distance(start, end);
+                    top = width / 2;
+                    bottom = width / (count - 1);
+                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    useAngle = true;
+                }
+            }
+        }
+        float eGroupH = (count - 1) / 2f;
+        for (int cindex = 0; cindex < count; cindex++)
+        {
+            if (data != null)
+            {
+                LightBeam2ELE lightBeamEle;
+                if (cindex == 0 && currentBeam != null)
+                {
+                    lightBeamEle = currentBeam;
+                }
+                else
+                {
+                    lightBeamEle = ElementManager.Get<LightBeam2ELE>(data.Id, data.Model);
+                }
+                lightBeamEle.transform.SetParent(container.transform);
+                lightBeamEle.Data = currentELEData;
+                lightBeamEle.SetColor(currentELEData.Color);
+                lightBeamEle.SetIntension(currentELEData.intension);
+                float y = wholeStartAngle - cindex * angleOffset;
+                if (useAngle)
+                {
+                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    {
+                        y = 0;
+                    }
+                    else
+                    {
+                        y = Mathf.Atan2(Mathf.Abs(top - bottom * cindex), width) * Mathf.Rad2Deg;
+                        y *= cindex < eGroupH ? -1 : 1;
+                      
+                    }
+                }
+                if (useAnglez)
+                {
+                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    {
+                        y = 0;
+                    }
+                    else
+                    {
+                        y = cindex < eGroupH ? -90 : 90;
+                    }
+                }
+                lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
+
+                lightBeamEle.transform.Find("LightPart").Rotate(Vector3.forward * data.angleZ, Space.World);
+
+                AddElement(lightBeamEle);
+            }
+        }
+        if (!Beam2Hud.ContainsKey(container))
+        {
+            GameObject hudgo = HudManager.instance.GetHud(container, "Beam灯");
+            hudgo.name = "Beam2Hud";
+            hudgo.transform.localPosition += new Vector3(0, 2, 0);
+            UIEventListener.Get(hudgo).onClick = changeBeamS;
+            Beam2Hud.Add(container, hudgo);
+        }
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
+        container.localEulerAngles = new Vector3(0, -currentELEData.hRotation, currentELEData.vRotation);
+        left.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
+
+        Vector3 centerHintPostion = container.localPosition;
+        centerHintPostion.z = currentELEData.Position.z;
+        centerHintPostion.x = -currentELEData.Position.x;
+        centerHintPostion.y = currentELEData.Position.y;
+        container.localPosition = centerHintPostion;
+        SetPosition();
+        
+    }
+    void createBeamLightMR(LightBeam2ELEData data, Transform container, int count, Vector3 start, Vector3 end, Color color, int index)
+    {
+        if (data != null)
+        {
+            currentELEData = data;
+        }
+        LightBeam2ELE[] lightBeamEles = container.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamEle in lightBeamEles)
+        {
+            if (lightBeamEle == currentBeam)
+            {
+                continue;
+            }
+            RemoveElement(lightBeamEle);
+        }
+        float wholeStartAngle = 0;
+        float angleOffset = 0;
+        float width = 0, top = 0, bottom = 0;
+        bool useAngle = false, useAnglez = false;
+        if (data != null)
+        {
+            if (data.wholeAngle >= 0 || count <= 1)
+            {
+                wholeStartAngle = data.Count > 1 ? data.wholeAngle : 0;
+                angleOffset = data.Count > 1 ? 2 * data.wholeAngle / (data.Count - 1) : data.wholeAngle;
+            }
+            else
+            {
+                if (data.wholeAngle <= -89.5f)
+                {
+                    useAnglez = true;
+                }
+                else
+                {
+                    width = Vector2.Distance(start, end);
+                    top = width / 2;
+                    bottom = width / (count - 1);
+                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    useAngle = true;
+                }
+            }
+        }
+        float eGroupH = (count - 1) / 2f;
+        for (int cindex = 0; cindex < count; cindex++)
+        {
+            if (data != null)
+            {
+                LightBeam2ELE lightBeamEle;
+                if (cindex == 0 && currentBeam != null)
+                {
+                    lightBeamEle = currentBeam;
+                }
+                else
+                {
+                    lightBeamEle = ElementManager.Get<LightBeam2ELE>(data.Id, data.Model);
+                }
+                lightBeamEle.transform.SetParent(container.transform);
+                lightBeamEle.Data = currentELEData;
+                lightBeamEle.SetColor(currentELEData.Color);
+                lightBeamEle.SetIntension(currentELEData.intension);
+                float y = wholeStartAngle - cindex * angleOffset;
+                if (useAngle)
+                {
+                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    {
+                        y = 0;
+                    }
+                    else
+                    {
+                        y = Mathf.Atan2(Mathf.Abs(top - bottom * cindex), width) * Mathf.Rad2Deg;
+                        y *= cindex < eGroupH ? -1 : 1;
+                    }
+                }
+                if (useAnglez)
+                {
+                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    {
+                        y = 0;
+                    }
+                    else
+                    {
+                        y = cindex < eGroupH ? -90 : 90;
+                    }
+                }
+                lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
+
+                lightBeamEle.transform.Find("LightPart").Rotate(-Vector3.forward * data.angleZ, Space.World);
+
+                AddElement(lightBeamEle);
+            }
+        }
+        if (!Beam2Hud.ContainsKey(container))
+        {
+            GameObject hudgo = HudManager.instance.GetHud(container, "Beam灯");
+            hudgo.name = "Beam2Hud";
+            hudgo.transform.localPosition += new Vector3(0, 2, 0);
+            UIEventListener.Get(hudgo).onClick = changeBeamS;
+            Beam2Hud.Add(container, hudgo);
+        }
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
+        container.localEulerAngles = new Vector3(0, currentELEData.hRotation, -currentELEData.vRotation);
+        right.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
+
+        Vector3 centerHintPostion = container.localPosition;
+        centerHintPostion.z = currentELEData.Position.z;
+        centerHintPostion.x = currentELEData.Position.x;
+        centerHintPostion.y = currentELEData.Position.y;
+        container.localPosition = centerHintPostion;
+        SetPosition();
+    }
+   
+    public void SetPosition()
+    {
+        middle.localPosition = new Vector3(0 , LightFrameELEGroup.current.Data.childDatas[0].Scale.y-1, -LightFrameELEGroup.current.Data.frontPosZ + 0.7f);
+        left.localPosition = new Vector3(0, LightFrameELEGroup.current.Data.childDatas[0].Scale.y - 1, -LightFrameELEGroup.current.Data.frontPosZ + 0.7f);
+        right.localPosition = new Vector3(0, LightFrameELEGroup.current.Data.childDatas[0].Scale.y - 1, -LightFrameELEGroup.current.Data.frontPosZ + 0.7f);
+    }
+
+    public void CopyDown(LightBeam2ELE beamLightEle)
+    {
+        LightBeam2ELEData original = beamLightEle.Data;
+        Vector3 csp = original.Position;
+        csp.y -= 2;
+        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+            , original.EulerAngles, original.Color, original.MapPath, original.Panel
+            , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension,original.isMiddle);
+        Data.childDatas.Add(csData);
+
+        currentBeam = null;
+        createBeamLights();
+    }
+    public void CopyUp(LightBeam2ELE beamLightEle)
+    {
+        LightBeam2ELEData original = beamLightEle.Data;
+        Vector3 csp = original.Position;
+        csp.y += 2;
+        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+            , original.EulerAngles, original.Color, original.MapPath, original.Panel
+            , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
+        Data.childDatas.Add(csData);
+
+        currentBeam = null;
+        createBeamLights();
+    }
+    public void CopyLeft(LightBeam2ELE beamLightEle)
+    {
+        LightBeam2ELEData original = beamLightEle.Data;
+        Vector3 csp = original.Position;
+        csp.x -= beamLightEle.Data.beamLightWidth + 2;
+        //原位置移动
+        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+            , original.EulerAngles, original.Color, original.MapPath, original.Panel
+            , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
+        Data.childDatas.Add(csData);
+        currentBeam = null;
+        createBeamLights();
+    }
+
+    public void CopyRight(LightBeam2ELE beamLightEle)
+    {
+        LightBeam2ELEData original = beamLightEle.Data;
+        Vector3 csp = original.Position;
+        csp.x += beamLightEle.Data.beamLightWidth + 2;
+        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+            , original.EulerAngles, original.Color, original.MapPath, original.Panel
+            , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
+        Data.childDatas.Add(csData);
+
+        currentBeam = null;
+        createBeamLights();
+    }
+
+    public void CopyFront(LightBeam2ELE lightBeam)
+    {
+        LightBeam2ELEData original = lightBeam.Data;
+        Vector3 csp = original.Position;
+        csp.z -= 2;
+        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+            , original.EulerAngles, original.Color, original.MapPath, original.Panel
+            , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension,original.isMiddle);
+        Data.childDatas.Add(csData);
+
+        currentBeam = null;
+        createBeamLights();
+    }
+    public void CopyBehind(LightBeam2ELE lightBeam)
+    {
+        LightBeam2ELEData original = lightBeam.Data;
+        Vector3 csp = original.Position;
+        csp.z += 2;
+        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+            , original.EulerAngles, original.Color, original.MapPath, original.Panel
+            , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
+        Data.childDatas.Add(csData);
+
+        currentBeam = null;
+        createBeamLights();
+    }
+
+
+    public void DeleteMiddle(LightBeam2ELE beamLightEle)
+    {
+        if (beamLightEle.Data.cantremove)
+            return;
+        Data.childDatas.Remove(beamLightEle.Data);
+        if (Beam2Hud.ContainsKey(beamLightEle.transform.parent))
+        {
+            GameObject hudgo = Beam2Hud[beamLightEle.transform.parent];
+            Beam2Hud.Remove(beamLightEle.transform.parent);
+            Destroy(hudgo.gameObject);
+        }
+        LightBeam2ELE[] lightBeamEles = beamLightEle.transform.parent.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamEle in lightBeamEles)
+        {
+            RemoveElement(lightBeamEle);
+        }
+    }
+    public void DeleteSide(LightBeam2ELE beamLightEle)
+    {
+        if (beamLightEle.Data.cantremove)
+            return;
+        Data.childDatas.Remove(beamLightEle.Data);
+       int index;
+        if (beamLightEle.transform.parent.name.Substring(0, 1) == "L")
+        {
+            index = int.Parse(beamLightEle.transform.parent.name.Substring(4, 1));
+            LightBeam2ELE[] lightBeamlEles = right.GetChild(index).GetComponentsInChildren<LightBeam2ELE>();
+
+            if (Beam2Hud.ContainsKey(right.transform.GetChild(index).transform))
+            {
+                GameObject hudgo = Beam2Hud[right.transform.GetChild(index).transform];
+                Beam2Hud.Remove(right.transform.GetChild(index).transform);
+                Destroy(hudgo.gameObject);
+            }
+            foreach (LightBeam2ELE lightBeamEle in lightBeamlEles)
+            {
+                RemoveElement(lightBeamEle);
+            }
+        }
+        else
+        {
+            index = int.Parse(beamLightEle.transform.parent.name.Substring(5, 1));
+            LightBeam2ELE[] lightBeamrEles = left.GetChild(index).GetComponentsInChildren<LightBeam2ELE>();
+            if (Beam2Hud.ContainsKey(left.transform.GetChild(index).transform))
+            {
+                GameObject hudgo = Beam2Hud[left.transform.GetChild(index).transform];
+                Beam2Hud.Remove(left.transform.GetChild(index).transform);
+                Destroy(hudgo.gameObject);
+            }
+            foreach (LightBeam2ELE lightBeamEle in lightBeamrEles)
+            {
+                RemoveElement(lightBeamEle);
+
+            }
+        }
+
+        if (Beam2Hud.ContainsKey(beamLightEle.transform.parent))
+        {
+            GameObject hudgo = Beam2Hud[beamLightEle.transform.parent];
+            Beam2Hud.Remove(beamLightEle.transform.parent);
+            Destroy(hudgo.gameObject);
+        }
+
+        LightBeam2ELE[] lightBeamEles = beamLightEle.transform.parent.GetComponentsInChildren<LightBeam2ELE>();
+        foreach (LightBeam2ELE lightBeamEle in lightBeamEles)
+        {
+            RemoveElement(lightBeamEle);
+
+        }
+
+    }
+    Transform GetContainer()
+    {
+
+        GameObject containerGO = Instantiate(containerPre, this.transform) as GameObject;
+        containerGO.transform.localPosition = Vector3.zero;
+        containerGO.transform.localScale = Vector3.one;
+        containerGO.AddComponent<AlignTool>();
+        return containerGO.transform;
+
+    }
+
+    protected override void ChildSelected(ElementBase element)
+    {
+        base.ChildSelected(element);
+        targetKey = target.transform.parent.parent.name;
+    }
+    protected override void ChildUnselect(ElementBase element)
+    {
+        base.ChildUnselect(element);
+        targetKey = string.Empty;
+    }
+    void updateAngle(LightBeam2ELEData beamLightELEData)
+    {
+        if (beamLightELEData == null)
+        {
+            return;
+        }
+        Lightbeam[] lightBeams = GetComponentsInChildren<Lightbeam>();
+        foreach (Lightbeam lightBeam in lightBeams)
+        {
+            lightBeam.RadiusBottom = beamLightELEData.angle;
+            lightBeam.GenerateBeam();
+
+        }
+    }
+
+
+
+    public void changeBeam(GameObject btn)
+    {
+       
+
+        Data.isShowM = !Data.isShowM;
+        ChangeMiddle(Data.isShowM);
+        if (!Data.isShowM)
+        {
+            foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
+            {
+                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+            }
+        }
+        else
+        {
+            foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
+            {
+                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+            }
+        }
+    }
+    public void changeBeamS(GameObject btn)
+    {
+        Data.isShowSide = !Data.isShowSide;
+        ChangeSide(Data.isShowSide);
+        if (!Data.isShowSide)
+        {
+            foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
+            {
+                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+            }
+        }
+        else
+        {
+            foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
+            {
+                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+            }
+        }
+    }
+}
