@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    /// <summary>Builds what the Unity scene holds (Data/Scenes/Main.scene) and shows the first screen.</summary>
+    public static class SceneBuilder
+    {
+        public static void Build(string firstScene)
+        {
+            SceneManager.LoadScene("Main");
+            PlayerLoop.Step();
+        }
+    }
+}
