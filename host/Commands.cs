@@ -30,12 +30,58 @@ namespace Host
                     case "quit": return false;
                     case "wait": PlayerLoop.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return true;
                     case "tree": Tree(rest); break;
+                    case "click": Click(Find(rest)); break;
+                    case "type": Type(rest); break;
+                    case "tap": HedgehogTeam.EasyTouch.EasyTouch.SimulateSimpleTap(Find(rest)); break;
+                    case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+                    case "pick": com.cydatix.rennenia.AndroidDirectCall.NextImage = Path.GetFullPath(rest); break;
+                    case "show": Show(); break;
                     default: m_Out.WriteLine("error: unknown command " + verb); return true;
                 }
             }
             catch (Exception e) { m_Out.WriteLine("error: " + e.Message); }
             PlayerLoop.Step();
             return true;
+        }
+
+        /// <summary>What NGUI's camera does on a click: the clicked object, which needs an enabled collider, gets OnClick.</summary>
+        void Click(GameObject go)
+        {
+            Collider collider = go.GetComponent<Collider>();
+            if (collider == null || !collider.enabled) throw new Exception(PathOf(go) + " can't be clicked (no enabled collider)");
+            UICamera.Notify(go, "OnClick", null);
+        }
+
+        /// <summary>Types into a UIInput and presses Enter. The path is the longest start of the line that names one.</summary>
+        void Type(string rest)
+        {
+            string[] words = rest.Split(' ');
+            for (int i = words.Length - 1; i >= 1; i--)
+            {
+                UIInput input;
+                try { input = Find(string.Join(" ", words, 0, i)).GetComponent<UIInput>(); }
+                catch (Exception) { continue; }
+                if (input == null) continue;
+                input.value = string.Join(" ", words, i, words.Length - i);
+                input.Submit();
+                return;
+            }
+            throw new Exception("no input to type into in: " + rest);
+        }
+
+        /// <summary>Prints the visible UI: every active label, input and toggle with its path.</summary>
+        void Show()
+        {
+            foreach (GameObject go in PlayerLoop.AllSceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                UIInput input = go.GetComponent<UIInput>();
+                UIToggle toggle = go.GetComponent<UIToggle>();
+                UILabel label = go.GetComponent<UILabel>();
+                if (input != null) m_Out.WriteLine(PathOf(go) + " [input] " + input.value);
+                if (toggle != null) m_Out.WriteLine(PathOf(go) + " [toggle] " + (toggle.value ? "on" : "off"));
+                if (label != null && (input == null || input.label != label)) m_Out.WriteLine(PathOf(go) + " [label] " + label.text);
+            }
         }
 
         void Tree(string path)

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 
-using Frame3D;
-using Frame3D.Util;
 using UnityEngine.UI;
 
 /// <summary>

@@ -7,7 +7,6 @@
  * Each gesture handler returns early while the pointer is over UI, so the scene ignores input
  * aimed at the interface.
  */
-using RuntimeInspectorNamespace;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VoidAR;
 
 public class HandoverCamera : MonoBehaviour
 {

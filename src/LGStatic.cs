@@ -1,5 +1,4 @@
 using LG_Tools;
-using LG_Tools.UI_System;
 using Rabbit;
 using System;
 using UnityEngine;

@@ -2,7 +2,6 @@ using LitJson;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using vrV;
 
 public class LightFace1ELEGroup : ElementGroup
 {

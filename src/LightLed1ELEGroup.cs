@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using VoidAR.Core;
 
 public class LightLed1ELEGroup : ElementGroup
 {

@@ -1,4 +1,3 @@
-using Frameworks.UI;
 using UnityEngine;
 using UnityEngine.Events;
 

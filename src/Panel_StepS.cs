@@ -1,5 +1,4 @@
 using Frameworks.Tool;
-using VoidAR_Unity.AR;
 using UnityEngine;
 
 public class Panel_StepS : PanelBase

@@ -1,5 +1,4 @@
 using Frameworks.Data;
-using InfoSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
