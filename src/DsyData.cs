@@ -58,9 +58,10 @@ public class DsyData
 
     public static DsyData Creat(string dataStr)
     {
-        // Uses default settings, so any type-name entries written by ToString are not used to
-        // choose types here.
-        return JsonConvert.DeserializeObject<DsyData>(dataStr);
+        // Reads the type names that ToString writes, so each group comes back as its own class.
+        JsonSerializerSettings jsonSe = new JsonSerializerSettings();
+        jsonSe.TypeNameHandling = TypeNameHandling.All;
+        return JsonConvert.DeserializeObject<DsyData>(dataStr, jsonSe);
     }
 
     public override string ToString()
