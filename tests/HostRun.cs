@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
 
 /// <summary>Runs the host (the README's start command) as a user would: commands on standard input, output back.</summary>
 public static class HostRun
@@ -16,6 +18,25 @@ public static class HostRun
 
     public static string Run(string scene, string commands, string dataDir = null)
     {
+        using (var host = new HostSession(scene, dataDir))
+        {
+            host.Send(commands);
+            return host.Quit();
+        }
+    }
+}
+
+/// <summary>The host run interactively: commands are written as the test goes and the output is read as it comes,
+/// for a step that needs what the host printed before (the SMS code).</summary>
+public sealed class HostSession : IDisposable
+{
+    readonly Process process;
+    readonly StreamWriter input;
+    readonly StringBuilder output = new StringBuilder();
+    readonly Thread reader;
+
+    public HostSession(string scene, string dataDir = null)
+    {
         var info = new ProcessStartInfo("mono", "Host.exe " + (scene ?? ""))
         {
             WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
@@ -24,15 +45,59 @@ public static class HostRun
             RedirectStandardOutput = true,
             StandardOutputEncoding = Encoding.UTF8,
         };
-        info.EnvironmentVariables[UnityEngine.Application.PersistentDataPathVariable] = dataDir ?? NewDataDir();
-        using (Process p = Process.Start(info))
+        info.EnvironmentVariables[UnityEngine.Application.PersistentDataPathVariable] = dataDir ?? HostRun.NewDataDir();
+        process = Process.Start(info);
+        input = new StreamWriter(process.StandardInput.BaseStream, new UTF8Encoding(false));
+        reader = new Thread(() =>
         {
-            var input = new StreamWriter(p.StandardInput.BaseStream, new UTF8Encoding(false));
-            input.Write(commands.Replace("\r", "") + "\nquit\n");
+            string line;
+            while ((line = process.StandardOutput.ReadLine()) != null)
+                lock (output)
+                {
+                    output.AppendLine(line);
+                    Monitor.PulseAll(output);
+                }
+        });
+        reader.Start();
+    }
+
+    public void Send(string commands)
+    {
+        input.Write(commands.Replace("\r", "") + "\n");
+        input.Flush();
+    }
+
+    /// <summary>Waits until the output so far matches the pattern (at most a minute) and returns the match.</summary>
+    public Match WaitFor(string pattern)
+    {
+        DateTime end = DateTime.Now.AddMinutes(1);
+        lock (output)
+            while (true)
+            {
+                Match m = Regex.Match(output.ToString(), pattern);
+                TimeSpan left = end - DateTime.Now;
+                if (m.Success || left <= TimeSpan.Zero || !reader.IsAlive) return m;
+                Monitor.Wait(output, left);
+            }
+    }
+
+    /// <summary>Ends the host and returns all it printed.</summary>
+    public string Quit()
+    {
+        try
+        {
+            Send("quit");
             input.Close();
-            string output = p.StandardOutput.ReadToEnd();
-            if (!p.WaitForExit(300000)) p.Kill();
-            return output;
         }
+        catch (IOException) { } // the host has ended by itself (Application.Quit)
+        if (!process.WaitForExit(300000)) process.Kill();
+        reader.Join();
+        lock (output) return output.ToString();
+    }
+
+    public void Dispose()
+    {
+        if (!process.HasExited) process.Kill();
+        process.Dispose();
     }
 }
