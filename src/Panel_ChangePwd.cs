@@ -91,9 +91,9 @@ public class Panel_ChangePwd : PanelBase
     {
         if (TelNum.value != currentNum)
         {  LogicMgr.GetInstance.GetLogic<LogicTips>().AddTips("请获取验证码!"); return; }
-        if (RootPwd.value == null)
+        if (string.IsNullOrEmpty(RootPwd.value))
         {  LogicMgr.GetInstance.GetLogic<LogicTips>().AddTips("请输入验证码!"); return; }
-        if ((!LG_Tools.LGTool.Instance.IsMobilePhone(TelNum.value) && !LG_Tools.LGTool.Instance.IsPassWord(NewPwd.value)) || NewPwd.value == string.Empty)
+        if ((!LG_Tools.LGTool.Instance.IsMobilePhone(TelNum.value) || !LG_Tools.LGTool.Instance.IsPassWord(NewPwd.value)) || NewPwd.value == string.Empty)
         {  LogicMgr.GetInstance.GetLogic<LogicTips>().AddTips("密码应为6-20位!"); return; }
         if (LGStatic.tts(TelNum.value).Password == NewPwd.value)
         {  LogicMgr.GetInstance.GetLogic<LogicTips>().AddTips("与之前密码相同!"); return; }
