@@ -292,7 +292,7 @@ public class UICamera : MonoBehaviour
     }
 }
 
-/// <summary>Keeps a UI object (a HUD label) at its target's position.</summary>
+/// <summary>Keeps a UI object (a HUD label) at its target's position; destroys it once the target is gone, as NGUI does.</summary>
 public class UIFollowTarget : MonoBehaviour
 {
     public Transform target;
@@ -300,6 +300,7 @@ public class UIFollowTarget : MonoBehaviour
     void Update()
     {
         if (target != null) transform.position = target.position;
+        else Destroy(gameObject);
     }
 }
 
