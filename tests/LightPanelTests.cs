@@ -1,0 +1,181 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>The light panels (jobs 12 and 21-29): a tapped lamp or truss opens its panel, whose controls change the group.
+/// Each run starts from the default design; edits count only 0.5 s after a panel opens, hence `wait 1`.</summary>
+public class LightPanelTests
+{
+    const string Scene = "3DScenes/3DScene/3DScene/";
+
+    static string Run(string commands)
+    {
+        return HostRun.Run(null, "click Btn_Loding_bg\nwait 2\n" + commands);
+    }
+
+    /// <summary>The last tree printed for an object named root: its line and the indented lines below it.</summary>
+    static string Tree(string output, string root)
+    {
+        string[] lines = output.Split('\n');
+        int start = Array.FindLastIndex(lines, l => l.StartsWith(root + " ("));
+        Assert.True(start >= 0, output);
+        return string.Join("\n", lines.Skip(start).TakeWhile((l, i) => i == 0 || l.StartsWith(" ")));
+    }
+
+    static int Count(string text, string part)
+    {
+        return Regex.Matches(text, Regex.Escape(part)).Count;
+    }
+
+    [Fact]
+    public void LightLedNumChangesTheRowAndAddRAddsAMirroredPair()
+    {
+        string output = Run(
+            "tap LightLed/Middle/Middle/LightLed(Clone)[1]\nwait 1\n" +
+            "type Panel_LightLed/ContainerBottom/Scroll View/Grid/Num 5\n" +
+            "tap LightLed/Left/Left0/LightLed(Clone)[1]\nwait 1\nshow\n" +
+            "click Panel_LightLed/ContainerBottom/Scroll View/Count/AddR\nwait 1\n" +
+            "tree " + Scene + "LightLed");
+        Assert.Contains("Count/Label (4) [label] 向右复制", output);
+        string tree = Tree(output, "LightLed");
+        Assert.Contains("    Middle (0, 0, 0) scale(1, 1, 1)\n      LightLed(Clone) (-5, 0, 0) scale(1, 1, 1)\n      LightLed(Clone) (-2.5, 0, 0)", tree);
+        // The copy of the side pair lies ledWidth + 2 further out on both sides.
+        Assert.Contains("    Left1 (-10, -1, 0)", tree);
+        Assert.Contains("    Right1 (10, -1, 0)", tree);
+        Assert.Equal(5 + 3 * 4, Count(tree, "LightLed(Clone)"));
+    }
+
+    [Fact]
+    public void LightLed1LengthSpreadsBothRowsOfThePair()
+    {
+        string tree = Tree(Run(
+            "tap LightLed1/Right/Right0/LightLed1(Clone)[3]\nwait 1\n" +
+            "type Panel_LightLed1/ContainerBottom/Scroll View/Grid/Length 6\nwait 1\n" +
+            "tree " + Scene + "LightLed1"), "LightLed1");
+        foreach (string side in new[] { "Left0", "Right0" })
+            Assert.Contains("    " + side + " (0, 0, 0) scale(1, 1, 1)\n      LightLed1(Clone) (-3, 0, 0) scale(1, 1, 1)\n" +
+                "      LightLed1(Clone) (0, 0, 0) scale(1, 1, 1)\n      LightLed1(Clone) (3, 0, 0)", tree);
+    }
+
+    [Fact]
+    public void LightLed2AddROnTheMiddleRowCopiesItBehind()
+    {
+        string output = Run(
+            "tap LightLed2/Middle/Middle/LightLed2(Clone)[1]\nwait 1\nshow\n" +
+            "click Panel_LightLed2/ContainerBottom/Scroll View/Count/AddR\nwait 1\n" +
+            "tree " + Scene + "LightLed2");
+        Assert.Contains("Count/Label (4) [label] 向后复制", output);
+        string tree = Tree(output, "LightLed2");
+        Assert.Contains("    Middle (0, 0, 2) scale(1, 1, 1)", tree);
+        Assert.Equal(6 * 2, Count(tree, "LightLed2(Clone)"));
+    }
+
+    [Fact]
+    public void LightFaceNumAndPosXChangeTheRow()
+    {
+        string tree = Tree(Run(
+            "tap LightFace/Middle/Middle/LightFace(Clone)[2]\nwait 1\n" +
+            "type Panel_LightFace/ContainerBottom/Scroll View/Grid/Num 6\n" +
+            "type Panel_LightFace/ContainerBottom/Scroll View/Grid/PosX 1\nwait 1\n" +
+            "tree " + Scene + "LightFace"), "LightFace");
+        Assert.Contains("    Middle (1, 0, 0) scale(1, 1, 1)\n      LightFace(Clone) (-4, 0, 0) scale(1, 1, 1)\n      LightFace(Clone) (-2.4, 0, 0)", tree);
+        Assert.Equal(6, Count(tree, "LightFace(Clone)"));
+    }
+
+    [Fact]
+    public void LightFace1PosZMovesBothRowsOfThePair()
+    {
+        string tree = Tree(Run(
+            "tap LightFace1/Left/Left0/LightFace1(Clone)[1]\nwait 1\n" +
+            "type Panel_LightFace1/ContainerBottom/Scroll View/Grid/PosZ -1\nwait 1\n" +
+            "tree " + Scene + "LightFace1"), "LightFace1");
+        Assert.Contains("    Left0 (0, 0, -1)", tree);
+        Assert.Contains("    Right0 (0, 0, -1)", tree);
+    }
+
+    [Fact]
+    public void LightBeamSubtractKeepsTheFixedRowWithATipAndDeletesASidePair()
+    {
+        string output = Run(
+            "tap LightBeam/Middle/Middle/LightBeam(Clone)[1]\nwait 1\n" +
+            "click Panel_LightBeam/ContainerBottom/Scroll View/Count/Subtract\nshow\n" +
+            "tap LightBeam/Left/Left0/LightBeam(Clone)[2]\nwait 1\n" +
+            "click Panel_LightBeam/ContainerBottom/Scroll View/Count/Subtract\nwait 1\n" +
+            "tree " + Scene + "LightBeam\ntree UI Root/Panel");
+        Assert.Contains("[label] 不能删除该Beam灯", output);
+        string tree = Tree(output, "LightBeam");
+        Assert.Equal(6, Count(tree, "LightBeam(Clone)"));
+        Assert.Contains("    Middle (0, 0, 0) scale(1, 1, 1)\n      LightBeam(Clone)", tree);
+        Assert.DoesNotContain("Panel_LightBeam", Tree(output, "Panel"));
+    }
+
+    [Fact]
+    public void LightBeam1NumAndPosYChangeBothRowsOfThePair()
+    {
+        string tree = Tree(Run(
+            "tap LightBeam1/Right/Right0/LightBeam1(Clone)[2]\nwait 1\n" +
+            "type Panel_LightBeam1/ContainerBottom/Scroll View/Grid/Num 5\n" +
+            "type Panel_LightBeam1/ContainerBottom/Scroll View/Grid/PosY 1\nwait 1\n" +
+            "tree " + Scene + "LightBeam1"), "LightBeam1");
+        Assert.Contains("    Left0 (0, 1, 0)", tree);
+        Assert.Contains("    Right0 (0, 1, 0)", tree);
+        Assert.Equal(5 * 2, Count(tree, "LightBeam1(Clone)"));
+    }
+
+    [Fact]
+    public void LightBeam2ColourIsKeptByTheCopyBelow()
+    {
+        string output = Run(
+            "tap LightBeam2/Middle/Middle/LightBeam2(Clone)[1]\nwait 1\n" +
+            "type Panel_LightBeam2/ContainerBottom/Scroll View/Color Picker #FF0000\n" +
+            "click Panel_LightBeam2/ContainerBottom/Scroll View/Count/AddD\nwait 1\n" +
+            "tree " + Scene + "LightBeam2\n" +
+            "tap LightBeam2/Middle/Middle[2]/LightBeam2(Clone)[1]\nwait 1\nshow");
+        Assert.Contains("    Middle (0, -2, 0) scale(1, 1, 1)", Tree(output, "LightBeam2"));
+        Assert.Contains("Panel_LightBeam2/ContainerBottom/Scroll View/Grid/PosY [input] -2", output);
+        Assert.Contains("Panel_LightBeam2/ContainerBottom/Scroll View/Color Picker [input] #FF0000", output);
+    }
+
+    [Fact]
+    public void LightBeam3LengthSpreadsTheRow()
+    {
+        string tree = Tree(Run(
+            "tap LightBeam3/Middle/Middle/LightBeam3(Clone)[4]\nwait 1\n" +
+            "type Panel_LightBeam3/ContainerBottom/Scroll View/Grid/Length 12\nwait 1\n" +
+            "tree " + Scene + "LightBeam3"), "LightBeam3");
+        foreach (string x in new[] { "-6", "-2", "2", "6" })
+            Assert.Contains("      LightBeam3(Clone) (" + x + ", 0, 0)", tree);
+    }
+
+    [Fact]
+    public void LightFrameTransformResizesTheTrussAndTheLightsFollow()
+    {
+        string output = Run(
+            "tap LightFrame/Middle/Up/LightFrame(Clone)\nwait 1\n" +
+            "type Panel_LightFrame/ContainerBottom/Scroll View/TransformContainer/ScaX 20\n" +
+            "type Panel_LightFrame/ContainerBottom/Scroll View/TransformContainer/ScaY 8\nwait 1\n" +
+            "tree " + Scene + "LightFrame/Middle\ntree " + Scene + "LightLed");
+        string truss = Tree(output, "Middle");
+        Assert.Contains("  Left (-9.8, 0, 0)", truss);
+        Assert.Contains("  Up (-10, 8, 0) scale(1, 1, 1)", truss);
+        Assert.Contains("    LightFrame(Clone) (0, -0.2, 0) scale(1, 1, 20)", truss);
+        // The LED rows sit 1.5 above the truss.
+        Assert.Contains("  Middle (0, 9.5, 0)", Tree(output, "LightLed"));
+    }
+
+    /// <summary>A copy rebuilds the group's rows; the old rows' HUD labels go with them (NGUI's UIFollowTarget
+    /// destroys a label whose target is gone), so each row keeps one label.</summary>
+    [Fact]
+    public void CopiedRowsKeepOneHudLabelEach()
+    {
+        string output = Run(
+            "tap LightLed/Left/Left0/LightLed(Clone)[1]\nwait 1\nclick Panel_LightLed/ContainerBottom/Scroll View/Count/AddR\nwait 1\n" +
+            "tap LightLed1/Left/Left0/LightLed1(Clone)[1]\nwait 1\nclick Panel_LightLed1/ContainerBottom/Scroll View/Count/AddU\nwait 1\n" +
+            "tap LightLed2/Middle/Middle/LightLed2(Clone)[1]\nwait 1\nclick Panel_LightLed2/ContainerBottom/Scroll View/Count/AddL\nwait 1\n" +
+            "show");
+        Assert.Equal(1 + 2 * 2, Count(output, "HudContainer/LedHud"));
+        Assert.Equal(2 * 2, Count(output, "HudContainer/Led1Hud"));
+        Assert.Equal(2, Count(output, "HudContainer/Led2Hud"));
+    }
+}
