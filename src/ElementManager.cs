@@ -558,7 +558,7 @@ public class ElementManager : MonoBehaviour
             {
                 ledCount += (item.Count);
             }
-            foreach (var item in LightBeam2ELEGroup.current.Data.childDatas)
+            foreach (var item in LightLed2ELEGroup.current.Data.childDatas)
             {
                 if (item.isMiddle)
                 {
@@ -597,7 +597,7 @@ public class ElementManager : MonoBehaviour
     {
         if(currentSelected != null)
         {
-            currentSelected.SendSelectedEvent();
+            currentSelected.SendUnselectEvent();
         }
         currentSelected = element;
         element.SendSelectedEvent();
