@@ -54,7 +54,7 @@ public class Panel_Beam : PanelBase
     public void OnClickFZBtn()
     {
 
-        LightBeam3ELEGroup.current.ChangeBeamLight();
+        LightBeamELEGroup.current.ChangeBeamLight();
         LightBeam1ELEGroup.current.ChangeBeamLight();
         LightBeam2ELEGroup.current.ChangeBeamLight();
         LightBeam3ELEGroup.current.ChangeBeamLight();
