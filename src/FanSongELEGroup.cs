@@ -57,14 +57,14 @@ public class FanSongELEGroup : ElementGroup
         if (fanSong.transform.parent.name.Substring(0, 1) == "L")
         {
             createFanSongL(fanSong.Data, fanSong.transform.parent);
-            Transform container = right.transform.Find("Right" + fanSong.transform.parent.name[4]);
+            Transform container = right.transform.Find("Right" + fanSong.transform.parent.name.Substring(4));
             currentFanSong = container.GetChild(index).GetComponent<FanSongELE>();
             createFanSongR(fanSong.Data, container);
         }
         else if (fanSong.transform.parent.name.Substring(0, 1) == "R")
         {
             createFanSongR(fanSong.Data, fanSong.transform.parent);
-            Transform container = left.transform.Find("Left" + fanSong.transform.parent.name[5]);
+            Transform container = left.transform.Find("Left" + fanSong.transform.parent.name.Substring(5));
             currentFanSong = container.GetChild(index).GetComponent<FanSongELE>();
             createFanSongL(fanSong.Data, container);
         }
@@ -81,7 +81,7 @@ public class FanSongELEGroup : ElementGroup
         Data.childDatas.Remove(fansongELE.Data);
         if (fansongELE.transform.parent.name.Substring(0, 1) == "L")
         {
-            int i = int.Parse(fansongELE.transform.parent.name.Substring(4, 1));
+            int i = int.Parse(fansongELE.transform.parent.name.Substring(4));
             FanSongELE[] eles2 = right.GetChild(i).GetComponentsInChildren<FanSongELE>();
             foreach (var ele in eles2)
             {
@@ -90,7 +90,7 @@ public class FanSongELEGroup : ElementGroup
         }
         else
         {
-            int i = int.Parse(fansongELE.transform.parent.name.Substring(5, 1));
+            int i = int.Parse(fansongELE.transform.parent.name.Substring(5));
             FanSongELE[] eles2 = left.GetChild(i).GetComponentsInChildren<FanSongELE>();
             foreach (var ele in eles2)
             {

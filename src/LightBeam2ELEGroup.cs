@@ -98,14 +98,14 @@ public class LightBeam2ELEGroup : ElementGroup
             if (currentBeam.transform.parent.name.Substring(0, 1) == "L")
             {
                 createBeamLightML(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                     ltr = right.transform.Find("Right" + currentBeam.transform.parent.name[4]);
+                     ltr = right.transform.Find("Right" + currentBeam.transform.parent.name.Substring(4));
                 currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
                      createBeamLightMR(lightBeam.Data, ltr, lightBeam.Data.Count, start, end, lightBeam.Data.Color,index);
             }
             else if (currentBeam.transform.parent.name.Substring(0, 1) == "R")
             {
                 createBeamLightMR(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                ltr = left.transform.Find("Left" + currentBeam.transform.parent.name[5]);
+                ltr = left.transform.Find("Left" + currentBeam.transform.parent.name.Substring(5));
 
                 currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
 
@@ -666,7 +666,7 @@ public class LightBeam2ELEGroup : ElementGroup
        int index;
         if (beamLightEle.transform.parent.name.Substring(0, 1) == "L")
         {
-            index = int.Parse(beamLightEle.transform.parent.name.Substring(4, 1));
+            index = int.Parse(beamLightEle.transform.parent.name.Substring(4));
             LightBeam2ELE[] lightBeamlEles = right.GetChild(index).GetComponentsInChildren<LightBeam2ELE>();
 
             if (Beam2Hud.ContainsKey(right.transform.GetChild(index).transform))
@@ -682,7 +682,7 @@ public class LightBeam2ELEGroup : ElementGroup
         }
         else
         {
-            index = int.Parse(beamLightEle.transform.parent.name.Substring(5, 1));
+            index = int.Parse(beamLightEle.transform.parent.name.Substring(5));
             LightBeam2ELE[] lightBeamrEles = left.GetChild(index).GetComponentsInChildren<LightBeam2ELE>();
             if (Beam2Hud.ContainsKey(left.transform.GetChild(index).transform))
             {

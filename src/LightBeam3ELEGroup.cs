@@ -116,14 +116,14 @@ public class LightBeam3ELEGroup : ElementGroup
             if (lightBeam.transform.parent.name.Substring(0, 1) == "L")
             {
                 createBeamLightML(currentBeam.Data, lightBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                right = this.right.transform.Find("Right" + lightBeam.transform.parent.name[4]);
+                right = this.right.transform.Find("Right" + lightBeam.transform.parent.name.Substring(4));
                 currentBeam = right.GetChild(index).GetComponent<LightBeam3ELE>();
                 createBeamLightMR(lightBeam.Data, right, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
             else if (lightBeam.transform.parent.name.Substring(0, 1) == "R")
             {
                 createBeamLightMR(currentBeam.Data, lightBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                right = left.transform.Find("Left" + lightBeam.transform.parent.name[5]);
+                right = left.transform.Find("Left" + lightBeam.transform.parent.name.Substring(5));
                 currentBeam = right.GetChild(index).GetComponent<LightBeam3ELE>();
                 createBeamLightML(lightBeam.Data, right, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
@@ -655,7 +655,7 @@ public class LightBeam3ELEGroup : ElementGroup
         Data.childDatas.Remove(beamLightEle.Data);
         if (beamLightEle.transform.parent.name.Substring(0, 1) == "L")
         {
-            int i = int.Parse(beamLightEle.transform.parent.name.Substring(4, 1));
+            int i = int.Parse(beamLightEle.transform.parent.name.Substring(4));
 
             LightBeam3ELE[] covery = right.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
             if (Beam3Hud.ContainsKey(right.transform.GetChild(i).transform))
@@ -672,7 +672,7 @@ public class LightBeam3ELEGroup : ElementGroup
         }
         else
         {
-            int i = int.Parse(beamLightEle.transform.parent.name.Substring(5, 1));
+            int i = int.Parse(beamLightEle.transform.parent.name.Substring(5));
             LightBeam3ELE[] sidefloor = left.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
             if (Beam3Hud.ContainsKey(left.transform.GetChild(i).transform))
             {

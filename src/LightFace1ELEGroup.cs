@@ -75,14 +75,14 @@ public class LightFace1ELEGroup : ElementGroup
         if (faceELE.transform.parent.name.Substring(0, 1) == "L")
         {
             createFace1L(currentFace.Data, faceELE.transform.parent,  faceELE.Data.Count, start, end, faceELE.Data.Color);
-            Transform rightLed = right.transform.Find("Right"+ faceELE.transform.parent.name[4]);
+            Transform rightLed = right.transform.Find("Right"+ faceELE.transform.parent.name.Substring(4));
             currentFace = rightLed.GetChild(index).GetComponent<LightFace1ELE>();
             createFace1R(currentFace.Data, rightLed, faceELE.Data.Count, start, end, faceELE.Data.Color);
         }
         else if(faceELE.transform.parent.name.Substring(0, 1) == "R")
         {
             createFace1R(currentFace.Data, faceELE.transform.parent, faceELE.Data.Count, start, end,faceELE.Data.Color);
-            Transform leftLed = left.transform.Find("Left" + faceELE.transform.parent.name[5]);
+            Transform leftLed = left.transform.Find("Left" + faceELE.transform.parent.name.Substring(5));
             currentFace = leftLed.GetChild(index).GetComponent<LightFace1ELE>();
             createFace1L(currentFace.Data, leftLed, faceELE.Data.Count, start, end, faceELE.Data.Color);
         }

@@ -80,7 +80,7 @@ public class LightLed1ELEGroup : ElementGroup
         if (lightLed.transform.parent.name.Substring(0, 1) == "L")
         {
             createLedL(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
-            Transform right = this.right.transform.Find("Right" + lightLed.transform.parent.name[4]);
+            Transform right = this.right.transform.Find("Right" + lightLed.transform.parent.name.Substring(4));
             currentLed = right.GetChild(index).GetComponent<LightLed1ELE>();
             createLedR(currentLed.Data, right, lightLed.Data.Count, start, end, lightLed.Data.Color);
         }
@@ -88,7 +88,7 @@ public class LightLed1ELEGroup : ElementGroup
         else if (lightLed.transform.parent.name.Substring(0, 1) == "R")
         {
             createLedR(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
-            Transform left = this.left.transform.Find("Left" + lightLed.transform.parent.name[5]);
+            Transform left = this.left.transform.Find("Left" + lightLed.transform.parent.name.Substring(5));
             currentLed = left.GetChild(index).GetComponent<LightLed1ELE>();
             createLedL(currentLed.Data, left, lightLed.Data.Count, start, end, lightLed.Data.Color);
 
@@ -295,7 +295,7 @@ public class LightLed1ELEGroup : ElementGroup
         int k;
         if (lightLed.transform.parent.name.Substring(0, 1) == "L")
         {
-            k = int.Parse(lightLed.transform.parent.name.Substring(4, 1));
+            k = int.Parse(lightLed.transform.parent.name.Substring(4));
             LightLed1ELE[] rightChilds = this.right.GetChild(k).GetComponentsInChildren<LightLed1ELE>();
             if (Led1Hud.ContainsKey(this.right.transform.GetChild(k).transform))
             {
@@ -311,7 +311,7 @@ public class LightLed1ELEGroup : ElementGroup
 
         else
         {
-            k = int.Parse(lightLed.transform.parent.name.Substring(5, 1));
+            k = int.Parse(lightLed.transform.parent.name.Substring(5));
 
             LightLed1ELE[] leftChilds = this.left.GetChild(k).GetComponentsInChildren<LightLed1ELE>();
             if (Led1Hud.ContainsKey(this.left.transform.GetChild(k).transform))

@@ -84,7 +84,7 @@ public class LightLed2ELEGroup : ElementGroup
             if (lightLed.transform.parent.name.Substring(0, 1) == "L")
             {
                 createLedL(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, s, end, lightLed.Data.Color);
-                Transform right1 = right.transform.Find("Right" + lightLed.transform.parent.name[4]);
+                Transform right1 = right.transform.Find("Right" + lightLed.transform.parent.name.Substring(4));
                 currentLed = right1.GetChild(index).GetComponent<LightLed2ELE>();
                 createLedR(currentLed.Data, right1, lightLed.Data.Count, s, end, lightLed.Data.Color);
 
@@ -92,7 +92,7 @@ public class LightLed2ELEGroup : ElementGroup
             else if (lightLed.transform.parent.name.Substring(0, 1) == "R")
             {
                 createLedR(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, s, end, lightLed.Data.Color);
-                Transform left1 = left.transform.Find("Left" + lightLed.transform.parent.name[5]);
+                Transform left1 = left.transform.Find("Left" + lightLed.transform.parent.name.Substring(5));
                 currentLed = left1.GetChild(index).GetComponent<LightLed2ELE>();
                 createLedL(currentLed.Data, left1, lightLed.Data.Count, s, end, lightLed.Data.Color);
             }
@@ -362,7 +362,7 @@ public class LightLed2ELEGroup : ElementGroup
 
         if (lightLed.transform.parent.name.Substring(0, 1) == "L")
         {
-            count = int.Parse(lightLed.transform.parent.name.Substring(4, 1));
+            count = int.Parse(lightLed.transform.parent.name.Substring(4));
             LightLed2ELE[] element2 = right.GetChild(count).GetComponentsInChildren<LightLed2ELE>();
             if (Led2Hud.ContainsKey(right.transform.GetChild(count).transform))
             {
@@ -378,7 +378,7 @@ public class LightLed2ELEGroup : ElementGroup
         }
         else
         {
-            count = int.Parse(lightLed.transform.parent.name.Substring(5, 1));
+            count = int.Parse(lightLed.transform.parent.name.Substring(5));
             LightLed2ELE[] element2 = left.GetChild(count).GetComponentsInChildren<LightLed2ELE>();
             if (Led2Hud.ContainsKey(left.transform.GetChild(count).transform))
             {

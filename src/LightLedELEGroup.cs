@@ -114,14 +114,14 @@ public class LightLedELEGroup : ElementGroup
             if (lightLed.transform.parent.name.Substring(0, 1) == "L")
             {
                 createLedL(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
-                parent = right.transform.Find("Right" + lightLed.transform.parent.name[4]);
+                parent = right.transform.Find("Right" + lightLed.transform.parent.name.Substring(4));
                 currentLed = parent.GetChild(num).GetComponent<LightLedELE>();
                 createLedR(currentLed.Data, parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
             }
             else if (lightLed.transform.parent.name.Substring(0, 1) == "R")
             {
                 createLedR(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
-                parent = left.transform.Find("Left" + lightLed.transform.parent.name[5]);
+                parent = left.transform.Find("Left" + lightLed.transform.parent.name.Substring(5));
                 currentLed = parent.GetChild(num).GetComponent<LightLedELE>();
                 createLedL(currentLed.Data, parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
             }
@@ -407,7 +407,7 @@ public class LightLedELEGroup : ElementGroup
         int num = 0;
         if (lightLed.transform.parent.name.Substring(0, 1)=="L")
         {
-            num = int.Parse(lightLed.transform.parent.name.Substring(4, 1));
+            num = int.Parse(lightLed.transform.parent.name.Substring(4));
             LightLedELE[] lightLeds = right.GetChild(num).GetComponentsInChildren<LightLedELE>();
             if (LedHud.ContainsKey(right.transform.GetChild(num).transform))
             {
@@ -422,7 +422,7 @@ public class LightLedELEGroup : ElementGroup
         }
         else
         {
-            num = int.Parse(lightLed.transform.parent.name.Substring(5, 1));
+            num = int.Parse(lightLed.transform.parent.name.Substring(5));
             LightLedELE[] lightLeds = left.GetChild(num).GetComponentsInChildren<LightLedELE>();
             if (LedHud.ContainsKey(left.transform.GetChild(num).transform))
             {

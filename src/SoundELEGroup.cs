@@ -64,14 +64,14 @@ public class SoundELEGroup : ElementGroup
         if(sound.transform.parent.name.Substring(0,1) == "L")
         {
             createSoundL(currentSound.Data, sound.transform.parent, currentSound.Data.Count);
-            Transform transform = right.Find("Right" + sound.transform.parent.name[4]);
+            Transform transform = right.Find("Right" + sound.transform.parent.name.Substring(4));
             currentSound = transform.GetChild(num).GetComponent<SoundELE>();
             createSoundR(currentSound.Data, transform, currentSound.Data.Count);
         }
          else if(sound.transform.parent.name.Substring(0, 1) == "R")
         {
             createSoundR(currentSound.Data, sound.transform.parent, currentSound.Data.Count);
-            Transform transform = left.transform.Find("Left" + sound.transform.parent.name[5]);
+            Transform transform = left.transform.Find("Left" + sound.transform.parent.name.Substring(5));
             currentSound = transform.GetChild(num).GetComponent<SoundELE>();
             createSoundL(currentSound.Data, transform, currentSound.Data.Count);
         }
@@ -88,7 +88,7 @@ public class SoundELEGroup : ElementGroup
         int cindex;
         if (soundELE.transform.parent.name.Substring(0, 1) == "L")
         {
-            cindex = int.Parse(soundELE.transform.parent.name.Substring(4, 1));
+            cindex = int.Parse(soundELE.transform.parent.name.Substring(4));
             SoundELE[] childs = right.GetChild(cindex).GetComponentsInChildren<SoundELE>();
             if (SoundHud.ContainsKey(right.GetChild(cindex)))
             {
@@ -103,7 +103,7 @@ public class SoundELEGroup : ElementGroup
         }
         else
         {
-            cindex = int.Parse(soundELE.transform.parent.name.Substring(5, 1));
+            cindex = int.Parse(soundELE.transform.parent.name.Substring(5));
             SoundELE[] childs = left.GetChild(cindex).GetComponentsInChildren<SoundELE>();
             if (SoundHud.ContainsKey(left.GetChild(cindex)))
             {
