@@ -39,6 +39,7 @@ public class Panel_Price : PanelBase
     }
     void InitData()
     {
+        current = this;
         tween_Price_bg = skin.transform.Find("Price_bg").GetComponent<TweenPosition>();
 
         totalLabel = skin.transform.Find("Btn_Total/TotalLabel").GetComponent<UILabel>();
@@ -48,11 +49,13 @@ public class Panel_Price : PanelBase
         CreatePriceItem();
         Debug.Log("测试测试次数");
         Price.OnPriceChangeEvent += OnPriceChange;
+        UIEvent.OnSelectedEvent += SelectItem;
         priceItems = priceGrid.GetComponentsInChildren<PriceItem>();
     }
     private void OnDestroy()
     {
         Price.OnPriceChangeEvent -= OnPriceChange;
+        UIEvent.OnSelectedEvent -= SelectItem;
     }
 
     protected override void OnClick(GameObject target)
@@ -60,7 +63,7 @@ public class Panel_Price : PanelBase
         switch (target.name)
         {
             case "Btn_ExportPrice":
-                Debug.Log("导出报价单   todo...");
+                ExcelTool.ExportPrice();
                 break;
 
             case "Btn_Total":
