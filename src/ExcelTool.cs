@@ -30,7 +30,7 @@ public class ExcelTool {
     public static void ExportPrice()
     {
         Dictionary<int, ElementPriceItemData> element = Price.itemDataDict;
-        string dataPath = PathTool.GetAbsolutePath(string.Empty, PathTool.PathTypes.DataPath);
+        string dataPath = PathTool.GetAbsolutePath("报价单.xlsx", PathTool.PathTypes.DataPath);
 
         FileInfo newFile = new FileInfo(dataPath);
         Dictionary<int, UnitPriceData> dictionary = Price.UnitPrice;
