@@ -60,6 +60,14 @@ public class DataMgr
     {
         DsyData data = DsyData.Creat(File.ReadAllText(isDefault ? DefaultDsyPath : DsyPath(name)));
         Price.UnitPrice = data.unitPriceData;
+        if (Price.itemDataDict != null)
+        {
+            // the price rows show the loaded units even when the counts stay the same
+            foreach (int id in new List<int>(Price.itemDataDict.Keys))
+            {
+                Price.ModifyPrice(id, Price.UnitPrice[id].Price);
+            }
+        }
         FileTool.DataDict = data.files ?? new Dictionary<string, byte[]>();
         ElementManager.GroupData = data.groupData;
         IsInited = true;
