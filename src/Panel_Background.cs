@@ -75,6 +75,11 @@ public class Panel_Background : PanelBase
 
         mapPath = target.Data.MapPath;
     }
+    private void SetUpdateBackground()
+    {
+        canUpdateInfo = true;
+    }
+
     private void SetTexture()
     {
         GameObject.Find("PluginImageRec").GetComponent<PluginImageRec>().PickImage(this);
