@@ -49,6 +49,6 @@ public class StageElE : ElementBase
     {
         m_Data.Scale = new Vector3(scale.x, scale.y < 0.1f ? 0.01f : scale.y, scale.z);
         transform.localScale = m_Data.Scale;
-        base.SetScale(scale);
+        base.SetScale(m_Data.Scale);
     }
 }
