@@ -1,0 +1,77 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+using static ElementPanelTests;
+
+/// <summary>Selecting elements (job 9), the HUD labels and the top bar's FZ and GS switches (job 34), and the image pick
+/// of the six panels that offer one.</summary>
+public class SelectionTests
+{
+    [Fact]
+    public void TappingAnotherElementSwapsThePanelAndEscapeClosesIt()
+    {
+        string output = Run("tap Screen(Clone)\nshow\n" +
+            // An edit within 0.5 s of opening is ignored.
+            "type Panel_Screen" + Sv + "TransformContainer/PosX 3\nwait 1\ntree " + Scene + "Screen\n" +
+            "tap Stage(Clone)[2]\nwait 1\nshow\ntree UI Root/Panel\nkey Escape\nwait 1\ntree UI Root/Panel");
+        Assert.Contains("Panel_Screen/ContainerBottom/NameLabel [label] 主屏", output);
+        Assert.Contains("    Screen(Clone) (0, 0.5, 2)", Tree(output, "Screen"));
+        string[] panels = Trees(output, "Panel");
+        // The T-stage's panel shows that element; the screen's panel is gone.
+        Assert.Contains("Panel_Stage/ContainerBottom/NameLabel [label] T台", output);
+        Assert.Contains("  Panel_Stage (", panels[0]);
+        Assert.DoesNotContain("  Panel_Screen (", panels[0]);
+        Assert.DoesNotContain("  Panel_Stage (", panels[1]);
+        Assert.Contains("  Panel_Price (", panels[1]);
+    }
+
+    [Fact]
+    public void AHudLabelHidesAndShowsItsPart()
+    {
+        string output = Run("click ScreenHud\nwait 1\ntree " + Scene + "Screen\nclick ScreenHud\nwait 1\ntree " + Scene + "Screen\n" +
+            "click StageHud[1]\nwait 1\ntree " + Scene + "Stage\ntree " + Scene + "StepF\ntree " + Scene + "Logo");
+        string[] screens = Trees(output, "Screen");
+        Assert.Equal("Screen (0, 0, 0) scale(1, 1, 1)", screens[0]);
+        Assert.Contains("    Screen(Clone) (0, 0.5, 2)", screens[1]);
+        // Hiding the main stage leaves the T-stage and takes the steps and the ramp with it.
+        Assert.Equal(1, Count(Tree(output, "Stage"), "Stage(Clone)"));
+        Assert.Contains("    Stage(Clone) (0, 0, -6)", Tree(output, "Stage"));
+        Assert.Equal("StepF (0, 0, 0) scale(1, 1, 1)", Tree(output, "StepF"));
+        Assert.Equal("Logo (0, 0, 0) scale(1, 1, 1)", Tree(output, "Logo"));
+    }
+
+    [Fact]
+    public void FzHidesAndShowsEveryHudLabelAndGsRunsOverTheFourBeamGroups()
+    {
+        string output = Run("tree " + Scene + "LightBeam\nclick ToggleWidget/FZ\nwait 1\nshow\n" +
+            "click ToggleWidget/FZ\nwait 1\nshow\nclick ToggleWidget/GS\nwait 1\ntree " + Scene + "LightBeam");
+        // The first show (FZ off) lists no HUD label; the second (FZ on again) lists them all after it.
+        int firstShow = output.IndexOf("ToggleWidget/Countdown [label]");
+        Assert.Equal(1, Count(output, "UI Root/HudContainer/ScreenHud [label] 主屏"));
+        Assert.True(output.IndexOf("UI Root/HudContainer/") > firstShow, output);
+        Assert.Contains("UI Root/HudContainer/FontHud [label] 字", output);
+        // GS switches the beams' renderers, which the host doesn't print: it leaves every lamp in place and raises
+        // no error in any of the four groups.
+        string[] beams = Trees(output, "LightBeam");
+        Assert.Equal(beams[0], beams[1]);
+        Assert.DoesNotContain("rror", output);
+    }
+
+    [Fact]
+    public void TheImagePickReachesEachPanelThatOffersIt()
+    {
+        string dir = HostRun.NewDataDir();
+        string image = Path.Combine(dir, "red.png");
+        // A 1x1 red PNG.
+        File.WriteAllBytes(image, System.Convert.FromBase64String(
+            "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
+        string[] elements = { "Screen(Clone)", "SideScreen/Left/SideScreen(Clone)", "Human(Clone)", "Floor(Clone)", "Background(Clone)", "Logo(Clone)" };
+        string commands = string.Concat(elements.Select(e => "tap " + e + "\nwait 1\npick " + image + "\nclick FileDialog\nwait 1\n"));
+        string output = Run(commands, dir);
+        // Each click went to the device, whose answer (a copy in the data folder) came back to the panel and its group
+        // without an error. The texture itself is not shown by the host.
+        Assert.Equal(elements.Length, Directory.GetFiles(dir, "pick_*.png").Length);
+        Assert.DoesNotContain("rror", output);
+        Assert.DoesNotContain("cancelled", output);
+    }
+}
