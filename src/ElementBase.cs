@@ -62,9 +62,9 @@ public class ElementBase : MonoBehaviour
             {
                 m_Mat.mainTexture = tex2D;
             }
-            if (dx != null && !string.IsNullOrEmpty(dx.MapPath))
+            if (dx != null && !string.IsNullOrEmpty(cacheMapPath))
             {
-                FileTool.Delete(mapPath);
+                FileTool.Delete(cacheMapPath);
                 dx.MapPath = mapPath;
             }
             cacheMapPath = mapPath;

@@ -67,11 +67,19 @@ public class SelectionTests
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
         string[] elements = { "Screen(Clone)", "SideScreen/Left/SideScreen(Clone)", "Human(Clone)", "Floor(Clone)", "Background(Clone)", "Logo(Clone)" };
         string commands = string.Concat(elements.Select(e => "tap " + e + "\nwait 1\npick " + image + "\nclick FileDialog\nwait 1\n"));
-        string output = Run(commands, dir);
+        string output = Run(commands + "click Btn_OpenList\nwait 1\nclick Btn_SaveProject\nwait 1\ntype DsyName_Input picked\nclick Btn_Save", dir);
         // Each click went to the device, whose answer (a copy in the data folder) came back to the panel and its group
-        // without an error. The texture itself is not shown by the host.
-        Assert.Equal(elements.Length, Directory.GetFiles(dir, "pick_*.png").Length);
+        // without an error: the saved design names each copy as an element's map and carries its bytes.
+        string[] copies = Directory.GetFiles(dir, "pick_*.png");
+        Assert.Equal(elements.Length, copies.Length);
         Assert.DoesNotContain("rror", output);
+        var design = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(dir, "picked.dsy")));
+        foreach (string copy in copies)
+        {
+            string path = copy.Replace('\\', '/');
+            Assert.Contains("\"MapPath\": \"" + path + "\"", design.ToString());
+            Assert.Equal(File.ReadAllBytes(copy), System.Convert.FromBase64String((string)design["files"][path]["$value"]));
+        }
         Assert.DoesNotContain("cancelled", output);
     }
 }
