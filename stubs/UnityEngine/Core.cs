@@ -30,8 +30,6 @@ namespace UnityEngine
         }
         static string Dir(string p) { Directory.CreateDirectory(p); return p.Replace('\\', '/'); }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
         public static void Quit()
         {
             Debug.Log("Application.Quit");
@@ -76,10 +74,7 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
-        public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(GetString(key, null), out int v) ? v : defaultValue; }
-        public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
         public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             var sb = new StringBuilder();
@@ -103,7 +98,6 @@ namespace UnityEngine
                 return s_Id;
             }
         }
-        public static string deviceModel { get { return "PC"; } }
     }
 
     public static class Debug
@@ -116,17 +110,13 @@ namespace UnityEngine
         public static void LogError(object message) { Write("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Write("Exception: " + exception); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
     }
 
     public static class Time
     {
         public static float deltaTime { get; internal set; } = PlayerLoop.FrameStep;
         public static float time { get { return PlayerLoop.s_Time; } }
-        public static float realtimeSinceStartup { get { return PlayerLoop.s_Time; } }
-        public static float fixedDeltaTime { get { return PlayerLoop.FrameStep; } set { } }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return PlayerLoop.s_FrameCount; } }
     }
 
     public enum KeyCode
@@ -135,31 +125,22 @@ namespace UnityEngine
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Mouse0 = 323, Mouse1, Mouse2
+        Mouse0 = 323
     }
 
-    /// <summary>Fed by the host's commands: a key pressed or a wheel turned holds for the next frame.</summary>
+    /// <summary>Fed by the host's commands: a key pressed holds for the next frame. No mouse exists.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key) || s_Down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return s_Held.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return s_Down.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static float GetAxis(string axisName) { return s_Axes.TryGetValue(axisName, out float v) ? v : 0f; }
-        public static int touchCount { get { return 0; } }
+        public static bool GetMouseButton(int button) { return false; }
+        public static float GetAxis(string axisName) { return 0f; }
 
         /// <summary>The host presses a key: GetKeyDown is true during the next frame.</summary>
         public static void PressKey(KeyCode key) { s_Down.Add(key); }
-        /// <summary>The host sets an axis (such as "Mouse ScrollWheel") for the next frame.</summary>
-        public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
-        internal static void EndFrame() { s_Down.Clear(); s_Axes.Clear(); }
+        internal static void EndFrame() { s_Down.Clear(); }
     }
 
     public static class Screen

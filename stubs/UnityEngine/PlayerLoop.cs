@@ -28,12 +28,11 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         public static IList<GameObject> Roots { get { return s_Roots.AsReadOnly(); } }
 
-        class InvokeEntry { public MonoBehaviour target; public string method; public float at; public float repeat; }
+        class InvokeEntry { public MonoBehaviour target; public string method; public float at; }
 
         // ---- scene membership ----
         internal static void AddRoot(GameObject go) { if (!s_Roots.Contains(go)) s_Roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { s_Roots.Remove(go); }
-        internal static int RootIndex(GameObject go) { return s_Roots.IndexOf(go); }
 
         public static IEnumerable<GameObject> AllSceneObjects()
         {
@@ -231,17 +230,13 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        internal static void AddInvoke(MonoBehaviour mb, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string method, float delay)
         {
-            s_Invokes.Add(new InvokeEntry { target = mb, method = method, at = s_Time + delay, repeat = repeat });
+            s_Invokes.Add(new InvokeEntry { target = mb, method = method, at = s_Time + delay });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
             s_Invokes.RemoveAll(e => e.target == (object)mb && (method == null || e.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_Invokes.Exists(e => e.target == (object)mb && (method == null || e.method == method));
         }
 
         // ---- coroutines ----
@@ -252,12 +247,6 @@ namespace UnityEngine
             s_Coroutines.Add(co);
             Advance(co);
             return co;
-        }
-        internal static void StopCoroutine(MonoBehaviour owner, object routine)
-        {
-            foreach (Coroutine co in s_Coroutines.ToArray())
-                if (co.m_Owner == (object)owner && (co == routine || co.m_Routine == routine)) co.m_Done = true;
-            s_Coroutines.RemoveAll(c => c.m_Done);
         }
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
@@ -285,25 +274,21 @@ namespace UnityEngine
             co.m_Waiting = cur;
             co.m_ResumeAt = s_FrameCount;
             if (cur is WaitForSeconds w) co.m_ResumeAt = s_Time + w.m_Seconds;
-            else if (cur is IEnumerator inner && !(cur is CustomYieldInstruction)) co.m_Waiting = StartCoroutine(co.m_Owner, inner);
+            else if (cur is IEnumerator inner) co.m_Waiting = StartCoroutine(co.m_Owner, inner);
         }
 
-        static bool Ready(Coroutine co, bool endOfFrame)
+        static bool Ready(Coroutine co)
         {
             object w = co.m_Waiting;
-            if (w is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             if (w is WaitForSeconds) return s_Time >= co.m_ResumeAt - 1e-4f;
             if (w is Coroutine inner) return inner == null || inner.m_Done;
-            if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
-            if (w is WWW www) return www.isDone;
             return s_FrameCount > co.m_ResumeAt;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine co in s_Coroutines.ToArray())
-                if (!co.m_Done && Ready(co, endOfFrame)) Advance(co);
+                if (!co.m_Done && Ready(co)) Advance(co);
         }
 
         // ---- frames ----
@@ -339,15 +324,14 @@ namespace UnityEngine
             foreach (InvokeEntry e in s_Invokes.ToArray())
             {
                 if (e.at > s_Time + 1e-4f || !s_Invokes.Contains(e)) continue;
-                if (e.repeat > 0) e.at += e.repeat; else s_Invokes.Remove(e);
-                if (e.target == null) { s_Invokes.Remove(e); continue; }
+                s_Invokes.Remove(e);
+                if (e.target == null) continue;
                 MethodInfo m = FindMethod(e.target.GetType(), e.method, 0);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.method + " couldn't be called.");
                 else Call(e.target, m, null);
             }
-            RunCoroutines(false);
+            RunCoroutines();
             foreach (Behaviour b in Live()) if (b.m_Started) Send(b, "LateUpdate");
-            RunCoroutines(true);
             foreach (KeyValuePair<Object, float> d in s_Destroys.ToArray())
                 if (d.Value <= s_Time + 1e-4f)
                 {

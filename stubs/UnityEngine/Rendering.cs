@@ -54,7 +54,6 @@ namespace UnityEngine
                 return ms.ToArray();
             }
         }
-        public void Apply() { }
     }
 
     public class Material : Object
@@ -75,18 +74,12 @@ namespace UnityEngine
         }
         Material() { }
 
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
         public Texture mainTexture { get { return m_MainTexture; } set { m_MainTexture = value; } }
         public void SetColor(string propertyName, Color value)
         {
             if (propertyName == "_Color") m_Color = value;
             else m_Colors[propertyName] = value;
-        }
-        public Color GetColor(string propertyName)
-        {
-            if (propertyName == "_Color") return m_Color;
-            return m_Colors.TryGetValue(propertyName, out Color c) ? c : Color.black;
         }
     }
 
@@ -104,7 +97,6 @@ namespace UnityEngine
         bool m_Instanced;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 
         public Material sharedMaterial
@@ -131,7 +123,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class MeshFilter : Component { }
 
     public class LineRenderer : Renderer
     {
@@ -159,7 +150,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
 
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main

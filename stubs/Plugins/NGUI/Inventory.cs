@@ -39,7 +39,6 @@ public class InvGameItem
         mBaseItem = bi;
     }
 
-    public int baseItemID { get { return mBaseItemID; } }
     public InvBaseItem baseItem { get { return mBaseItem; } }
 }
 

@@ -16,9 +16,6 @@ public abstract class UITweener : MonoBehaviour
     bool mDelayStarted;
     float mDelayLeft;
 
-    /// <summary>How far along the tween is: 0 at "from", 1 at "to".</summary>
-    public float tweenFactor { get { return mFactor; } }
-
     /// <summary>Sets the value this tween drives for a factor from 0 ("from") to 1 ("to").</summary>
     protected abstract void Sample(float factor);
 
@@ -29,14 +26,6 @@ public abstract class UITweener : MonoBehaviour
     {
         mReverse = !forward;
         enabled = true;
-        Sample(mFactor);
-    }
-
-    /// <summary>Goes back to the start of the current direction (and waits the delay again).</summary>
-    public void ResetToBeginning()
-    {
-        mDelayStarted = false;
-        mFactor = mReverse ? 1f : 0f;
         Sample(mFactor);
     }
 
