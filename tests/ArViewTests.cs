@@ -1,27 +1,14 @@
-using System;
 using System.Linq;
 using Xunit;
+using static HostRun;
 
 /// <summary>The AR view and the view switches (jobs 40-43): Panel_Ar, Panel_Start, CameraCtr's keys, Panel_Eye.</summary>
 public class ArViewTests
 {
-    static string Run(string commands)
-    {
-        return HostRun.Run(null, "click Btn_Loding_bg\nwait 2\n" + commands);
-    }
-
-    /// <summary>Each tree printed for an object named root, in order: its line and the indented lines below it.</summary>
-    static string[] Trees(string output, string root)
-    {
-        string[] lines = output.Split('\n');
-        return Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith(root + " ("))
-            .Select(i => string.Join("\n", lines.Skip(i).TakeWhile((l, k) => k == 0 || l.StartsWith(" ")))).ToArray();
-    }
-
     [Fact]
     public void IntoArTrackingAndBack()
     {
-        string output = Run(
+        string output = RunDesign(
             "click PanelAr\nwait 1\ntree 3DScenes\ntree ARCamera(Clone)\ntree UI Root\n" +
             "click Panel_Start/ToggleWidget/Panel_Ar\nclick Panel_Start/ToggleWidget/Panel_Ar\ntree 3DScenes\n" +
             "click PanelAr\nwait 1\ntree 3DScenes\ntree UI Root\ntree ARCamera(Clone)");
@@ -65,7 +52,7 @@ public class ArViewTests
     [Fact]
     public void TheEyeSwitchHidesAndShowsThePanels()
     {
-        string[] ui = Trees(Run("click EyeToggle\ntree UI Root\nclick EyeToggle\ntree UI Root"), "UI Root");
+        string[] ui = Trees(RunDesign("click EyeToggle\ntree UI Root\nclick EyeToggle\ntree UI Root"), "UI Root");
         Assert.DoesNotContain("Panel_Price", ui[0]);
         Assert.Contains("\n  Panel (0, 0, 0) scale(1, 1, 1)\n    Panel_Price (", ui[1]);
     }

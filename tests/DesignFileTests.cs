@@ -11,7 +11,7 @@ public class DesignFileTests
     public void ADesignSavedChangedAndOpenedAgainComesBackAsSaved()
     {
         string dir = HostRun.NewDataDir();
-        string output = HostRun.Run(null, "click Btn_Loding_bg\nwait 2\nclick chairHud[1]\nwait 1\n"
+        string output = HostRun.RunDesign("click chairHud[1]\nwait 1\n"
             + "click Btn_OpenList\nwait 1\nclick Btn_SaveProject\nwait 1\nclick Btn_Save\nshow\n"
             + "type DsyName_Input 方案一\nclick Btn_Save\nshow\nwait 1\ntree " + Scene + "\n"
             // the change: the chairs back (they have no price), and the truss at 100 instead of 80

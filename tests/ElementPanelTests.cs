@@ -1,7 +1,5 @@
-using System;
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static HostRun;
 
 /// <summary>The stage-side element panels (jobs 11, 13-20 and 30-33): a tapped element opens its panel, whose controls
 /// change the group. Each run starts from the default design; edits count only 0.5 s after a panel opens, hence `wait 1`.</summary>
@@ -10,36 +8,10 @@ public class ElementPanelTests
     internal const string Scene = "3DScenes/3DScene/3DScene/";
     internal const string Sv = "/ContainerBottom/Scroll View/";
 
-    internal static string Run(string commands, string dataDir = null)
-    {
-        return HostRun.Run(null, "click Btn_Loding_bg\nwait 2\n" + commands, dataDir);
-    }
-
-    /// <summary>Every tree printed for an object named root, in order: its line and the indented lines below it.</summary>
-    internal static string[] Trees(string output, string root)
-    {
-        string[] lines = output.Split('\n');
-        var trees = Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith(root + " ("))
-            .Select(s => string.Join("\n", lines.Skip(s).TakeWhile((l, i) => i == 0 || l.StartsWith(" ")))).ToArray();
-        Assert.True(trees.Length > 0, output);
-        return trees;
-    }
-
-    /// <summary>The last tree printed for an object named root.</summary>
-    internal static string Tree(string output, string root)
-    {
-        return Trees(output, root).Last();
-    }
-
-    internal static int Count(string text, string part)
-    {
-        return Regex.Matches(text, Regex.Escape(part)).Count;
-    }
-
     [Fact]
     public void StageHeightRaisesTheStageAndWhatStandsOnIt()
     {
-        string output = Run("tap Stage(Clone)[1]\nwait 1\ntype Panel_Stage" + Sv + "TransformContainer/ScaY 2\nwait 1\n" +
+        string output = RunDesign("tap Stage(Clone)[1]\nwait 1\ntype Panel_Stage" + Sv + "TransformContainer/ScaY 2\nwait 1\n" +
             "tree " + Scene + "Stage\ntree " + Scene + "Screen\ntree " + Scene + "StepF\ntree " + Scene + "Logo\ntree " + Scene + "Human");
         Assert.Contains("    Stage(Clone) (0, 0, 0) scale(12, 2, 6)", Tree(output, "Stage"));
         // The T-stage takes the main stage's height.
@@ -54,7 +26,7 @@ public class ElementPanelTests
     [Fact]
     public void ChairRowCountAndRowsCountChangeTheSeating()
     {
-        string output = Run("tap Chair/Left/Chair(Clone)[1]\nwait 1\ntype Panel_Chair" + Sv + "RowCount 4\nwait 1\n" +
+        string output = RunDesign("tap Chair/Left/Chair(Clone)[1]\nwait 1\ntype Panel_Chair" + Sv + "RowCount 4\nwait 1\n" +
             "show\ntree " + Scene + "Chair\n" +
             // A chair of the second row block: removing that block closes the panel.
             "tap Chair/Left/Chair(Clone)[17]\nwait 1\ntype Panel_Chair" + Sv + "RowsCount 1\nwait 1\n" +
@@ -70,7 +42,7 @@ public class ElementPanelTests
     [Fact]
     public void ScreenTransformMovesAndSizesTheScreen()
     {
-        string output = Run("tap Screen(Clone)\nwait 1\ntype Panel_Screen" + Sv + "TransformContainer/PosX 1.5\n" +
+        string output = RunDesign("tap Screen(Clone)\nwait 1\ntype Panel_Screen" + Sv + "TransformContainer/PosX 1.5\n" +
             "type Panel_Screen" + Sv + "TransformContainer/ScaX 6\nwait 1\ntree " + Scene + "Screen");
         Assert.Contains("    Screen(Clone) (1.5, 0.5, 2) scale(6, 4, 0.1)", Tree(output, "Screen"));
     }
@@ -79,7 +51,7 @@ public class ElementPanelTests
     public void SideScreenMovesBothCopiesCopiesUpAndDeletesOnlyARemovablePair()
     {
         string p = "Panel_SideScreen" + Sv;
-        string output = Run("tap SideScreen/Right/SideScreen(Clone)\nwait 1\ntype " + p + "TransformContainer/PosX 7\n" +
+        string output = RunDesign("tap SideScreen/Right/SideScreen(Clone)\nwait 1\ntype " + p + "TransformContainer/PosX 7\n" +
             "click " + p + "Count/Subtract\nwait 1\nshow\ntree " + Scene + "SideScreen\n" +
             "click " + p + "Count/AddU\nwait 1\ntree UI Root/Panel\ntree " + Scene + "SideScreen\n" +
             "tap SideScreen/Left/SideScreen(Clone)[2]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\ntree " + Scene + "SideScreen");
@@ -102,7 +74,7 @@ public class ElementPanelTests
     public void HumanMovesCopiesAndDeletesOnlyACopy()
     {
         string p = "Panel_Human" + Sv;
-        string output = Run("tap Human(Clone)\nwait 1\ntype " + p + "TransformContainer/PosZ -2\nclick " + p + "Count/Copy\nwait 1\n" +
+        string output = RunDesign("tap Human(Clone)\nwait 1\ntype " + p + "TransformContainer/PosZ -2\nclick " + p + "Count/Copy\nwait 1\n" +
             "tree " + Scene + "Human\ntap Human(Clone)[1]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\nshow\n" +
             "tap Human(Clone)[2]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\ntree " + Scene + "Human");
         string[] humans = Trees(output, "Human");
@@ -117,7 +89,7 @@ public class ElementPanelTests
     public void SoundNumRestacksBothSidesAndSubtractDeletesOnlyARemovableRow()
     {
         string p = "Panel_Sound" + Sv;
-        string output = Run("tap Sound/Right/Right1/Sound(Clone)[1]\nwait 1\ntype " + p + "Num 4\nwait 1\ntree " + Scene + "Sound\n" +
+        string output = RunDesign("tap Sound/Right/Right1/Sound(Clone)[1]\nwait 1\ntype " + p + "Num 4\nwait 1\ntree " + Scene + "Sound\n" +
             "click " + p + "Count/Subtract\nwait 1\ntree " + Scene + "Sound\n" +
             "tap Sound/Left/Left0/Sound(Clone)[1]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\nshow\ntree " + Scene + "Sound");
         string[] sounds = Trees(output, "Sound");
@@ -137,7 +109,7 @@ public class ElementPanelTests
     public void FanSongMovesBothSidesCopiesAndDeletesOnlyACopy()
     {
         string p = "Panel_FanSong" + Sv;
-        string output = Run("tap FanSong/Left/Left0/FanSong(Clone)\nwait 1\ntype " + p + "TransformContainer/PosX 3\n" +
+        string output = RunDesign("tap FanSong/Left/Left0/FanSong(Clone)\nwait 1\ntype " + p + "TransformContainer/PosX 3\n" +
             "click " + p + "Count/Copy\nwait 1\ntree " + Scene + "FanSong\n" +
             "tap FanSong/Left/Left0/FanSong(Clone)\nwait 1\nclick " + p + "Count/Subtract\nwait 1\nshow\n" +
             "tap FanSong/Right/Right1/FanSong(Clone)\nwait 1\nclick " + p + "Count/Subtract\nwait 1\ntree " + Scene + "FanSong");
@@ -153,7 +125,7 @@ public class ElementPanelTests
     public void StepFPositionAndWidthRebuildTheStepsAndTheSwitchHidesThem()
     {
         string p = "Panel_StepF" + Sv;
-        string output = Run("tap StepF/Left/StepF(Clone)[1]\nwait 1\ntype " + p + "TransformContainer/PosX 5\n" +
+        string output = RunDesign("tap StepF/Left/StepF(Clone)[1]\nwait 1\ntype " + p + "TransformContainer/PosX 5\n" +
             "type " + p + "TransformContainer/ScaX 2\nwait 1\ntree " + Scene + "StepF\nclick " + p + "IsShowStep\nwait 1\ntree " + Scene + "StepF");
         string built = Trees(output, "StepF")[0];
         Assert.Contains("  Left (-5, 0, -6) scale(1, 1, 1)\n    StepF(Clone) (0, 0, 0) scale(2, 0.2, 1.5)", built);
@@ -165,7 +137,7 @@ public class ElementPanelTests
     public void StepSPositionAndWidthRebuildTheStepsAndTheSwitchHidesThem()
     {
         string p = "Panel_StepS" + Sv;
-        string output = Run("tap StepS/Right/StepS(Clone)[1]\nwait 1\ntype " + p + "TransformContainer/PosZ -2\n" +
+        string output = RunDesign("tap StepS/Right/StepS(Clone)[1]\nwait 1\ntype " + p + "TransformContainer/PosZ -2\n" +
             "type " + p + "TransformContainer/ScaX 2\nwait 1\ntree " + Scene + "StepS\nclick " + p + "IsShowStep\nwait 1\ntree " + Scene + "StepS");
         string built = Trees(output, "StepS")[0];
         Assert.Contains("  Left (-6, 0, -2) scale(1, 1, 1)\n    StepS(Clone) (0, 0, 0) scale(2, 0.2, 1.5)", built);
@@ -177,7 +149,7 @@ public class ElementPanelTests
     public void FloorSizeAndTextureSwitchChangeTheFloorWhichStaysOnTheGround()
     {
         string p = "Panel_Floor" + Sv;
-        string output = Run("tap Floor(Clone)\nwait 1\ntype " + p + "TransformContainer/ScaX 40\ntype " + p + "TransformContainer/PosY 5\n" +
+        string output = RunDesign("tap Floor(Clone)\nwait 1\ntype " + p + "TransformContainer/ScaX 40\ntype " + p + "TransformContainer/PosY 5\n" +
             "click " + p + "IsShowTexture\nwait 1\ntree " + Scene + "Floor");
         Assert.Contains("    Floor(Clone) (0, 0.32, 0) scale(40, 0.1, 30)\n      FloorTex", Tree(output, "Floor"));
     }
@@ -187,7 +159,7 @@ public class ElementPanelTests
     {
         // Fails before Panel_Background got the SetUpdateBackground its Bind invokes: every edit was ignored.
         string p = "Panel_Background" + Sv;
-        string output = Run("tap Background(Clone)\nwait 1\ntype " + p + "TransformContainer/ScaX 25\ntype " + p + "TransformContainer/ScaZ 12\n" +
+        string output = RunDesign("tap Background(Clone)\nwait 1\ntype " + p + "TransformContainer/ScaX 25\ntype " + p + "TransformContainer/ScaZ 12\n" +
             "type " + p + "TransformContainer/PosY 6\nwait 1\ntree " + Scene + "Background");
         Assert.Contains("    Background(Clone) (0, 6, 9) scale(25, 0.1, 12)", Tree(output, "Background"));
         Assert.DoesNotContain("couldn't be called", output);
@@ -196,7 +168,7 @@ public class ElementPanelTests
     [Fact]
     public void LogoLengthChangesTheRamp()
     {
-        string output = Run("tap Logo(Clone)\nwait 1\ntype Panel_Logo" + Sv + "TransformContainer/ScaX 8\nwait 1\ntree " + Scene + "Logo");
+        string output = RunDesign("tap Logo(Clone)\nwait 1\ntype Panel_Logo" + Sv + "TransformContainer/ScaX 8\nwait 1\ntree " + Scene + "Logo");
         Assert.Contains("    Logo(Clone) (0, 0, 0) scale(8, 1, 1)", Tree(output, "Logo"));
     }
 
@@ -204,7 +176,7 @@ public class ElementPanelTests
     public void FontMovesCopiesAndDeletesOnlyACopy()
     {
         string p = "Panel_Font" + Sv;
-        string output = Run("tap Font(Clone)\nwait 1\ntype " + p + "TransformContainer/PosY 6\nclick " + p + "Count/Copy\nwait 1\n" +
+        string output = RunDesign("tap Font(Clone)\nwait 1\ntype " + p + "TransformContainer/PosY 6\nclick " + p + "Count/Copy\nwait 1\n" +
             "tree " + Scene + "Font\ntap Font(Clone)[1]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\nshow\n" +
             "tap Font(Clone)[2]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\ntree " + Scene + "Font");
         string[] fonts = Trees(output, "Font");
@@ -219,7 +191,7 @@ public class ElementPanelTests
     public void AStageLowerThanOneTenthIsFlattened()
     {
         // StageElE.SetScale clamps a height under 0.1 to 0.01; it then set the unclamped scale again.
-        string output = Run("tap Stage(Clone)[1]\nwait 1\ntype Panel_Stage" + Sv + "TransformContainer/ScaY 0.05\nwait 1\ntree " + Scene + "Stage");
+        string output = RunDesign("tap Stage(Clone)[1]\nwait 1\ntype Panel_Stage" + Sv + "TransformContainer/ScaY 0.05\nwait 1\ntree " + Scene + "Stage");
         Assert.Contains("    Stage(Clone) (0, 0, 0) scale(12, 0.01, 6)", Tree(output, "Stage"));
     }
 }

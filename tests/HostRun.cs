@@ -1,9 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Xunit;
 
 /// <summary>Runs the host (the README's start command) as a user would: commands on standard input, output back.</summary>
 public static class HostRun
@@ -23,6 +25,33 @@ public static class HostRun
             host.Send(commands);
             return host.Quit();
         }
+    }
+
+    /// <summary>The trial start (Scene_Main, the background clicked: the default design and the work panels), then the commands.</summary>
+    public static string RunDesign(string commands, string dataDir = null)
+    {
+        return Run(null, "click Btn_Loding_bg\nwait 2\n" + commands, dataDir);
+    }
+
+    /// <summary>Every tree printed for an object named root, in order: its line and the indented lines below it.</summary>
+    public static string[] Trees(string output, string root)
+    {
+        string[] lines = output.Split('\n');
+        var trees = Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith(root + " ("))
+            .Select(s => string.Join("\n", lines.Skip(s).TakeWhile((l, i) => i == 0 || l.StartsWith(" ")))).ToArray();
+        Assert.True(trees.Length > 0, output);
+        return trees;
+    }
+
+    /// <summary>The last tree printed for an object named root.</summary>
+    public static string Tree(string output, string root)
+    {
+        return Trees(output, root).Last();
+    }
+
+    public static int Count(string text, string part)
+    {
+        return Regex.Matches(text, Regex.Escape(part)).Count;
     }
 }
 

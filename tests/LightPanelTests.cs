@@ -1,7 +1,5 @@
-using System;
-using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static HostRun;
 
 /// <summary>The light panels (jobs 12 and 21-29): a tapped lamp or truss opens its panel, whose controls change the group.
 /// Each run starts from the default design; edits count only 0.5 s after a panel opens, hence `wait 1`.</summary>
@@ -9,29 +7,10 @@ public class LightPanelTests
 {
     const string Scene = "3DScenes/3DScene/3DScene/";
 
-    static string Run(string commands)
-    {
-        return HostRun.Run(null, "click Btn_Loding_bg\nwait 2\n" + commands);
-    }
-
-    /// <summary>The last tree printed for an object named root: its line and the indented lines below it.</summary>
-    static string Tree(string output, string root)
-    {
-        string[] lines = output.Split('\n');
-        int start = Array.FindLastIndex(lines, l => l.StartsWith(root + " ("));
-        Assert.True(start >= 0, output);
-        return string.Join("\n", lines.Skip(start).TakeWhile((l, i) => i == 0 || l.StartsWith(" ")));
-    }
-
-    static int Count(string text, string part)
-    {
-        return Regex.Matches(text, Regex.Escape(part)).Count;
-    }
-
     [Fact]
     public void LightLedNumChangesTheRowAndAddRAddsAMirroredPair()
     {
-        string output = Run(
+        string output = RunDesign(
             "tap LightLed/Middle/Middle/LightLed(Clone)[1]\nwait 1\n" +
             "type Panel_LightLed/ContainerBottom/Scroll View/Grid/Num 5\n" +
             "tap LightLed/Left/Left0/LightLed(Clone)[1]\nwait 1\nshow\n" +
@@ -49,7 +28,7 @@ public class LightPanelTests
     [Fact]
     public void LightLed1LengthSpreadsBothRowsOfThePair()
     {
-        string tree = Tree(Run(
+        string tree = Tree(RunDesign(
             "tap LightLed1/Right/Right0/LightLed1(Clone)[3]\nwait 1\n" +
             "type Panel_LightLed1/ContainerBottom/Scroll View/Grid/Length 6\nwait 1\n" +
             "tree " + Scene + "LightLed1"), "LightLed1");
@@ -61,7 +40,7 @@ public class LightPanelTests
     [Fact]
     public void LightLed2AddROnTheMiddleRowCopiesItBehind()
     {
-        string output = Run(
+        string output = RunDesign(
             "tap LightLed2/Middle/Middle/LightLed2(Clone)[1]\nwait 1\nshow\n" +
             "click Panel_LightLed2/ContainerBottom/Scroll View/Count/AddR\nwait 1\n" +
             "tree " + Scene + "LightLed2");
@@ -74,7 +53,7 @@ public class LightPanelTests
     [Fact]
     public void LightFaceNumAndPosXChangeTheRow()
     {
-        string tree = Tree(Run(
+        string tree = Tree(RunDesign(
             "tap LightFace/Middle/Middle/LightFace(Clone)[2]\nwait 1\n" +
             "type Panel_LightFace/ContainerBottom/Scroll View/Grid/Num 6\n" +
             "type Panel_LightFace/ContainerBottom/Scroll View/Grid/PosX 1\nwait 1\n" +
@@ -86,7 +65,7 @@ public class LightPanelTests
     [Fact]
     public void LightFace1PosZMovesBothRowsOfThePair()
     {
-        string tree = Tree(Run(
+        string tree = Tree(RunDesign(
             "tap LightFace1/Left/Left0/LightFace1(Clone)[1]\nwait 1\n" +
             "type Panel_LightFace1/ContainerBottom/Scroll View/Grid/PosZ -1\nwait 1\n" +
             "tree " + Scene + "LightFace1"), "LightFace1");
@@ -97,7 +76,7 @@ public class LightPanelTests
     [Fact]
     public void LightBeamSubtractKeepsTheFixedRowWithATipAndDeletesASidePair()
     {
-        string output = Run(
+        string output = RunDesign(
             "tap LightBeam/Middle/Middle/LightBeam(Clone)[1]\nwait 1\n" +
             "click Panel_LightBeam/ContainerBottom/Scroll View/Count/Subtract\nshow\n" +
             "tap LightBeam/Left/Left0/LightBeam(Clone)[2]\nwait 1\n" +
@@ -113,7 +92,7 @@ public class LightPanelTests
     [Fact]
     public void LightBeam1NumAndPosYChangeBothRowsOfThePair()
     {
-        string tree = Tree(Run(
+        string tree = Tree(RunDesign(
             "tap LightBeam1/Right/Right0/LightBeam1(Clone)[2]\nwait 1\n" +
             "type Panel_LightBeam1/ContainerBottom/Scroll View/Grid/Num 5\n" +
             "type Panel_LightBeam1/ContainerBottom/Scroll View/Grid/PosY 1\nwait 1\n" +
@@ -126,7 +105,7 @@ public class LightPanelTests
     [Fact]
     public void LightBeam2ColourIsKeptByTheCopyBelow()
     {
-        string output = Run(
+        string output = RunDesign(
             "tap LightBeam2/Middle/Middle/LightBeam2(Clone)[1]\nwait 1\n" +
             "type Panel_LightBeam2/ContainerBottom/Scroll View/Color Picker #FF0000\n" +
             "click Panel_LightBeam2/ContainerBottom/Scroll View/Count/AddD\nwait 1\n" +
@@ -140,7 +119,7 @@ public class LightPanelTests
     [Fact]
     public void LightBeam3LengthSpreadsTheRow()
     {
-        string tree = Tree(Run(
+        string tree = Tree(RunDesign(
             "tap LightBeam3/Middle/Middle/LightBeam3(Clone)[4]\nwait 1\n" +
             "type Panel_LightBeam3/ContainerBottom/Scroll View/Grid/Length 12\nwait 1\n" +
             "tree " + Scene + "LightBeam3"), "LightBeam3");
@@ -151,7 +130,7 @@ public class LightPanelTests
     [Fact]
     public void LightFrameTransformResizesTheTrussAndTheLightsFollow()
     {
-        string output = Run(
+        string output = RunDesign(
             "tap LightFrame/Middle/Up/LightFrame(Clone)\nwait 1\n" +
             "type Panel_LightFrame/ContainerBottom/Scroll View/TransformContainer/ScaX 20\n" +
             "type Panel_LightFrame/ContainerBottom/Scroll View/TransformContainer/ScaY 8\nwait 1\n" +
@@ -169,7 +148,7 @@ public class LightPanelTests
     [Fact]
     public void CopiedRowsKeepOneHudLabelEach()
     {
-        string output = Run(
+        string output = RunDesign(
             "tap LightLed/Left/Left0/LightLed(Clone)[1]\nwait 1\nclick Panel_LightLed/ContainerBottom/Scroll View/Count/AddR\nwait 1\n" +
             "tap LightLed1/Left/Left0/LightLed1(Clone)[1]\nwait 1\nclick Panel_LightLed1/ContainerBottom/Scroll View/Count/AddU\nwait 1\n" +
             "tap LightLed2/Middle/Middle/LightLed2(Clone)[1]\nwait 1\nclick Panel_LightLed2/ContainerBottom/Scroll View/Count/AddL\nwait 1\n" +

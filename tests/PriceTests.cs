@@ -8,8 +8,6 @@ using Xunit;
 /// <summary>The price list (Panel_Price), a unit price changed in Panel_ModifyPrice, and the exported price sheet.</summary>
 public class PriceTests
 {
-    const string Start = "click Btn_Loding_bg\nwait 2\n";
-
     /// <summary>The output cut after each TotalLabel line: the price list of one `show` each.</summary>
     static string[] Shows(string output)
     {
@@ -36,7 +34,7 @@ public class PriceTests
     {
         string sheet = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "报价单.xlsx");
         File.Delete(sheet);
-        string output = HostRun.Run(null, Start + "show\n"
+        string output = HostRun.RunDesign("show\n"
             + "click SoundHud[1]\nwait 1\nshow\n"
             + "click PriceItem(Clone)[2]\nwait 1\nshow\ntype PriceInputLabel 100\nclick Btn_Modify\nwait 1\nshow\n"
             + "click Btn_ExportPrice\nclick Btn_Total\nshow").Replace("\r", "");

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 using static ElementPanelTests;
+using static HostRun;
 
 /// <summary>Selecting elements (job 9), the HUD labels and the top bar's FZ and GS switches (job 34), and the image pick
 /// of the six panels that offer one.</summary>
@@ -10,7 +11,7 @@ public class SelectionTests
     [Fact]
     public void TappingAnotherElementSwapsThePanelAndEscapeClosesIt()
     {
-        string output = Run("tap Screen(Clone)\nshow\n" +
+        string output = RunDesign("tap Screen(Clone)\nshow\n" +
             // An edit within 0.5 s of opening is ignored.
             "type Panel_Screen" + Sv + "TransformContainer/PosX 3\nwait 1\ntree " + Scene + "Screen\n" +
             "tap Stage(Clone)[2]\nwait 1\nshow\ntree UI Root/Panel\nkey Escape\nwait 1\ntree UI Root/Panel");
@@ -28,7 +29,7 @@ public class SelectionTests
     [Fact]
     public void AHudLabelHidesAndShowsItsPart()
     {
-        string output = Run("click ScreenHud\nwait 1\ntree " + Scene + "Screen\nclick ScreenHud\nwait 1\ntree " + Scene + "Screen\n" +
+        string output = RunDesign("click ScreenHud\nwait 1\ntree " + Scene + "Screen\nclick ScreenHud\nwait 1\ntree " + Scene + "Screen\n" +
             "click StageHud[1]\nwait 1\ntree " + Scene + "Stage\ntree " + Scene + "StepF\ntree " + Scene + "Logo");
         string[] screens = Trees(output, "Screen");
         Assert.Equal("Screen (0, 0, 0) scale(1, 1, 1)", screens[0]);
@@ -43,7 +44,7 @@ public class SelectionTests
     [Fact]
     public void FzHidesAndShowsEveryHudLabelAndGsRunsOverTheFourBeamGroups()
     {
-        string output = Run("tree " + Scene + "LightBeam\nclick ToggleWidget/FZ\nwait 1\nshow\n" +
+        string output = RunDesign("tree " + Scene + "LightBeam\nclick ToggleWidget/FZ\nwait 1\nshow\n" +
             "click ToggleWidget/FZ\nwait 1\nshow\nclick ToggleWidget/GS\nwait 1\ntree " + Scene + "LightBeam");
         // The first show (FZ off) lists no HUD label; the second (FZ on again) lists them all after it.
         int firstShow = output.IndexOf("ToggleWidget/Countdown [label]");
@@ -67,7 +68,7 @@ public class SelectionTests
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"));
         string[] elements = { "Screen(Clone)", "SideScreen/Left/SideScreen(Clone)", "Human(Clone)", "Floor(Clone)", "Background(Clone)", "Logo(Clone)" };
         string commands = string.Concat(elements.Select(e => "tap " + e + "\nwait 1\npick " + image + "\nclick FileDialog\nwait 1\n"));
-        string output = Run(commands + "click Btn_OpenList\nwait 1\nclick Btn_SaveProject\nwait 1\ntype DsyName_Input picked\nclick Btn_Save", dir);
+        string output = RunDesign(commands + "click Btn_OpenList\nwait 1\nclick Btn_SaveProject\nwait 1\ntype DsyName_Input picked\nclick Btn_Save", dir);
         // Each click went to the device, whose answer (a copy in the data folder) came back to the panel and its group
         // without an error: the saved design names each copy as an element's map and carries its bytes.
         string[] copies = Directory.GetFiles(dir, "pick_*.png");

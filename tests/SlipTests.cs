@@ -13,7 +13,7 @@ public class SlipTests
     [Fact]
     public void TheLedPriceCountsTheFrontLedRows()
     {
-        string output = HostRun.Run(null, "click Btn_Loding_bg\nwait 2\nshow");
+        string output = HostRun.RunDesign("show");
         Match row = Regex.Match(output, @"(PriceItem\(Clone\)\[\d+\])/ItemName \[label\] Led灯");
         Assert.True(row.Success, output);
         Assert.Contains(row.Groups[1].Value + "/ItemNum [label] 23", output);
@@ -26,7 +26,7 @@ public class SlipTests
     public void AnEditOfTheEleventhPairChangesThatPair()
     {
         string copy = "tap LightLed/Left/Left0/LightLed(Clone)[1]\nwait 1\nclick Panel_LightLed/ContainerBottom/Scroll View/Count/AddR\nwait 1\n";
-        string output = HostRun.Run(null, "click Btn_Loding_bg\nwait 2\n" + string.Concat(Enumerable.Repeat(copy, 10)) +
+        string output = HostRun.RunDesign(string.Concat(Enumerable.Repeat(copy, 10)) +
             "tap LightLed/Left/Left10/LightLed(Clone)[1]\nwait 1\n" +
             "type Panel_LightLed/ContainerBottom/Scroll View/Grid/Num 5\nwait 1\n" +
             "tree 3DScenes/3DScene/3DScene/LightLed/Left\ntree 3DScenes/3DScene/3DScene/LightLed/Right");
