@@ -108,7 +108,7 @@ public class StepSELEGroup : ElementGroup
         left.transform.localEulerAngles = new Vector3(0, 90, 0);
         left.transform.localPosition = pos;
         left.SetActive(Data.isShowStepS && StageElEGroup.current.Data.isShowStage);
-        SetPosition(StageElEGroup.current.Data.childDatas[0].Position.y, -StageElEGroup.current.Data.childDatas[0].Position.z);
+        SetPosition(StageElEGroup.current.Data.childDatas[0].Position.y, StageElEGroup.current.Data.childDatas[0].Position.x);
         if (!StepSHud.ContainsKey(left.transform))
         {
             GameObject hud = HudManager.instance.GetHud(left.transform, "台阶");
@@ -143,7 +143,7 @@ public class StepSELEGroup : ElementGroup
         right.transform.localEulerAngles = new Vector3(0, -90, 0);
         right.SetActive(Data.isShowStepS && StageElEGroup.current.Data.isShowStage);
         right.transform.localPosition = pos;
-        SetPosition(StageElEGroup.current.Data.childDatas[0].Position.y, -StageElEGroup.current.Data.childDatas[0].Position.z);
+        SetPosition(StageElEGroup.current.Data.childDatas[0].Position.y, StageElEGroup.current.Data.childDatas[0].Position.x);
         if (!StepSHud.ContainsKey(right.transform))
         {
             GameObject hud = HudManager.instance.GetHud(right.transform, "台阶");

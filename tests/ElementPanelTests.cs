@@ -146,6 +146,17 @@ public class ElementPanelTests
     }
 
     [Fact]
+    public void SideStepsStayBesideTheStageWhenEdited()
+    {
+        // The side flights stand at the stage's x ∓ half its width; an edit of the side steps passed the stage's -z as x.
+        string output = RunDesign("tap Stage(Clone)[1]\nwait 1\ntype Panel_Stage" + Sv + "TransformContainer/PosX 1\n" +
+            "type Panel_Stage" + Sv + "TransformContainer/PosZ 2\nwait 1\ntap StepS/Right/StepS(Clone)[1]\nwait 1\n" +
+            "type Panel_StepS" + Sv + "TransformContainer/ScaX 1.5\nwait 1\ntree " + Scene + "StepS");
+        Assert.Contains("  Left (-5, 0, ", Tree(output, "StepS"));
+        Assert.Contains("  Right (7, 0, ", Tree(output, "StepS"));
+    }
+
+    [Fact]
     public void FloorSizeAndTextureSwitchChangeTheFloorWhichStaysOnTheGround()
     {
         string p = "Panel_Floor" + Sv;
