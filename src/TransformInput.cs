@@ -42,7 +42,11 @@ public class TransformInput : MonoBehaviour
         float[] values = { posV.x, posV.y, posV.z, rotV.x, rotV.y, rotV.z, scaV.x, scaV.y, scaV.z };
         for (int i = 0; i < inputs.Length; i++)
         {
-            float.TryParse(inputs[i].value, NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]);
+            float number;
+            if (float.TryParse(inputs[i].value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            {
+                values[i] = number;
+            }
         }
         Set(new Vector3(values[0], values[1], values[2]), new Vector3(values[3], values[4], values[5]), new Vector3(values[6], values[7], values[8]));
         OnValueChangeEvent.Invoke();

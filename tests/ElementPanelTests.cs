@@ -43,8 +43,11 @@ public class ElementPanelTests
     public void ScreenTransformMovesAndSizesTheScreen()
     {
         string output = RunDesign("tap Screen(Clone)\nwait 1\ntype Panel_Screen" + Sv + "TransformContainer/PosX 1.5\n" +
-            "type Panel_Screen" + Sv + "TransformContainer/ScaX 6\nwait 1\ntree " + Scene + "Screen");
+            "type Panel_Screen" + Sv + "TransformContainer/ScaX 6\ntype Panel_Screen" + Sv + "TransformContainer/ScaY abc\nwait 1\n" +
+            "show\ntree " + Scene + "Screen");
+        // An entry that isn't a number keeps the value it had.
         Assert.Contains("    Screen(Clone) (1.5, 0.5, 2) scale(6, 4, 0.1)", Tree(output, "Screen"));
+        Assert.Contains("TransformContainer/ScaY [input] 4", output);
     }
 
     [Fact]
