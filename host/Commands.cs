@@ -52,17 +52,31 @@ namespace Host
             UICamera.Notify(go, "OnClick", null);
         }
 
-        /// <summary>Types into a UIInput and presses Enter. The path is the longest start of the line that names one.</summary>
+        /// <summary>Types into a UIInput and presses Enter, or chooses the item of that name in a UIPopupList.
+        /// The path is the longest start of the line that names one.</summary>
         void Type(string rest)
         {
             string[] words = rest.Split(' ');
             for (int i = words.Length - 1; i >= 1; i--)
             {
                 UIInput input;
-                try { input = Find(string.Join(" ", words, 0, i)).GetComponent<UIInput>(); }
+                UIPopupList list;
+                string text = string.Join(" ", words, i, words.Length - i);
+                try
+                {
+                    GameObject go = Find(string.Join(" ", words, 0, i));
+                    input = go.GetComponent<UIInput>();
+                    list = go.GetComponent<UIPopupList>();
+                }
                 catch (Exception) { continue; }
+                if (list != null)
+                {
+                    if (!list.items.Contains(text)) throw new Exception(text + " is not among the items of " + PathOf(list.gameObject));
+                    list.value = text;
+                    return;
+                }
                 if (input == null) continue;
-                input.value = string.Join(" ", words, i, words.Length - i);
+                input.value = text;
                 input.Submit();
                 return;
             }

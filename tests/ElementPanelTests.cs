@@ -202,6 +202,20 @@ public class ElementPanelTests
     }
 
     [Fact]
+    public void ChoosingAFontShowsOnlyThatTextAndIsSaved()
+    {
+        string dir = NewDataDir();
+        string output = RunDesign("tap Font(Clone)\nwait 1\ntype Panel_Font" + Sv + "FontType 楷书\ntype Panel_Font" + Sv + "FontType 黑体\n" +
+            "wait 1\ntree " + Scene + "Font\nkey Escape\nclick Btn_OpenList\nwait 1\nclick Btn_SaveProject\nwait 1\n" +
+            "type DsyName_Input 字\nclick Btn_Save\nwait 1", dir);
+        Assert.Contains("error: 楷书 is not among the items", output);
+        Assert.Matches(@"Font\(Clone\) \([^\n]*\n *Hei \(", Tree(output, "Font"));
+        Assert.DoesNotContain("Song (", Tree(output, "Font"));
+        Assert.DoesNotContain("Kai (", Tree(output, "Font"));
+        Assert.Matches("\"fontName\": ?\"黑体\"", System.IO.File.ReadAllText(System.IO.Path.Combine(dir, "字.dsy")));
+    }
+
+    [Fact]
     public void AStageLowerThanOneTenthIsFlattened()
     {
         // StageElE.SetScale clamps a height under 0.1 to 0.01; it then set the unclamped scale again.
