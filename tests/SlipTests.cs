@@ -97,6 +97,18 @@ public class InProcessSlipTests
         Assert.Equal(1, unselected);
     }
 
+    /// <summary>A beam light's colour and intensity reach its cone (LightPart/Beam), the lamp's own renderer the colour.</summary>
+    [Fact]
+    public void TheBeamsColourAndIntensityReachTheCone()
+    {
+        string p = "Panel_LightBeam3/ContainerBottom/Scroll View/";
+        Assert.Equal("", scene.Run("tap LightBeam3/Middle/Middle/LightBeam3(Clone)[1]\nwait 1\ntype " + p + "Color Picker #00FF00\n" +
+            "type " + p + "Grid/Intension 100\nwait 1\nkey Escape"));
+        GameObject lamp = Host.Commands.Find("LightBeam3/Middle/Middle/LightBeam3(Clone)[1]");
+        Assert.Equal(new Color32(0, 255, 0, 100), (Color32)lamp.transform.Find("LightPart/Beam").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(new Color32(0, 255, 0, 255), (Color32)lamp.GetComponent<MeshRenderer>().material.color);
+    }
+
     /// <summary>Panel_Beam's beams switch (nothing in the app opens the panel) turns the beams of the four beam
     /// groups, the main group's among them, as Panel_Toggle's GS does.</summary>
     [Fact]
