@@ -34,6 +34,9 @@ namespace Host
                     case "type": Type(rest); break;
                     case "tap": HedgehogTeam.EasyTouch.EasyTouch.SimulateSimpleTap(Find(rest)); break;
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+                    case "drag": HedgehogTeam.EasyTouch.EasyTouch.SimulateDrag(new Vector2(Number(rest, 0), Number(rest, 1))); break;
+                    case "pinch": HedgehogTeam.EasyTouch.EasyTouch.SimulatePinch(Number(rest, 0)); break;
+                    case "wheel": Input.SetAxis("Mouse ScrollWheel", Number(rest, 0)); break;
                     case "pick": com.cydatix.rennenia.AndroidDirectCall.NextImage = Path.GetFullPath(rest); break;
                     case "show": Show(); break;
                     default: m_Out.WriteLine("error: unknown command " + verb); return true;
@@ -109,8 +112,18 @@ namespace Host
         {
             if (!go.activeInHierarchy) return;
             Transform t = go.transform;
-            m_Out.WriteLine(new string(' ', depth * 2) + go.name + " " + V(t.localPosition) + " scale" + V(t.localScale));
+            string rotation = V(t.localEulerAngles);
+            Camera camera = go.GetComponent<Camera>();
+            m_Out.WriteLine(new string(' ', depth * 2) + go.name + " " + V(t.localPosition) + " scale" + V(t.localScale)
+                + (rotation == "(0, 0, 0)" ? "" : " rot" + rotation)
+                + (camera == null ? "" : string.Format(CultureInfo.InvariantCulture, " fov({0:0.##})", camera.fieldOfView)));
             foreach (Transform child in t) Print(child.gameObject, depth + 1);
+        }
+
+        /// <summary>The n-th number of a command's arguments.</summary>
+        static float Number(string rest, int n)
+        {
+            return float.Parse(rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[n], CultureInfo.InvariantCulture);
         }
 
         static string V(Vector3 v)

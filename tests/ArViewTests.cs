@@ -45,8 +45,23 @@ public class ArViewTests
     public void TSetsTheTopDownViewAndSpaceThePerspectiveView()
     {
         string[] rig = Trees(HostRun.Run(null, "key T\ntree FreeLookCameraRig\nkey Space\ntree FreeLookCameraRig"), "FreeLookCameraRig");
-        Assert.Contains("\n  Pivot (0, 5, -8) ", rig[0]);
-        Assert.Contains("\n  Pivot (0, 2, 0) ", rig[1]);
+        Assert.Contains("\n  Pivot (0, 5, -8) scale(1, 1, 1) rot(90, 0, 0)\n", rig[0]);
+        Assert.Contains("\n  Pivot (0, 2, 0) scale(1, 1, 1)\n", rig[1]);
+    }
+
+    [Fact]
+    public void ADragTurnsTheRigUpToItsTiltLimitAndClosesThePanelAndTheWheelZooms()
+    {
+        string output = RunDesign("tap Screen(Clone)\nwait 1\ndrag 50 -20\nwait 1\ntree FreeLookCameraRig\ntree UI Root/Panel\n" +
+            "drag 0 -1000\nwheel 0.1\ntree FreeLookCameraRig");
+        string[] rig = Trees(output, "FreeLookCameraRig");
+        // (50, -20) pixels are (5, -2) at 1.5 degrees each: a turn of 7.5 and a tilt of 3; the tilt stops at 75.
+        Assert.Contains("FreeLookCameraRig (0, 0, 0) scale(1, 1, 1) rot(0, 7.5, 0)\n  Pivot (0, 2, 0) scale(1, 1, 1) rot(3, 0, 0)\n", rig[0]);
+        Assert.Contains("\n  Pivot (0, 2, 0) scale(1, 1, 1) rot(75, 0, 0)\n", rig[1]);
+        Assert.DoesNotContain("Panel_Screen", Tree(output, "Panel"));
+        Assert.Contains("Main Camera (0, 0, -18) scale(1, 1, 1) fov(60)", rig[0]);
+        // The wheel's 0.1 takes the closest distance from 18 to 15: a field of view of 15 / 4 + 45.
+        Assert.Contains("Main Camera (0, 0, -18) scale(1, 1, 1) fov(48.75)", rig[1]);
     }
 
     [Fact]

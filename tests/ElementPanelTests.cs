@@ -98,8 +98,8 @@ public class ElementPanelTests
         string[] sounds = Trees(output, "Sound");
         // Row 1 (removable) holds 4 speakers a side, stacked 0.375 apart, next to row 0's 3.
         Assert.Equal(2 * (3 + 4), Count(sounds[0], "Sound(Clone)"));
-        Assert.Contains("    Left1 (-8, 0, -3) scale(1, 1, 1)\n      Sound(Clone) (0, 0, 0)", sounds[0]);
-        Assert.Contains("    Right1 (8, 0, -3) scale(1, 1, 1)\n      Sound(Clone) (0, 0, 0)", sounds[0]);
+        Assert.Contains("    Left1 (-8, 0, -3) scale(1, 1, 1) rot(0, 15, 0)\n      Sound(Clone) (0, 0, 0)", sounds[0]);
+        Assert.Contains("    Right1 (8, 0, -3) scale(1, 1, 1) rot(0, 345, 0)\n      Sound(Clone) (0, 0, 0)", sounds[0]);
         Assert.Equal(2, Count(sounds[0], "Sound(Clone) (0, 1.13, 0)"));
         // Subtract removes both sides of row 1.
         Assert.Equal(2 * 3, Count(sounds[1], "Sound(Clone)"));
@@ -117,11 +117,12 @@ public class ElementPanelTests
             "tap FanSong/Left/Left0/FanSong(Clone)\nwait 1\nclick " + p + "Count/Subtract\nwait 1\nshow\n" +
             "tap FanSong/Right/Right1/FanSong(Clone)\nwait 1\nclick " + p + "Count/Subtract\nwait 1\ntree " + Scene + "FanSong");
         string[] fans = Trees(output, "FanSong");
-        foreach (string pair in new[] { "Left0 (-3, 0, -2.5)", "Right0 (3, 0, -2.5)", "Left1 (-3, 0, -1.5)", "Right1 (3, 0, -1.5)" })
-            Assert.Contains("    " + pair + " scale(1, 1, 1)\n      FanSong(Clone)", fans[0]);
+        foreach (string pair in new[] { "Left0 (-3, 0, -2.5) scale(1, 1, 1) rot(351.5, 350", "Right0 (3, 0, -2.5) scale(1, 1, 1) rot(351.5, 10",
+            "Left1 (-3, 0, -1.5) scale(1, 1, 1) rot(351.5, 350", "Right1 (3, 0, -1.5) scale(1, 1, 1) rot(351.5, 10" })
+            Assert.Contains("    " + pair + ", 0)\n      FanSong(Clone)", fans[0]);
         Assert.Contains("[label] 不能删除该返送", output);
         Assert.Equal(2, Count(fans[1], "FanSong(Clone)"));
-        Assert.Contains("    Left0 (-3, 0, -2.5) scale(1, 1, 1)\n      FanSong(Clone)", fans[1]);
+        Assert.Contains("    Left0 (-3, 0, -2.5) scale(1, 1, 1) rot(351.5, 350, 0)\n      FanSong(Clone)", fans[1]);
     }
 
     [Fact]
@@ -143,8 +144,8 @@ public class ElementPanelTests
         string output = RunDesign("tap StepS/Right/StepS(Clone)[1]\nwait 1\ntype " + p + "TransformContainer/PosZ -2\n" +
             "type " + p + "TransformContainer/ScaX 2\nwait 1\ntree " + Scene + "StepS\nclick " + p + "IsShowStep\nwait 1\ntree " + Scene + "StepS");
         string built = Trees(output, "StepS")[0];
-        Assert.Contains("  Left (-6, 0, -2) scale(1, 1, 1)\n    StepS(Clone) (0, 0, 0) scale(2, 0.2, 1.5)", built);
-        Assert.Contains("  Right (6, 0, -2) scale(1, 1, 1)\n    StepS(Clone) (0, 0, 0) scale(2, 0.2, 1.5)", built);
+        Assert.Contains("  Left (-6, 0, -2) scale(1, 1, 1) rot(0, 90, 0)\n    StepS(Clone) (0, 0, 0) scale(2, 0.2, 1.5)", built);
+        Assert.Contains("  Right (6, 0, -2) scale(1, 1, 1) rot(0, 270, 0)\n    StepS(Clone) (0, 0, 0) scale(2, 0.2, 1.5)", built);
         Assert.Equal("StepS (0, 0, 0) scale(1, 1, 1)", Tree(output, "StepS"));
     }
 
@@ -165,7 +166,7 @@ public class ElementPanelTests
         string p = "Panel_Floor" + Sv;
         string output = RunDesign("tap Floor(Clone)\nwait 1\ntype " + p + "TransformContainer/ScaX 40\ntype " + p + "TransformContainer/PosY 5\n" +
             "click " + p + "IsShowTexture\nwait 1\ntree " + Scene + "Floor");
-        Assert.Contains("    Floor(Clone) (0, 0.32, 0) scale(40, 0.1, 30)\n      FloorTex", Tree(output, "Floor"));
+        Assert.Contains("    Floor(Clone) (0, 0.32, 0) scale(40, 0.1, 30) rot(0, 180, 0)\n      FloorTex", Tree(output, "Floor"));
     }
 
     [Fact]

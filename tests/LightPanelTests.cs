@@ -58,7 +58,7 @@ public class LightPanelTests
             "type Panel_LightFace/ContainerBottom/Scroll View/Grid/Num 6\n" +
             "type Panel_LightFace/ContainerBottom/Scroll View/Grid/PosX 1\nwait 1\n" +
             "tree " + Scene + "LightFace"), "LightFace");
-        Assert.Contains("    Middle (1, 0, 0) scale(1, 1, 1)\n      LightFace(Clone) (-4, 0, 0) scale(1, 1, 1)\n      LightFace(Clone) (-2.4, 0, 0)", tree);
+        Assert.Contains("    Middle (1, 0, 0) scale(1, 1, 1) rot(20, 0, 0)\n      LightFace(Clone) (-4, 0, 0) scale(1, 1, 1)\n      LightFace(Clone) (-2.4, 0, 0)", tree);
         Assert.Equal(6, Count(tree, "LightFace(Clone)"));
     }
 

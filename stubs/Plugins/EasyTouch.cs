@@ -1,6 +1,6 @@
 // Stand-in for EasyTouch (HedgehogTeam.EasyTouch): the gesture events the scripts subscribe to and the
 // list of cameras gestures are read through. There is no touch screen; the host raises a tap on a 3D
-// object with SimulateSimpleTap.
+// object with SimulateSimpleTap, a drag with SimulateDrag and a pinch with SimulatePinch.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,12 +15,12 @@ namespace HedgehogTeam.EasyTouch
         public delegate void DragStartHandler(Gesture gesture);
 
         public static event SimpleTapHandler On_SimpleTap;
-#pragma warning disable CS0067 // no touch screen: nothing pinches, swipes or drags
         public static event PinchHandler On_Pinch;
+#pragma warning disable CS0067 // no touch screen: the host drags, nothing swipes
         public static event SwipeHandler On_Swipe;
+#pragma warning restore CS0067
         public static event DragHandler On_Drag;
         public static event DragStartHandler On_DragStart;
-#pragma warning restore CS0067
 
         static readonly List<Camera> s_Cameras = new List<Camera>();
 
@@ -44,6 +44,19 @@ namespace HedgehogTeam.EasyTouch
             Camera cam = Camera.main;
             if (picked != null && cam != null) gesture.position = cam.WorldToScreenPoint(picked.transform.position);
             if (On_SimpleTap != null) On_SimpleTap(gesture);
+        }
+
+        /// <summary>Host hook: a one-finger drag by delta pixels (raises On_DragStart, then On_Drag).</summary>
+        public static void SimulateDrag(Vector2 delta)
+        {
+            if (On_DragStart != null) On_DragStart(new Gesture());
+            if (On_Drag != null) On_Drag(new Gesture { deltaPosition = delta });
+        }
+
+        /// <summary>Host hook: a two-finger pinch by delta pixels (raises On_Pinch).</summary>
+        public static void SimulatePinch(float delta)
+        {
+            if (On_Pinch != null) On_Pinch(new Gesture { deltaPinch = delta });
         }
     }
 

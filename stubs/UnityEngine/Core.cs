@@ -136,11 +136,14 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; } = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetMouseButton(int button) { return false; }
-        public static float GetAxis(string axisName) { return 0f; }
+        static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
 
         /// <summary>The host presses a key: GetKeyDown is true during the next frame.</summary>
         public static void PressKey(KeyCode key) { s_Down.Add(key); }
-        internal static void EndFrame() { s_Down.Clear(); }
+        /// <summary>The host moves an axis ("Mouse ScrollWheel"): GetAxis gives the value during the next frame.</summary>
+        public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
+        internal static void EndFrame() { s_Down.Clear(); s_Axes.Clear(); }
     }
 
     public static class Screen
