@@ -55,26 +55,26 @@ public class AndroidPluginMain : MonoBehaviour
 
     public void CallAndroidPay(int channel, string orderInfo)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall");
-        jc.CallStatic("DoPay", (int)channel, orderInfo);
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall"))
+            jc.CallStatic("DoPay", (int)channel, orderInfo);
     }
 
     public void GetVerificationCode(string phoneNum)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall");
-        jc.CallStatic("GetVerificationCode", phoneNum);
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall"))
+            jc.CallStatic("GetVerificationCode", phoneNum);
     }
 
     public void SubmitVerificationCode(string phoneNum, string code)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall");
-        jc.CallStatic("SubmitVerificationCode", phoneNum + ":" + code);
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall"))
+            jc.CallStatic("SubmitVerificationCode", phoneNum + ":" + code);
     }
 
     public void GetImagePick(bool isFromCamera)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall");
-        jc.CallStatic("GetImagePick", isFromCamera ? IMG_PICK_FROM_CAMERA : IMG_PICK_FROM_GALLERY);
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.cydatix.rennenia.AndroidDirectCall"))
+            jc.CallStatic("GetImagePick", isFromCamera ? IMG_PICK_FROM_CAMERA : IMG_PICK_FROM_GALLERY);
     }
 
     public void OnAndroidMessage(string msg)

@@ -191,7 +191,7 @@ public class ElementManager : MonoBehaviour
     {
         element.transform.SetParent(instance.transform);
         element.gameObject.SetActive(false);
-        pool.Push(element,id);
+        if (!pool.Push(element,id)) Destroy(element.gameObject);
     }
 
     public static void EnableItem(ElementBase element)

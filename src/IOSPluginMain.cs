@@ -25,7 +25,7 @@ public class IOSPluginMain : MonoBehaviour, SMSSDKHandler
 
     void Awake()
     {
-
+        sms = GetComponent<SMSSDK>();
     }
 
     // Use this for initialization

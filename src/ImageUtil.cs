@@ -9,7 +9,7 @@ public class ImageUtil
     {
         if (null != tex)
         {
-            string filename = DateTime.UtcNow.Millisecond.ToString() + ".jpg";
+            string filename = Guid.NewGuid().ToString("N") + ".jpg";
             byte[] bytes;
             if (tex != null)
             {

@@ -89,8 +89,9 @@ public class LG_WWW : MonoBehaviour
 
             if (finishEvent != null)
             {
-                finishEvent();
+                OnLoadFinish fe = finishEvent;
                 finishEvent = null;
+                fe();
             }
         }
         else

@@ -139,6 +139,7 @@ public class PluginTest : MonoBehaviour,
         WWW www = new WWW(path);
         while (!www.isDone)
         {
+            yield return null;
         }
         yield return www;
         labelmsg = "图片加载完成";

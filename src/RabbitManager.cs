@@ -41,6 +41,7 @@ public class RabbitManager : MonoBehaviour
         // Running in its own folder lets the program resolve relative paths there.
         proc.StartInfo.WorkingDirectory = targetDir;
         proc.Start();
+        proc.Dispose();
     }
 
    

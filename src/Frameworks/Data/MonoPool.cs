@@ -33,7 +33,8 @@ namespace Frameworks.Data
 
         protected override T CreatPool()
         {
-            T go = UnityEngine.Object.Instantiate(clone);
+            T template = clone ?? (cloneList != null && cloneList.Count > 0 ? cloneList[0] : null);
+            T go = template != null ? UnityEngine.Object.Instantiate(template) : new GameObject(typeof(T).Name).AddComponent<T>();
             return go;
         }
 
@@ -50,6 +51,10 @@ namespace Frameworks.Data
         /// <returns></returns>
         public bool Push(T obj,int prefabType)
         {
+            if (!Push(obj))
+            {
+                return false;
+            }
             if (prefabTypeDict.ContainsKey(prefabType))
             {
                 prefabTypeDict[prefabType].Add(obj);
@@ -58,7 +63,7 @@ namespace Frameworks.Data
             {
                 prefabTypeDict.Add(prefabType, new List<T> { obj });
             }
-            return Push(obj);
+            return true;
         }
         /// <summary>
         /// 获取不同类的资源
@@ -75,7 +80,7 @@ namespace Frameworks.Data
                 {
                     obj = objList[0];
                     objList.RemoveAt(0);
-                    this.objList.Remove(obj);
+                    if (!this.objList.Remove(obj)) obj = null; // 已被Get()取出
                 }
             }
             return obj;

@@ -47,7 +47,7 @@ namespace Frameworks.Tool
         public static void InputWakeUp()
         {
             mCanInput = true;
-            timer.Stop();
+            if (timer != null) timer.Stop();
         }
 
 

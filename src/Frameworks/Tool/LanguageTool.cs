@@ -27,10 +27,14 @@ namespace Frameworks.Tool
                 languageXML.XmlResolver = null;
             }
 
-            currentLanguage = language;
-
             // 加载语言
             TextAsset ta = (TextAsset)Resources.Load(path + language, typeof(TextAsset));
+            if (ta == null)
+            {
+                Debug.LogWarning("语言文件不存在: " + language);
+                return;
+            }
+            currentLanguage = language;
             languageXML.LoadXml(ta.text);
 
             // 语言改变事件

@@ -70,16 +70,17 @@ namespace Frameworks.Tool
 
         protected IEnumerator LoadByWWW()
         {
-            WWW www = new WWW(absolutePath);
+            WWW www = new WWW(absolutePath.Contains("://") ? absolutePath : "file://" + absolutePath);
             yield return www;
 
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogWarning("资源加载失败");
+                www.Dispose();
                 yield break;
             }
 
-            mData = www.bytes as T;
+            mData = (typeof(T) == typeof(AssetBundle) ? www.assetBundle : (Object)www.texture) as T;
             LoaderComplete(mData);
 
             // 清除内存中AssetBundle数据
@@ -92,6 +93,7 @@ namespace Frameworks.Tool
             {
                 OnLoaded.Invoke(mData);
             }
+            www.Dispose();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Frameworks.Tool
 
         private void OnDisable()
         {
-            info.time += (int)(Time.time - duration);
+            info.time += Time.time - duration;
         }
 
         /// <summary>
@@ -40,6 +40,6 @@ namespace Frameworks.Tool
     class StatisticalInfo
     {
         public int count;
-        public int time;
+        public float time;
     }
 }
