@@ -88,6 +88,15 @@ public class CameraCtr : MonoBehaviour
         HedgehogTeam.EasyTouch.EasyTouch.On_DragStart += OnDragStart;
     }
 
+    void OnDestroy()
+    {
+        HedgehogTeam.EasyTouch.EasyTouch.On_SimpleTap -= OnSimpleTap;
+        HedgehogTeam.EasyTouch.EasyTouch.On_Pinch -= OnPinch;
+        HedgehogTeam.EasyTouch.EasyTouch.On_Swipe -= OnSwipe;
+        HedgehogTeam.EasyTouch.EasyTouch.On_Drag -= OnDrag;
+        HedgehogTeam.EasyTouch.EasyTouch.On_DragStart -= OnDragStart;
+    }
+
     void LateUpdate()
     {
         // 获取鼠标滚轮值

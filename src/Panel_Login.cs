@@ -128,7 +128,7 @@ public class Panel_Login : PanelBase
     {
         Close();
 
-        PlayerPrefs.SetString("User", tts.Tel + "|" + tts.Password);
+        PlayerPrefs.SetString("User", tts.Tel + "|");
         DataMgr.CurrentData = LGStatic.msg.GetUser(tts);
         PanelMgr.GetInstance.ShowPanel(PanelName.Panel_Loding);
     }

@@ -48,7 +48,8 @@ public class Panel_ModifyPrice : PanelBase
             //确认修改
             case "Btn_Modify":
                 Debug.Log("确认修改单价！！");
-                Price.ModifyPrice(priceId, int.Parse(PriceInputLabel.value));
+                int price;
+                if (int.TryParse(PriceInputLabel.value, out price)) Price.ModifyPrice(priceId, price);
                 Close();
                 break;
             //关闭对话框

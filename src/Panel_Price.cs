@@ -156,7 +156,7 @@ public class Panel_Price : PanelBase
                 if (priceItems[i].Data != null && priceItems[i].Data.id == id)
                 {
                     priceItems[i].Selected();
-                    scrollTo(HEIGHT * i);
+                    scrollTo(-priceItems[i].transform.localPosition.y);
                     break;
                 }
             }

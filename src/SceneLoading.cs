@@ -61,13 +61,13 @@ public class SceneLoading : SceneBase
     /// </summary>
     public override void OnHiding()
     {
-        // Hiding plays the same tweeners forward as showing does.
+        // Hiding plays the same tweeners back.
         UITweener[] tweeners = skin.GetComponents<UITweener>();
       
         Debug.Log("开始隐藏！" + skin.name);
         for (int i = 0; i < tweeners.Length; i++)
         {
-            tweeners[i].PlayForward();
+            tweeners[i].PlayReverse();
         }
     }
 

@@ -4,7 +4,7 @@
  * raycasts the touch and stores the finger with a status code. Each frame, LateUpdate picks a
  * transform from that status and applies it using the finger's screen delta. OnFingerUp restores
  * the handle colours and clears the state. Whenever MoveScript.mode is not zero, everything is
- * skipped, including hooking the touch events.
+ * skipped but the hooking of the touch events.
  */
 using UnityEngine;
 using Lean;
@@ -44,28 +44,18 @@ public class SimpleDrag : MonoBehaviour
 
 	protected virtual void OnEnable()
 	{
-		// Events are hooked only if MoveScript.mode is 0 at enable time, and OnDisable unhooks
-		// them only if it is 0 at that moment.
-		if (MoveScript.mode != 0) {
-
-		} 
-		else {
-			// Hook into the events we need
-			LeanTouch.OnFingerDown += OnFingerDown;
-			LeanTouch.OnFingerUp   += OnFingerUp;
-		}
+		// Events are hooked whatever MoveScript.mode is (the handlers skip while it isn't 0), so
+		// OnDisable always unhooks them.
+		// Hook into the events we need
+		LeanTouch.OnFingerDown += OnFingerDown;
+		LeanTouch.OnFingerUp   += OnFingerUp;
 	}
 
 	protected virtual void OnDisable()
 	{
-		if (MoveScript.mode != 0) {
-
-		} 
-		else {
-			// Unhook the events
-			LeanTouch.OnFingerDown -= OnFingerDown;
-			LeanTouch.OnFingerUp   -= OnFingerUp;
-		}
+		// Unhook the events
+		LeanTouch.OnFingerDown -= OnFingerDown;
+		LeanTouch.OnFingerUp   -= OnFingerUp;
 	}
 
 	protected virtual void LateUpdate ()
@@ -121,8 +111,10 @@ public class SimpleDrag : MonoBehaviour
 			}
 
 		
-			// Pinch scaling also runs every frame, whether or not a finger is held.
-			LeanTouch.ScaleObject (targetOfSizeAndRotation, LeanTouch.PinchScale);
+			// Pinch scaling also runs every frame, whether or not a finger is held, unless the drag
+			// above has already scaled this frame.
+			if (draggingFinger == null || mode != 0 || (status != 5 && Mathf.Abs (LeanTouch.PinchScale - 1) <= 0.05f))
+				LeanTouch.ScaleObject (targetOfSizeAndRotation, LeanTouch.PinchScale);
 
 
 			// Handles show while a finger is down and for 3 seconds after it lifts, because the

@@ -26,6 +26,14 @@ public class UIManager : MonoBehaviour
         InputEvent.OnCancelSelect += CloseControlPanel;
     }
 
+    private void OnDestroy()
+    {
+        CameraCtr.OnSimpleTapEvent -= OnSimpleTap;
+        CameraCtr.OnPinchEvent -= CloseControlPanel;
+        CameraCtr.OnDragStartEvent -= CloseControlPanel;
+        InputEvent.OnCancelSelect -= CloseControlPanel;
+    }
+
     private void OnSimpleTap(ElementBase element)
     {
         OpenControlPanel(element.Data.Panel, element);

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using RabbitServer;
@@ -119,8 +120,11 @@ public class LoginTests
         Assert.DoesNotContain("后退出", after);
         Assert.NotNull(rabbit.Find("13900000012").Islogin);
 
-        // It is remembered: the next start fills in the login.
-        Assert.Contains("Login_window_bg/UserName_Input [input] 13900000012", HostRun.Run("Scene_Loding", Account.OpenLogin + "show", dir));
+        // It is remembered: the next start fills in the login's name, but the password is not kept on the device.
+        string next = HostRun.Run("Scene_Loding", Account.OpenLogin + "show", dir).Replace("\r", "");
+        Assert.Contains("Login_window_bg/UserName_Input [input] 13900000012\n", next);
+        Assert.Contains("Login_window_bg/Password_Input [input] \n", next);
+        Assert.DoesNotContain(Directory.GetFiles(dir, "*", SearchOption.AllDirectories), f => File.ReadAllText(f).Contains("abc123"));
     }
 }
 

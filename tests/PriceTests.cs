@@ -37,7 +37,8 @@ public class PriceTests
         string output = HostRun.RunDesign("show\n"
             + "click SoundHud[1]\nwait 1\nshow\n"
             + "click PriceItem(Clone)[2]\nwait 1\nshow\ntype PriceInputLabel 100\nclick Btn_Modify\nwait 1\nshow\n"
-            + "click Btn_ExportPrice\nclick Btn_Total\nshow").Replace("\r", "");
+            + "click Btn_ExportPrice\nclick Btn_Total\nshow\n"
+            + "click Btn_Total\nclick PriceItem(Clone)[2]\nwait 1\ntype PriceInputLabel 1OO\nclick Btn_Modify\nwait 1\nshow").Replace("\r", "");
         string[] shows = Shows(output);
 
         // The default design: two speaker stacks at 300, the truss 264 units at 80.
@@ -54,6 +55,9 @@ public class PriceTests
         // Btn_Total folds the list away and keeps the total.
         Assert.DoesNotContain("ItemName", shows[4]);
         Assert.Equal(Total(shows[3]), Total(shows[4]));
+        // A price that isn't a whole number changes nothing; the dialog closes.
+        Assert.Equal(new[] { 100, 264, 26400 }, Row(shows[5], "灯架"));
+        Assert.DoesNotContain("Panel_ModifyPrice", shows[5]);
 
         // The sheet: unit in D, count in F; an item not in the design gets its list price and 0.
         using (var package = new ExcelPackage(new FileInfo(sheet)))
