@@ -191,7 +191,7 @@ public class ElementManager : MonoBehaviour
     {
         element.transform.SetParent(instance.transform);
         element.gameObject.SetActive(false);
-        if (!pool.Push(element,id)) Destroy(element.gameObject);
+        pool.Push(element,id);
     }
 
     public static void EnableItem(ElementBase element)

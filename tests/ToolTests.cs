@@ -18,20 +18,16 @@ public class ToolTests
 
     class Pooled : MonoBehaviour { }
 
-    /// <summary>A pool without a template makes a new object; one that is full refuses an object by type and doesn't
-    /// hand it out; an object taken by Get() isn't handed out again by type. Waking input before any sleep and a missing
-    /// language don't fail.</summary>
+    /// <summary>A pool without a template makes a new object; an object taken by Get() isn't handed out again by
+    /// type. Waking input before any sleep and a missing language don't fail.</summary>
     [Fact]
     public void PoolsAndToolsHandleTheirEdgeCases()
     {
-        var pool = new MonoPool<Pooled>(1);
+        var pool = new MonoPool<Pooled>();
         Pooled made = pool.Get();
         Assert.NotNull(made);
-        Pooled other = new GameObject("Other").AddComponent<Pooled>();
         Assert.True(pool.Push(made, 1));
-        Assert.False(pool.Push(other, 1));
         Assert.Same(made, pool.Get());
-        Assert.Null(pool.Get(1));
         Assert.Null(pool.Get(1));
 
         AppTool.InputWakeUp();

@@ -38,6 +38,19 @@ namespace Frameworks.Data
             return go;
         }
 
+        /// <summary>
+        /// 获取元素，同时从分类列表中移除
+        /// </summary>
+        public override T Get()
+        {
+            T obj = base.Get();
+            foreach (List<T> list in prefabTypeDict.Values)
+            {
+                list.Remove(obj);
+            }
+            return obj;
+        }
+
         public override bool Push(T obj)
         {
             obj.gameObject.SetActive(false);
@@ -51,10 +64,6 @@ namespace Frameworks.Data
         /// <returns></returns>
         public bool Push(T obj,int prefabType)
         {
-            if (!Push(obj))
-            {
-                return false;
-            }
             if (prefabTypeDict.ContainsKey(prefabType))
             {
                 prefabTypeDict[prefabType].Add(obj);
@@ -63,7 +72,7 @@ namespace Frameworks.Data
             {
                 prefabTypeDict.Add(prefabType, new List<T> { obj });
             }
-            return true;
+            return Push(obj);
         }
         /// <summary>
         /// 获取不同类的资源
@@ -80,7 +89,7 @@ namespace Frameworks.Data
                 {
                     obj = objList[0];
                     objList.RemoveAt(0);
-                    if (!this.objList.Remove(obj)) obj = null; // 已被Get()取出
+                    this.objList.Remove(obj);
                 }
             }
             return obj;

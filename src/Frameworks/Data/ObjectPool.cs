@@ -30,7 +30,7 @@ namespace Frameworks.Data
             }
         }
 
-        public T Get()
+        public virtual T Get()
         {
             T t;
             if (objList.Count == 0)
