@@ -158,22 +158,23 @@ public class LightBeamELEGroup : ElementGroup
 
     private void createBeamLights()
     {
-        LightBeamELE[] middleChildren = middle.GetComponentsInChildren<LightBeamELE>();
+        LightBeamELE[] middleChildren = middle.GetComponentsInChildren<LightBeamELE>(true);
         foreach (LightBeamELE child in middleChildren)
         {
             RemoveElement(child);
         }
-        LightBeamELE[] leftChildren = left.GetComponentsInChildren<LightBeamELE>();
+        LightBeamELE[] leftChildren = left.GetComponentsInChildren<LightBeamELE>(true);
         foreach (LightBeamELE child in leftChildren)
         {
             RemoveElement(child);
         }
-        LightBeamELE[] rightChildren = right.GetComponentsInChildren<LightBeamELE>();
+        LightBeamELE[] rightChildren = right.GetComponentsInChildren<LightBeamELE>(true);
         foreach (LightBeamELE child in rightChildren)
         {
             RemoveElement(child);
         }
 
+        foreach (var item in BeamHud) Destroy(item.Value);
         BeamHud.Clear();
 
         int index = 0;
@@ -775,6 +776,7 @@ public class LightBeamELEGroup : ElementGroup
         Lightbeam[] lights = this.GetComponentsInChildren<Lightbeam>();
         foreach (Lightbeam thislight in lights)
         {
+            if (thislight.GetComponentInParent<ElementBase>().Data != beamLightELEData) continue;
             thislight.RadiusBottom = beamLightELEData.angle;
             thislight.GenerateBeam();
         }
@@ -787,12 +789,12 @@ public class LightBeamELEGroup : ElementGroup
         if (!Data.isShowM)
             foreach (KeyValuePair<Transform, GameObject> childb in BeamHud)
             {
-                childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (childb.Key.parent == middle) childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         else
             foreach (KeyValuePair<Transform, GameObject> childb in BeamHud)
             {
-                childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (childb.Key.parent == middle) childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
     }
     public void changeBeamS(GameObject btn)
@@ -802,12 +804,12 @@ public class LightBeamELEGroup : ElementGroup
         if (!Data.isShowSide)
             foreach (KeyValuePair<Transform, GameObject> childb in BeamHud)
             {
-                childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (childb.Key.parent != middle) childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         else
             foreach (KeyValuePair<Transform, GameObject> childb in BeamHud)
             {
-                childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (childb.Key.parent != middle) childb.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
     }
 

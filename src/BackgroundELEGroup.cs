@@ -68,7 +68,7 @@ public class BackgroundELEGroup:ElementGroup
 
     void createBackgrounds()
     {
-        BackgroundELE[] backgrounds = main.GetComponentsInChildren<BackgroundELE>();
+        BackgroundELE[] backgrounds = main.GetComponentsInChildren<BackgroundELE>(true);
         foreach (BackgroundELE background in backgrounds) RemoveElement(background);
 
         foreach (BackgroundELEData data in Data.childDatas)

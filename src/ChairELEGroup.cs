@@ -174,12 +174,12 @@ public class ChairELEGroup : ElementGroup
     public void createChairs()
     {
         //资源回收
-        ChairELE[] eles = left.GetComponentsInChildren<ChairELE>();
+        ChairELE[] eles = left.GetComponentsInChildren<ChairELE>(true);
         foreach (var ele in eles)
         {
             RemoveElement(ele);
         }
-        eles = right.GetComponentsInChildren<ChairELE>();
+        eles = right.GetComponentsInChildren<ChairELE>(true);
         foreach (var ele in eles)
         {
             RemoveElement(ele);

@@ -118,12 +118,12 @@ public class FanSongELEGroup : ElementGroup
     }
     private void createFanSongs()
     {
-        FanSongELE[] eles = left.GetComponentsInChildren<FanSongELE>();
+        FanSongELE[] eles = left.GetComponentsInChildren<FanSongELE>(true);
         foreach (var ele in eles)
         {
             RemoveElement(ele);
         }
-        eles = right.GetComponentsInChildren<FanSongELE>();
+        eles = right.GetComponentsInChildren<FanSongELE>(true);
         foreach (var ele in eles)
         {
             RemoveElement(ele);

@@ -57,7 +57,7 @@ public class FloorELEGroup : ElementGroup
     }
     private void createFloors()
     {
-        FloorELE[] eles = main.GetComponentsInChildren<FloorELE>();
+        FloorELE[] eles = main.GetComponentsInChildren<FloorELE>(true);
         foreach (var ele in eles)
         {
             RemoveElement(ele);

@@ -72,7 +72,7 @@ public class FontELEGroup : ElementGroup
     }
     private void createFonts()
     {
-        FontELE[] eles = main.GetComponentsInChildren<FontELE>();
+        FontELE[] eles = main.GetComponentsInChildren<FontELE>(true);
         foreach (var ele in eles)
         {
             RemoveElement(ele);

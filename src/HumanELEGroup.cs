@@ -104,7 +104,7 @@ public class HumanELEGroup : ElementGroup
     /// </summary>
     private void createHumans()
     {
-        HumanELE[] humans = main.GetComponentsInChildren<HumanELE>();
+        HumanELE[] humans = main.GetComponentsInChildren<HumanELE>(true);
         foreach (var human in humans)
         {
             this.RemoveElement(human);

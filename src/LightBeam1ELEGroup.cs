@@ -104,12 +104,12 @@ public class LightBeam1ELEGroup : ElementGroup
 
     private void createBeamLights()
     {
-        LightBeam1ELE[] leftChildren = left.GetComponentsInChildren<LightBeam1ELE>();
+        LightBeam1ELE[] leftChildren = left.GetComponentsInChildren<LightBeam1ELE>(true);
         foreach (LightBeam1ELE child in leftChildren)
         {
             RemoveElement(child);
         }
-        LightBeam1ELE[] rightChildren = right.GetComponentsInChildren<LightBeam1ELE>();
+        LightBeam1ELE[] rightChildren = right.GetComponentsInChildren<LightBeam1ELE>(true);
         foreach (LightBeam1ELE child in rightChildren)
         {
             RemoveElement(child);
@@ -374,6 +374,7 @@ public class LightBeam1ELEGroup : ElementGroup
         Lightbeam[] lights = this.GetComponentsInChildren<Lightbeam>();
         foreach (Lightbeam thislight in lights)
         {
+            if (thislight.GetComponentInParent<ElementBase>().Data != beamLightELEData) continue;
             thislight.RadiusBottom = beamLightELEData.angle;
             thislight.GenerateBeam();
         }

@@ -127,22 +127,23 @@ public class LightBeam2ELEGroup : ElementGroup
     void createBeamLights()
     {
 
-        LightBeam2ELE[] lightBeamEles = middle.GetComponentsInChildren<LightBeam2ELE>();
+        LightBeam2ELE[] lightBeamEles = middle.GetComponentsInChildren<LightBeam2ELE>(true);
         foreach (LightBeam2ELE lightBeamEle in lightBeamEles)
         {
             RemoveElement(lightBeamEle);
         }
-        LightBeam2ELE[] lightBeamlEles = left.GetComponentsInChildren<LightBeam2ELE>();
+        LightBeam2ELE[] lightBeamlEles = left.GetComponentsInChildren<LightBeam2ELE>(true);
         foreach (LightBeam2ELE lightBeamlEle in lightBeamlEles)
         {
             RemoveElement(lightBeamlEle);
         }
-        LightBeam2ELE[] lightBeamrEles = right.GetComponentsInChildren<LightBeam2ELE>();
+        LightBeam2ELE[] lightBeamrEles = right.GetComponentsInChildren<LightBeam2ELE>(true);
         foreach (LightBeam2ELE lightBeamrEle in lightBeamrEles)
         {
             RemoveElement(lightBeamrEle);
 
         }
+        foreach (var item in Beam2Hud) Destroy(item.Value);
         Beam2Hud.Clear();
         int index=0;
         foreach (LightBeam2ELEData beamLightELEData in Data.childDatas)
@@ -742,6 +743,7 @@ public class LightBeam2ELEGroup : ElementGroup
         Lightbeam[] lightBeams = GetComponentsInChildren<Lightbeam>();
         foreach (Lightbeam lightBeam in lightBeams)
         {
+            if (lightBeam.GetComponentInParent<ElementBase>().Data != beamLightELEData) continue;
             lightBeam.RadiusBottom = beamLightELEData.angle;
             lightBeam.GenerateBeam();
 
@@ -760,14 +762,14 @@ public class LightBeam2ELEGroup : ElementGroup
         {
             foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
             {
-                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (pair.Key.parent == middle) pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         }
         else
         {
             foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
             {
-                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (pair.Key.parent == middle) pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
         }
     }
@@ -779,14 +781,14 @@ public class LightBeam2ELEGroup : ElementGroup
         {
             foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
             {
-                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (pair.Key.parent != middle) pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         }
         else
         {
             foreach (KeyValuePair<Transform, GameObject> pair in Beam2Hud)
             {
-                pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (pair.Key.parent != middle) pair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
         }
     }

@@ -139,22 +139,23 @@ public class LightBeam3ELEGroup : ElementGroup
 
     private void createBeamLights()
     {
-        LightBeam3ELE[] eles = middle.GetComponentsInChildren<LightBeam3ELE>();    //删除前面已存在的灯
+        LightBeam3ELE[] eles = middle.GetComponentsInChildren<LightBeam3ELE>(true);    //删除前面已存在的灯
         for (int i = 0; i < eles.Length; i++)
         {
             RemoveElement(eles[i]);
         }
-        eles = left.GetComponentsInChildren<LightBeam3ELE>();    //删除前面已存在的灯
+        eles = left.GetComponentsInChildren<LightBeam3ELE>(true);    //删除前面已存在的灯
         for (int i = 0; i < eles.Length; i++)
         {
             RemoveElement(eles[i]);
         }
-        eles = right.GetComponentsInChildren<LightBeam3ELE>();    //删除前面已存在的灯
+        eles = right.GetComponentsInChildren<LightBeam3ELE>(true);    //删除前面已存在的灯
         for (int i = 0; i < eles.Length; i++)
         {
             RemoveElement(eles[i]);
         }
 
+        foreach (var item in Beam3Hud) Destroy(item.Value);
         Beam3Hud.Clear();
         int countM = 0;
         foreach (var data in Data.childDatas)
@@ -731,6 +732,7 @@ public class LightBeam3ELEGroup : ElementGroup
         Lightbeam[] beamLights = GetComponentsInChildren<Lightbeam>();
         foreach (Lightbeam beamLight in beamLights)
         {
+            if (beamLight.GetComponentInParent<ElementBase>().Data != beamLightELEData) continue;
             beamLight.RadiusBottom = beamLightELEData.angle;
             beamLight.GenerateBeam();
         }
@@ -743,14 +745,14 @@ public class LightBeam3ELEGroup : ElementGroup
         {
             foreach (KeyValuePair<Transform, GameObject> item in Beam3Hud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1,1, 0.4f);
+                if (item.Key.parent == middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1,1, 0.4f);
             }
         }
         else
         {
             foreach (KeyValuePair<Transform, GameObject> item in Beam3Hud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1,1, 0.7f);
+                if (item.Key.parent == middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1,1, 0.7f);
             }
         }
     }
@@ -762,14 +764,14 @@ public class LightBeam3ELEGroup : ElementGroup
         {
             foreach (KeyValuePair<Transform, GameObject> item in Beam3Hud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (item.Key.parent != middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         }
         else
         {
             foreach (KeyValuePair<Transform, GameObject> item in Beam3Hud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0,1, 1, 0.7f);
+                if (item.Key.parent != middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0,1, 1, 0.7f);
             }
         }
     }

@@ -92,16 +92,17 @@ public class LightFace1ELEGroup : ElementGroup
 
     private void createFace1s()
     {
-        var leds = left.GetComponentsInChildren<LightFace1ELE>();
+        var leds = left.GetComponentsInChildren<LightFace1ELE>(true);
         foreach (var led in leds)
         {
             RemoveElement(led);
         }
-        var leds1 = right.GetComponentsInChildren<LightFace1ELE>();
+        var leds1 = right.GetComponentsInChildren<LightFace1ELE>(true);
         foreach (var led in leds1)
         {
             RemoveElement(led);
         }
+        foreach (var item in Face1Hud) Destroy(item.Value);
         Face1Hud.Clear();
 
         int i = 0;

@@ -70,11 +70,12 @@ public class LightFaceELEGroup : ElementGroup
 
     private void createLeds()
     {
-        var leds = middle.GetComponentsInChildren<LightFaceELE>();
+        var leds = middle.GetComponentsInChildren<LightFaceELE>(true);
         foreach (var led in leds)
         {
             RemoveElement(led);
         }
+        foreach (var item in FaceHud) Destroy(item.Value);
         FaceHud.Clear();
 
         foreach (var data in Data.childDatas)

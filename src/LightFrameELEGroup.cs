@@ -296,7 +296,7 @@ public class LightFrameELEGroup : ElementGroup {
 
     public void Building(Transform container,Vector3 start,Vector3 end)
     {
-        LightFrameELE[] lightFrameELEs = container.GetComponentsInChildren<LightFrameELE>();
+        LightFrameELE[] lightFrameELEs = container.GetComponentsInChildren<LightFrameELE>(true);
         foreach(LightFrameELE item in lightFrameELEs)
         {
             this.RemoveElement(item);

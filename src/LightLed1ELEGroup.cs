@@ -100,20 +100,21 @@ public class LightLed1ELEGroup : ElementGroup
 
     private void createLeds()
     {
-        LightLed1ELE[] children1 =  left.GetComponentsInChildren<LightLed1ELE>();
+        LightLed1ELE[] children1 =  left.GetComponentsInChildren<LightLed1ELE>(true);
         
         foreach (var child in children1)
         {
 
             RemoveElement(child);
         }
-        LightLed1ELE[] children2 = right.GetComponentsInChildren<LightLed1ELE>();
+        LightLed1ELE[] children2 = right.GetComponentsInChildren<LightLed1ELE>(true);
 
         foreach (var child in children2)
         {
 
             RemoveElement(child);
         }
+        foreach (var item in Led1Hud) Destroy(item.Value);
         Led1Hud.Clear();
         int k = 0;
         foreach (var D in Data.childDatas)

@@ -108,21 +108,22 @@ public class LightLed2ELEGroup : ElementGroup
 
     private void createLeds()
     {
-        LightLed2ELE[] mes = middle.GetComponentsInChildren<LightLed2ELE>();
+        LightLed2ELE[] mes = middle.GetComponentsInChildren<LightLed2ELE>(true);
         foreach (LightLed2ELE element in mes)
         {
             RemoveElement(element);
         }
-        LightLed2ELE[] les = left.GetComponentsInChildren<LightLed2ELE>();
+        LightLed2ELE[] les = left.GetComponentsInChildren<LightLed2ELE>(true);
         foreach (LightLed2ELE element in les)
         {
             RemoveElement(element);
         }
-        LightLed2ELE[] res = right.GetComponentsInChildren<LightLed2ELE>();
+        LightLed2ELE[] res = right.GetComponentsInChildren<LightLed2ELE>(true);
         foreach (LightLed2ELE element in res)
         {
             RemoveElement(element);
         }
+        foreach (var item in Led2Hud) Destroy(item.Value);
         Led2Hud.Clear();
         int count = 0;
         foreach (LightLed2ELEData childData in Data.childDatas)
@@ -493,14 +494,14 @@ public class LightLed2ELEGroup : ElementGroup
         {
             foreach (KeyValuePair<Transform, GameObject> keyValuePair in Led2Hud)
             {
-                keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (keyValuePair.Key.parent == middle) keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         }
         else
         {
             foreach (KeyValuePair<Transform, GameObject> keyValuePair in Led2Hud)
             {
-                keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (keyValuePair.Key.parent == middle) keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
         }
     }
@@ -513,14 +514,14 @@ public class LightLed2ELEGroup : ElementGroup
         {
             foreach (KeyValuePair<Transform, GameObject> keyValuePair in Led2Hud)
             {
-                keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (keyValuePair.Key.parent != middle) keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         }
         else
         {
             foreach (KeyValuePair<Transform, GameObject> keyValuePair in Led2Hud)
             {
-                keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (keyValuePair.Key.parent != middle) keyValuePair.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
         }
     }

@@ -139,21 +139,22 @@ public class LightLedELEGroup : ElementGroup
     /// </summary>
     private void createLeds()
     {
-        LightLedELE[] leds = middle.GetComponentsInChildren<LightLedELE>();
+        LightLedELE[] leds = middle.GetComponentsInChildren<LightLedELE>(true);
         foreach (var led in leds)
         {
             this.RemoveElement(led);
         }
-        LightLedELE[] leds1 = left.GetComponentsInChildren<LightLedELE>();
+        LightLedELE[] leds1 = left.GetComponentsInChildren<LightLedELE>(true);
         foreach (var led in leds1)
         {
             RemoveElement(led);
         }
-        LightLedELE[] leds2 = right.GetComponentsInChildren<LightLedELE>();
+        LightLedELE[] leds2 = right.GetComponentsInChildren<LightLedELE>(true);
         foreach (var led in leds2)
         {
             RemoveElement(led);
         }
+        foreach (var item in LedHud) Destroy(item.Value);
         LedHud.Clear();
         int num = 0;
         foreach (var item in Data.childDatas)
@@ -538,14 +539,14 @@ public class LightLedELEGroup : ElementGroup
         {
             foreach (var item in LedHud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (item.Key.parent == middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         }
         else
         {
             foreach (var item in LedHud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (item.Key.parent == middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
         }
     }
@@ -558,14 +559,14 @@ public class LightLedELEGroup : ElementGroup
         {
             foreach (var item in LedHud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
+                if (item.Key.parent != middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.4f);
             }
         }
         else
         {
             foreach (var item in LedHud)
             {
-                item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
+                if (item.Key.parent != middle) item.Value.GetComponent<UIButton>().defaultColor = new Color(0, 1, 1, 0.7f);
             }
         }
     }

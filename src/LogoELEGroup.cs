@@ -82,7 +82,7 @@ public class LogoELEGroup : ElementGroup
     /// </summary>
     private void createLogos()
     {
-        LogoELE[] leds = main.GetComponentsInChildren<LogoELE>();
+        LogoELE[] leds = main.GetComponentsInChildren<LogoELE>(true);
         foreach (var led in leds)
         {
             this.RemoveElement(led);

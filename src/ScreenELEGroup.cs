@@ -78,11 +78,12 @@ public class ScreenELEGroup : ElementGroup
     /// </summary>
     private void createScreens()
     {
-        ScreenELE[] screens = middle.GetComponentsInChildren<ScreenELE>();
+        ScreenELE[] screens = middle.GetComponentsInChildren<ScreenELE>(true);
         foreach (var screen in screens)
         {
             this.RemoveElement(screen);
         }
+        foreach (var item in ScreenHud) Destroy(item.Value);
         ScreenHud.Clear();
         foreach (var item in Data.childDatas)
         {

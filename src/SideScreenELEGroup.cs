@@ -64,19 +64,19 @@ public class SideScreenELEGroup : ElementGroup
         if (sideScreenELE.transform.parent.name == "Left")
         {
             sideScreenELE.transform.localPosition = new Vector3(-sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
-            sideScreenELE.transform.localEulerAngles = new Vector3(0, sideScreenELE.Data.EulerAngles.y, sideScreenELE.Data.EulerAngles.z);
+            sideScreenELE.transform.localEulerAngles = new Vector3(0, -sideScreenELE.Data.EulerAngles.y, -sideScreenELE.Data.EulerAngles.z);
             sideScreenELE.transform.localScale = scale;
             right.transform.GetChild(num).localPosition = new Vector3(sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
-            right.transform.GetChild(num).localEulerAngles = new Vector3(0, -sideScreenELE.Data.EulerAngles.y, -sideScreenELE.Data.EulerAngles.z);
+            right.transform.GetChild(num).localEulerAngles = new Vector3(0, sideScreenELE.Data.EulerAngles.y, sideScreenELE.Data.EulerAngles.z);
             right.transform.GetChild(num).localScale = scale;
         }
         else if (sideScreenELE.transform.parent.name == "Right")
         {
             sideScreenELE.transform.localPosition = new Vector3(sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
-            sideScreenELE.transform.localEulerAngles = new Vector3(0, -sideScreenELE.Data.EulerAngles.y, -sideScreenELE.Data.EulerAngles.z);
+            sideScreenELE.transform.localEulerAngles = new Vector3(0, sideScreenELE.Data.EulerAngles.y, sideScreenELE.Data.EulerAngles.z);
             sideScreenELE.transform.localScale = scale;
             left.transform.GetChild(num).localPosition = new Vector3(-sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
-            left.transform.GetChild(num).localEulerAngles = new Vector3(0, sideScreenELE.Data.EulerAngles.y, sideScreenELE.Data.EulerAngles.z);
+            left.transform.GetChild(num).localEulerAngles = new Vector3(0, -sideScreenELE.Data.EulerAngles.y, -sideScreenELE.Data.EulerAngles.z);
             left.transform.GetChild(num).localScale = scale;
         }
         Change();
@@ -178,16 +178,17 @@ public class SideScreenELEGroup : ElementGroup
     }
     void createScreens()
     {
-        SideScreenELE[] oldLEle = left.GetComponentsInChildren<SideScreenELE>();
+        SideScreenELE[] oldLEle = left.GetComponentsInChildren<SideScreenELE>(true);
         foreach (SideScreenELE soundELE in oldLEle)
         {
             RemoveElement(soundELE);
         }
-        SideScreenELE[] oldREle = right.GetComponentsInChildren<SideScreenELE>();
+        SideScreenELE[] oldREle = right.GetComponentsInChildren<SideScreenELE>(true);
         foreach (SideScreenELE soundELE in oldREle)
         {
             RemoveElement(soundELE);
         }
+        foreach (var item in SideScreenHud) Destroy(item.Value);
         SideScreenHud.Clear();
 
         foreach (SideScreenELEData data in Data.childDatas)

@@ -151,16 +151,17 @@ public class SoundELEGroup : ElementGroup
         createSounds();
     }
     void createSounds() {
-        SoundELE[] oldLEle = left.GetComponentsInChildren<SoundELE>();
+        SoundELE[] oldLEle = left.GetComponentsInChildren<SoundELE>(true);
         foreach (SoundELE soundELE in oldLEle)
         {
             RemoveElement(soundELE);
         }
-        SoundELE[] oldREle = right.GetComponentsInChildren<SoundELE>();
+        SoundELE[] oldREle = right.GetComponentsInChildren<SoundELE>(true);
         foreach (SoundELE soundELE in oldREle)
         {
             RemoveElement(soundELE);
         }
+        foreach (var item in SoundHud) Destroy(item.Value);
         SoundHud.Clear();
         int i = 0;
         foreach (SoundELEData data in Data.childDatas)

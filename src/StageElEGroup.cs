@@ -29,7 +29,7 @@ public class StageElEGroup : ElementGroup
     }
     void CreateStages()
     {
-        StageElE[] oldChildren = main.GetComponentsInChildren<StageElE>();
+        StageElE[] oldChildren = main.GetComponentsInChildren<StageElE>(true);
         foreach (StageElE childred in oldChildren)
         {
             RemoveElement(childred);

@@ -66,12 +66,12 @@ public class StepFELEGroup : ElementGroup
     /// </summary>
     private void createStepSs()
     {
-        StepFELE[] stepFLeft = left.GetComponentsInChildren<StepFELE>();
+        StepFELE[] stepFLeft = left.GetComponentsInChildren<StepFELE>(true);
         foreach (var item in stepFLeft)
         {
             base.RemoveElement(item);
         }
-        StepFELE[] stepFRight = right.GetComponentsInChildren<StepFELE>();
+        StepFELE[] stepFRight = right.GetComponentsInChildren<StepFELE>(true);
         foreach (var item in stepFRight)
         {
             base.RemoveElement(item);

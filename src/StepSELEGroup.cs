@@ -67,12 +67,12 @@ public class StepSELEGroup : ElementGroup
     /// </summary>
     private void createStepSs()
     {
-        StepSELE[] stepSLeft = left.GetComponentsInChildren<StepSELE>();
+        StepSELE[] stepSLeft = left.GetComponentsInChildren<StepSELE>(true);
         foreach (var item in stepSLeft)
         {
             base.RemoveElement(item);
         }
-        StepSELE[] stepSRight = right.GetComponentsInChildren<StepSELE>();
+        StepSELE[] stepSRight = right.GetComponentsInChildren<StepSELE>(true);
         foreach (var item in stepSRight)
         {
             base.RemoveElement(item);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -34,6 +35,25 @@ public class DesignFileTests
         Assert.Equal(totals[1].Groups[1].Value, totals[4].Groups[1].Value);
         Assert.Contains("PriceItem(Clone)[2]/ItemName [label] 灯架\n", trees[2]);
         Assert.Contains("PriceItem(Clone)[2]/ItemUnit [label] 80\n", trees[2]);
+    }
+
+    /// <summary>Each part hidden by its HUD label, saved, opened and shown again comes back once: the groups rebuild
+    /// hidden elements and their HUD labels without leaving the old ones.</summary>
+    [Fact]
+    public void HiddenPartsSavedOpenedAndShownAgainComeBackOnce()
+    {
+        string[] huds = { "chairHud[1]", "LogHud", "BgHud", "ScreenHud", "SideScreenHud[1]", "FloorHud", "FontHud", "HumanHud",
+            "SoundHud[1]", "FanSongHud[1]", "StepFHud[1]", "StepSHud[1]", "BeamHud[1]", "Beam1Hud[1]", "Beam2Hud", "Beam3Hud[1]",
+            "FaceHud", "Face1Hud[1]", "LedHud[1]", "Led1Hud[1]", "Led2Hud", "LightFrameSHud[1]" };
+        string clicks = string.Concat(huds.Select(h => "click " + h + "\nwait 0.1\n"));
+        string output = HostRun.RunDesign("tree " + Scene + "\nshow\n" + clicks
+            + "click Btn_OpenList\nwait 1\nclick Btn_SaveProject\nwait 1\ntype DsyName_Input 方案二\nclick Btn_Save\nwait 1\n"
+            + "click Btn_OpenProject\nwait 1\nclick DsyItem(Clone)\nwait 1\n" + clicks + "tree " + Scene + "\nshow").Replace("\r", "");
+        Assert.DoesNotContain("error:", output);
+        Assert.DoesNotContain("Exception:", output);
+        string[] trees = Regex.Split(output, "(?m)^3DScene ");
+        Assert.Equal(Tree(trees[1]), Tree(trees[2]));
+        Assert.Equal(HostRun.Count(trees[1], "HudContainer/"), HostRun.Count(trees[2], "HudContainer/"));
     }
 
     /// <summary>The tree lines (indented) at the start of a chunk.</summary>

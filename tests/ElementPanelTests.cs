@@ -55,14 +55,17 @@ public class ElementPanelTests
     {
         string p = "Panel_SideScreen" + Sv;
         string output = RunDesign("tap SideScreen/Right/SideScreen(Clone)\nwait 1\ntype " + p + "TransformContainer/PosX 7\n" +
+            "type " + p + "TransformContainer/RotY 10\n" +
             "click " + p + "Count/Subtract\nwait 1\nshow\ntree " + Scene + "SideScreen\n" +
             "click " + p + "Count/AddU\nwait 1\ntree UI Root/Panel\ntree " + Scene + "SideScreen\n" +
             "tap SideScreen/Left/SideScreen(Clone)[2]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\ntree " + Scene + "SideScreen");
         string[] screens = Trees(output, "SideScreen");
-        // The pair can't be removed (cantremove): the tip, and both copies moved to x = -7 and 7.
+        // The pair can't be removed (cantremove): the tip, and both copies moved to x = -7 and 7 and turned as the
+        // group builds them (the left one mirrored), before and after the copy rebuilds them.
         Assert.Contains("[label] 不能删除该屏幕", output);
-        Assert.Contains("    SideScreen(Clone) (-7, 1, 1) scale(3, 2, 0.1)", screens[0]);
-        Assert.Contains("    SideScreen(Clone) (7, 1, 1) scale(3, 2, 0.1)", screens[0]);
+        Assert.Contains("    SideScreen(Clone) (-7, 1, 1) scale(3, 2, 0.1) rot(0, 350, 0)", screens[0]);
+        Assert.Contains("    SideScreen(Clone) (7, 1, 1) scale(3, 2, 0.1) rot(0, 10, 0)", screens[0]);
+        Assert.Contains("    SideScreen(Clone) (7, 1, 1) scale(3, 2, 0.1) rot(0, 10, 0)", screens[1]);
         Assert.Equal(2, Count(screens[0], "SideScreen(Clone)"));
         // The copy goes up by 0.5 + its height on both sides, and the panel closes.
         Assert.DoesNotContain("  Panel_SideScreen (", Tree(output, "Panel"));
