@@ -18,7 +18,7 @@ public class ElementBase : MonoBehaviour
     }
     protected virtual void Awake()
     {
-        m_Mat = GetComponentInChildren<Renderer>().sharedMaterial;
+        m_Mat = GetComponentInChildren<Renderer>().material;
     }
     protected void OnEnable()
     {
@@ -62,9 +62,9 @@ public class ElementBase : MonoBehaviour
             {
                 m_Mat.mainTexture = tex2D;
             }
-            if (dx != null && !string.IsNullOrEmpty(cacheMapPath))
+            if (dx != null)
             {
-                FileTool.Delete(cacheMapPath);
+                if (!string.IsNullOrEmpty(cacheMapPath)) FileTool.Delete(cacheMapPath);
                 dx.MapPath = mapPath;
             }
             cacheMapPath = mapPath;

@@ -178,6 +178,7 @@ public class ScreenELEGroupData:ElementGroupData
 
     public ScreenELEGroupData(int instanceId, int id, float length, float width, float height, int childCount, int childId, Vector3 pos,bool isShowT, List<ScreenELEData> childDatas):base(instanceId, id, length, width, height, childCount, childId, pos)
     {
+        this.isShowScreen = isShowT;
         this.childDatas = childDatas;
     }
 }
@@ -189,6 +190,7 @@ public class SideScreenELEGroupData : ElementGroupData
 
     public SideScreenELEGroupData(int instanceId, int id, float length, float width, float height, int childCount, int childId, Vector3 pos, bool isShowT, List<SideScreenELEData> childDatas) : base(instanceId, id, length, width, height, childCount, childId, pos)
     {
+        this.isShowSide = isShowT;
         this.childDatas = childDatas;
     }
 }

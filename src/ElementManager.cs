@@ -153,6 +153,11 @@ public class ElementManager : MonoBehaviour
         UIEvent.OnSelectedEvent += SelectedElement;
     }
 
+    private void OnDestroy()
+    {
+        UIEvent.OnSelectedEvent -= SelectedElement;
+    }
+
     void Start()
     {
 

@@ -47,6 +47,6 @@ public class FontELE : ElementBase
             textCurrent.text = Data.message;
         }
         textCurrent.fontSize = 100 + 2 * Data.fontSize;
-        textCurrent.GetComponent<Renderer>().sharedMaterial.color = Data.Color;
+        textCurrent.GetComponent<Renderer>().material.color = Data.Color;
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using static HostRun;
 
@@ -225,5 +226,27 @@ public class ElementPanelTests
         // StageElE.SetScale clamps a height under 0.1 to 0.01; it then set the unclamped scale again.
         string output = RunDesign("tap Stage(Clone)[1]\nwait 1\ntype Panel_Stage" + Sv + "TransformContainer/ScaY 0.05\nwait 1\ntree " + Scene + "Stage");
         Assert.Contains("    Stage(Clone) (0, 0, 0) scale(12, 0.01, 6)", Tree(output, "Stage"));
+    }
+}
+
+[Collection("In-process scene")]
+public class InProcessElementTests
+{
+    readonly InProcessScene scene;
+    public InProcessElementTests(InProcessScene scene) { this.scene = scene; }
+
+    /// <summary>Two texts in the same font (黑体) keep their own colours: a colour given to the copy doesn't reach the
+    /// original (each text has its own material). The copy is deleted again after.</summary>
+    [Fact]
+    public void TwoTextsKeepTheirOwnColours()
+    {
+        string p = "Panel_Font" + ElementPanelTests.Sv;
+        Assert.Equal("", scene.Run("tap Font(Clone)\nwait 1\ntype " + p + "FontType 黑体\nclick " + p + "Count/Copy\nwait 1\n" +
+            "tap Font(Clone)[2]\nwait 1\ntype " + p + "Color #00FF00\nwait 1\nkey Escape"));
+        UnityEngine.Color[] colours = UnityEngine.GameObject.Find(ElementPanelTests.Scene + "Font/Main").GetComponentsInChildren<UnityEngine.TextMesh>()
+            .Select(t => t.GetComponent<UnityEngine.Renderer>().sharedMaterial.color).ToArray();
+        Assert.Equal("", scene.Run("tap Font(Clone)[2]\nwait 1\nclick " + p + "Count/Subtract\nwait 1\nkey Escape"));
+        Assert.Equal(2, colours.Length);
+        Assert.Single(colours, c => c == UnityEngine.Color.green);
     }
 }
