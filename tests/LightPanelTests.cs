@@ -145,8 +145,8 @@ public class LightPanelTests
         Assert.Contains("  Middle (0, 9.5, 0)", Tree(output, "LightLed"));
     }
 
-    /// <summary>A copy rebuilds the group's rows; the old rows' HUD labels go with them (NGUI's UIFollowTarget
-    /// destroys a label whose target is gone), so each row keeps one label.</summary>
+    /// <summary>A copy rebuilds the group's rows; the old rows' HUD labels go with them, so each row keeps one
+    /// label.</summary>
     [Fact]
     public void CopiedRowsKeepOneHudLabelEach()
     {
