@@ -14,7 +14,6 @@ public class Panel_Price : PanelBase
     private GameObject priceItem;
     private int sum = 0;
     bool isShowPrice = false;
-    const int HEIGHT = 87;
     private int lastSelectId = 0;
     private string priceResourcesPath = "PriceItem/PriceItem";
     protected override void OnInitFront()

@@ -69,6 +69,7 @@ public class SimpleDrag : MonoBehaviour
 			}
 
 			// Only move the target while a finger is dragging
+			bool scaled = false;
 			if (draggingFinger != null && mode == 0) {
 
 				// A pinch that changes scale by more than 5% this frame overrides the handle
@@ -76,6 +77,7 @@ public class SimpleDrag : MonoBehaviour
 				// 1.06 scales.
 				if (Mathf.Abs (LeanTouch.PinchScale - 1) > 0.05f) {
 					LeanTouch.ScaleObject (targetOfSizeAndRotation, LeanTouch.PinchScale);
+					scaled = true;
 				} else if (status == 1) {
 					// The world axis is projected to a screen direction and clamped to unit
 					// length, and the dot product with the clamped delta is multiplied by the
@@ -103,6 +105,7 @@ public class SimpleDrag : MonoBehaviour
 				
 				} else if (status == 5) {
 					LeanTouch.ScaleObject (targetOfSizeAndRotation, LeanTouch.PinchScale);
+					scaled = true;
 				} else {
 					LeanTouch.RotateObjectY (targetOfSizeAndRotation, draggingFinger.DeltaScreenPosition.x);
 
@@ -113,7 +116,7 @@ public class SimpleDrag : MonoBehaviour
 		
 			// Pinch scaling also runs every frame, whether or not a finger is held, unless the drag
 			// above has already scaled this frame.
-			if (draggingFinger == null || mode != 0 || (status != 5 && Mathf.Abs (LeanTouch.PinchScale - 1) <= 0.05f))
+			if (!scaled)
 				LeanTouch.ScaleObject (targetOfSizeAndRotation, LeanTouch.PinchScale);
 
 

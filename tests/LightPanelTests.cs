@@ -177,17 +177,16 @@ public class InProcessLightTests
     [Fact]
     public void EachBeamRowKeepsItsOwnAngle()
     {
-        const string scene3d = "3DScenes/3DScene/3DScene/";
         Assert.Equal("", scene.Run("tap LightBeam/Middle/Middle/LightBeam(Clone)[1]\nwait 1\n" +
             "type Panel_LightBeam/ContainerBottom/Scroll View/Grid/Angle 3\nwait 1\nkey Escape"));
-        Assert.Equal(new[] { 3f }, Radii(GameObject.Find(scene3d + "LightBeam/Middle/Middle").transform));
-        Assert.Equal(new[] { 1f }, Radii(GameObject.Find(scene3d + "LightBeam/Left/Left0").transform));
+        Assert.Equal(new[] { 3f }, Radii(GameObject.Find(ElementPanelTests.Scene + "LightBeam/Middle/Middle").transform));
+        Assert.Equal(new[] { 1f }, Radii(GameObject.Find(ElementPanelTests.Scene + "LightBeam/Left/Left0").transform));
         foreach (string g in new[] { "LightBeam2", "LightBeam3" })
         {
             string p = "Panel_" + g + "/ContainerBottom/Scroll View/";
             Assert.Equal("", scene.Run("tap " + g + "/Middle/Middle/" + g + "(Clone)[1]\nwait 1\nclick " + p + "Count/AddD\nwait 1\n" +
                 "tap " + g + "/Middle/Middle[2]/" + g + "(Clone)[1]\nwait 1\ntype " + p + "Grid/Angle 3\nwait 1"));
-            Transform rows = GameObject.Find(scene3d + g + "/Middle").transform;
+            Transform rows = GameObject.Find(ElementPanelTests.Scene + g + "/Middle").transform;
             Assert.Equal(new[] { 1f }, Radii(rows.GetChild(0)));
             Assert.Equal(new[] { 3f }, Radii(rows.GetChild(1)));
             Assert.Equal("", scene.Run("click " + p + "Count/Subtract\nwait 1\nkey Escape"));
