@@ -68,7 +68,7 @@ namespace Frameworks.Data
         /// <summary>
         /// 释放内存
         /// </summary>
-        public void Disopse()
+        public void Dispose()
         {
             objList.Clear();
         }
