@@ -31,7 +31,7 @@ namespace Frameworks.Data
         {
         }
 
-        protected override T CreatPool()
+        protected override T CreateObject()
         {
             T template = clone ?? (cloneList != null && cloneList.Count > 0 ? cloneList[0] : null);
             T go = template != null ? UnityEngine.Object.Instantiate(template) : new GameObject(typeof(T).Name).AddComponent<T>();

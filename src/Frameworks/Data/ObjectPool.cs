@@ -35,7 +35,7 @@ namespace Frameworks.Data
             T t;
             if (objList.Count == 0)
             {
-                t = CreatPool();
+                t = CreateObject();
             }
             else
             {
@@ -46,7 +46,7 @@ namespace Frameworks.Data
             return t;
         }
 
-        protected virtual T CreatPool()
+        protected virtual T CreateObject()
         {
             T t = new T();
             return t;
