@@ -46,9 +46,7 @@ namespace LG_Tools
 
         public bool SeeGameObject(GameObject go)
         {
-            bool InCamera = GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(Camera.main), go.GetComponent<Renderer>().bounds);
-
-            return InCamera;
+            return GeometryUtility.TestPlanesAABB(GeometryUtility.CalculateFrustumPlanes(Camera.main), go.GetComponent<Renderer>().bounds);
         }
 
         public void 创建文件(string Data , string path , string name = "")

@@ -34,8 +34,7 @@ namespace Frameworks.Data
         protected override T CreateObject()
         {
             T template = clone ?? (cloneList != null && cloneList.Count > 0 ? cloneList[0] : null);
-            T go = template != null ? UnityEngine.Object.Instantiate(template) : new GameObject(typeof(T).Name).AddComponent<T>();
-            return go;
+            return template != null ? UnityEngine.Object.Instantiate(template) : new GameObject(typeof(T).Name).AddComponent<T>();
         }
 
         /// <summary>

@@ -48,8 +48,7 @@ namespace Frameworks.Data
 
         protected virtual T CreateObject()
         {
-            T t = new T();
-            return t;
+            return new T();
         }
 
         public virtual bool Push(T obj)
