@@ -6,7 +6,7 @@ namespace Frameworks.Tool
     {
         private static Dictionary<string, StatisticalInfo> infoDict = new Dictionary<string, StatisticalInfo>();
         private StatisticalInfo info;
-        private float duration;
+        private float enableTime;
 
         private void OnEnable()
         {
@@ -17,12 +17,12 @@ namespace Frameworks.Tool
 
             info = infoDict[gameObject.name];
             ++info.count;
-            duration = Time.time;
+            enableTime = Time.time;
         }
 
         private void OnDisable()
         {
-            info.time += Time.time - duration;
+            info.time += Time.time - enableTime;
         }
 
         /// <summary>
