@@ -34,9 +34,9 @@ public class ImageUtil
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
-            string iPhonePath = Application.persistentDataPath;
-            iPhonePath = iPhonePath.Substring(0, iPhonePath.LastIndexOf('/'));
-            return Path.Combine(iPhonePath, filename);
+            string androidPath = Application.persistentDataPath;
+            androidPath = androidPath.Substring(0, androidPath.LastIndexOf('/'));
+            return Path.Combine(androidPath, filename);
         }
         else
         {
