@@ -36,12 +36,12 @@ public class TestValue : MonoBehaviour {
             }
             if (current != null)
             {
-                Label.text = SetPos(current)+"";
+                Label.text = MouseOffset(current)+"";
             }
         }
 	}
 
-    float SetPos(GameObject go)
+    float MouseOffset(GameObject go)
     {
         Vector3 newPos = Camera.main.ScreenToWorldPoint(Input.mousePosition)-go.transform.position;
         float finallyPos = 0;
