@@ -44,14 +44,14 @@ public class Panel_Beam : PanelBase
 
         GS = tween.transform.Find("GS").GetComponent<SwitchButton>();
         GS.OnValueChangeEvent.RemoveAllListeners();
-        GS.OnValueChangeEvent.AddListener(OnClickFZBtn);
+        GS.OnValueChangeEvent.AddListener(OnClickGSBtn);
 
     }
     #endregion
 
     #region 脚本按钮执行事件
 
-    public void OnClickFZBtn()
+    public void OnClickGSBtn()
     {
 
         LightBeamELEGroup.current.ChangeBeamLight();

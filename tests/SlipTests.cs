@@ -118,7 +118,7 @@ public class InProcessSlipTests
         Func<string, bool[]> beams = g => GameObject.Find("3DScenes/3DScene/3DScene/" + g).GetComponentsInChildren<Lightbeam>()
             .Select(b => b.GetComponent<MeshRenderer>().enabled).ToArray();
         bool[][] before = groups.Select(beams).ToArray();
-        new GameObject("Panel_Beam").AddComponent<Panel_Beam>().OnClickFZBtn();
+        new GameObject("Panel_Beam").AddComponent<Panel_Beam>().OnClickGSBtn();
         for (int i = 0; i < groups.Length; i++)
         {
             Assert.NotEmpty(before[i]);
