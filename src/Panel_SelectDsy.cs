@@ -1,7 +1,7 @@
 /*
  * Lists saved design names as clickable items and loads the chosen one. InitData loads the item
  * prefab, clones it once per entry of DataMgr's dsyNameList under the grid, and lets the grid lay
- * the clones out. Each clone's click goes to OnPriceItemBtnClick, which reads the name back from
+ * the clones out. Each clone's click goes to OnDsyItemClick, which reads the name back from
  * that clone's label.
  */
 using UnityEngine;
@@ -56,7 +56,7 @@ public class Panel_SelectDsy : PanelBase
             dsyItemClone.transform.localEulerAngles = Vector3.zero;
             dsyItemClone.transform.localScale = Vector3.one;
             dsyItemClone.transform.Find("DsyName").GetComponent<UILabel>().text = DataMgr.GetInstance.dsyNameList[i].ToString();
-            UIEventListener.Get(dsyItemClone).onClick = OnPriceItemBtnClick;
+            UIEventListener.Get(dsyItemClone).onClick = OnDsyItemClick;
         }
         // Reposition runs once, after all clones exist, rather than once per item.
         grid.Reposition();
@@ -77,7 +77,7 @@ public class Panel_SelectDsy : PanelBase
         }
     }
 
-    public void OnPriceItemBtnClick(GameObject go)
+    public void OnDsyItemClick(GameObject go)
     {
         string nameDsy=go.transform.Find("DsyName").GetComponent<UILabel>().text;
         // The label text is checked against the list again, so an item whose name is no longer
