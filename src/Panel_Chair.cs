@@ -162,8 +162,7 @@ public class Panel_Chair : PanelBase
     {
         if (!canUpdateInfo)
             return;
-        var temp = chairGroup.ChangeRows(row, (int)rowsCount.value);
-        if ((object)temp == (object)row)
+        if (chairGroup.ChangeRows(row, (int)rowsCount.value) == row)
         {
             Close();
         }
@@ -173,8 +172,7 @@ public class Panel_Chair : PanelBase
     {
         if (!canUpdateInfo)
             return;
-        var temp = chairGroup.ChangeColumns(column, (int)columnsCount.value);
-        if ((object)temp == (object)column)
+        if (chairGroup.ChangeColumns(column, (int)columnsCount.value) == column)
         {
             Close();
         }
@@ -187,8 +185,8 @@ public class Panel_Chair : PanelBase
     void Change()
     {
         if (!canUpdateInfo) return;
-        Color colora = colorType.isWorking ? colorType.value : (Color)chairGroup.Data.color;
-        Color colorb = colorType2.isWorking ? colorType2.value : (Color)chairGroup.Data.colorJie;
+        Color colora = colorType.isWorking ? colorType.value : chairGroup.Data.color;
+        Color colorb = colorType2.isWorking ? colorType2.value : chairGroup.Data.colorJie;
         chairGroup.Change(target, row, column, (int)rowCount.value, (int)columnCount.value, rowSpace.value, columnSpace.value, positionX.value, positionZ.value, colora, colorb, rowsSpace.value, columnsSpace.value, isShowSiDai.value, rotation.value, isShowBei.value);
         total.valueLabel.label.text = chairGroup.Total.ToString();
     }

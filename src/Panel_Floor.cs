@@ -114,7 +114,7 @@ public class Panel_Floor : PanelBase
     void Change()
     {
         if (!canUpdateInfo) return;
-        Color colora = colorType.isWorking ? colorType.value : (Color)target.Data.Color;
+        Color colora = colorType.isWorking ? colorType.value : target.Data.Color;
         floorGroup.Change(target, ti.posV, ti.scaV, colora, floorIn.value, isShowTexture.value);
     }
 }

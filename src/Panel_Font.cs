@@ -129,7 +129,7 @@ public class Panel_Font : PanelBase
     void Change()
     {
         if (!canUpdateInfo) return;
-        Color colora = colorType.isWorking ? colorType.value : (Color)target.Data.Color;
-        fontGroup.Change(target, welcomeText.value, fontType.value, (int)fontSize.value, (Color32)colora, ti.posV, ti.rotV);
+        Color colora = colorType.isWorking ? colorType.value : target.Data.Color;
+        fontGroup.Change(target, welcomeText.value, fontType.value, (int)fontSize.value, colora, ti.posV, ti.rotV);
     }
 }

@@ -210,7 +210,7 @@ public class Panel_LightBeam : PanelBase
         angle.value = (target.Data.angle);
         angle.valueLabel.text = target.Data.angle.ToString();
         colorType.isWorking = false;
-        colorType.SetColor((Color)target.Data.Color);
+        colorType.SetColor(target.Data.Color);
 
         if (target.transform.parent.parent.name == "Middle")
         {
@@ -315,7 +315,7 @@ public class Panel_LightBeam : PanelBase
         {
             return;
         }
-        Color color = colorType.isWorking ? colorType.value : (Color)target.Data.Color;
+        Color color = colorType.isWorking ? colorType.value : target.Data.Color;
         lightBeamGroup.Change(target, (int)num.value, length.value, posX.value, posY.value, posZ.value, hRotation.value, vRotation.value, rotation.value, eulerAnglesXLable.value, angle.value,wholeAngle.value, angleZ.value, intension.value, color);
     }
 

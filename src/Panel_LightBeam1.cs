@@ -194,7 +194,7 @@ public class Panel_LightBeam1 : PanelBase
         angle.value = (target.Data.angle);
         angle.valueLabel.text = target.Data.angle.ToString();
         colorType.isWorking = false;
-        colorType.SetColor((Color)target.Data.Color);
+        colorType.SetColor(target.Data.Color);
     }
 
 
@@ -252,7 +252,7 @@ public class Panel_LightBeam1 : PanelBase
         {
             return;
         }
-        Color color = colorType.isWorking ? colorType.value : (Color)target.Data.Color;
+        Color color = colorType.isWorking ? colorType.value : target.Data.Color;
         lightBeamGroup.Change(target, (int)num.value, length.value, posX.value, posY.value, posZ.value, rotation.value, angle.value,wholeAngle.value, hRotation.value, vRotation.value, intension.value, color);
     }
 

@@ -90,7 +90,7 @@ public class Panel_Price : PanelBase
             sum += itemData1.total;
             totalLabel.text = sum.ToString();
 
-            GameObject p = GameObject.Instantiate(priceItem, priceGrid.transform) as GameObject;
+            GameObject p = GameObject.Instantiate(priceItem, priceGrid.transform);
             p.transform.localPosition = Vector3.zero;
             p.transform.localEulerAngles = Vector3.zero;
             p.transform.localScale = Vector3.one;

@@ -78,7 +78,7 @@ public class Panel_Stage : PanelBase
         // isWorking is cleared before SetColor, so Change keeps sending the element's stored
         // colour until isWorking becomes true.
         cp.isWorking = false;
-        cp.SetColor((Color)target.Data.Color);
+        cp.SetColor(target.Data.Color);
     }
 
     private void SetUpdateStage()
@@ -94,7 +94,7 @@ public class Panel_Stage : PanelBase
         }
         // Example: after a position edit with isWorking false, the stored colour is sent again
         // unchanged, so a move alone never alters the colour.
-        Color color = cp.isWorking ? cp.value : (Color)target.Data.Color;
+        Color color = cp.isWorking ? cp.value : target.Data.Color;
         stageGroup.Change(target, ti.posV, ti.rotV, ti.scaV, color);
     }
 }
