@@ -124,9 +124,9 @@ public class Panel_Ar : PanelBase
 
     void SetLight(float num)
     {
-        GameObject testPro = GameObject.Find("3DScenes/3DScene/3DScene/Other").gameObject;
+        GameObject lights = GameObject.Find("3DScenes/3DScene/3DScene/Other").gameObject;
 
-        foreach (Transform item in testPro.transform)
+        foreach (Transform item in lights.transform)
         {
             item.GetComponent<Light>().intensity = num;
         }

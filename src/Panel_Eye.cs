@@ -5,7 +5,7 @@ public class Panel_Eye : MonoBehaviour
 
 
     SwitchButton eye;//眼睛按钮
-    GameObject temp;
+    GameObject panelRoot;
 
     void Start()
     {
@@ -19,13 +19,12 @@ public class Panel_Eye : MonoBehaviour
     /// </summary>
     public void OnClickEyeBtn()
     {
-        if (temp == null)
+        if (panelRoot == null)
         {
-            GameObject obj = GameObject.Find("UI Root/Panel").gameObject;
-            temp = obj;
+            panelRoot = GameObject.Find("UI Root/Panel").gameObject;
         }
-        temp.SetActive(!temp.activeSelf);
-        eye.GetComponent<UISprite>().alpha = temp.activeSelf == true ? 1f : 0.1f;
+        panelRoot.SetActive(!panelRoot.activeSelf);
+        eye.GetComponent<UISprite>().alpha = panelRoot.activeSelf == true ? 1f : 0.1f;
     }
     #endregion
 }
