@@ -10,7 +10,7 @@ public abstract class ElementGroup:MonoBehaviour
     /// <summary>
     /// 该组元素的数据
     /// </summary>
-    protected ElementGroupData dw;
+    protected ElementGroupData groupData;
     /// <summary>
     /// 当前查看的元素
     /// </summary>
@@ -26,11 +26,11 @@ public abstract class ElementGroup:MonoBehaviour
     {
         get
         {
-            return dw;
+            return groupData;
         }
         set
         {
-            dw = value;
+            groupData = value;
         }
     }
     protected virtual void Awake()
@@ -64,9 +64,9 @@ public abstract class ElementGroup:MonoBehaviour
     /// </summary>
     public virtual void SetSize(float length, float width, float height)
     {
-        dw.length = length;
-        dw.width = width;
-        dw.height = height;
+        groupData.length = length;
+        groupData.width = width;
+        groupData.height = height;
         if (OnSizeChangeEvent != null)
             OnSizeChangeEvent();
     }
@@ -75,7 +75,7 @@ public abstract class ElementGroup:MonoBehaviour
     /// </summary>
     public virtual void SetPosition(Vector3 position)
     {
-        dw.position = position;
+        groupData.position = position;
         transform.localPosition = position;
         if (OnPositionChangeEvent != null)
             OnPositionChangeEvent();
@@ -90,7 +90,7 @@ public abstract class ElementGroup:MonoBehaviour
     }
     public virtual void Change()
     {
-        SetPosition(dw.position);
+        SetPosition(groupData.position);
         if (OnValueChangeEvent != null)
             OnValueChangeEvent(this);
     }
