@@ -190,7 +190,7 @@ public class LightBeam1ELEGroup : ElementGroup
             float distacneAll = Vector2.Distance(start, end);
             len = distacneAll / 2;
             distance = distacneAll / (count - 1);
-            height = len / Mathf.Tan((float)(Mathf.Deg2Rad * -data.wholeAngle));
+            height = len / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
             isFan = true;
         }
         else

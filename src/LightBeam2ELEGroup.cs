@@ -716,7 +716,7 @@ public class LightBeam2ELEGroup : ElementGroup
     Transform GetContainer()
     {
 
-        GameObject containerGO = Instantiate(containerPre, this.transform) as GameObject;
+        GameObject containerGO = Instantiate(containerPre, this.transform);
         containerGO.transform.localPosition = Vector3.zero;
         containerGO.transform.localScale = Vector3.one;
         containerGO.AddComponent<AlignTool>();

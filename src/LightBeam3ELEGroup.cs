@@ -703,7 +703,7 @@ public class LightBeam3ELEGroup : ElementGroup
 
     private Transform GetContainer()
     {
-        GameObject obj = GameObject.Instantiate(containerPre, transform) as GameObject;
+        GameObject obj = GameObject.Instantiate(containerPre, transform);
         //创建灯的容器
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale = Vector3.one;

@@ -258,7 +258,7 @@ public class LightBeamELEGroup : ElementGroup
                 float distacneAll = Vector2.Distance(start, end);
                 len = distacneAll / 2;
                 distance = distacneAll / (count - 1);
-                height = len / Mathf.Tan((float)(Mathf.Deg2Rad * -data.wholeAngle));
+                height = len / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isFan = true;
             }
             else
@@ -377,7 +377,7 @@ public class LightBeamELEGroup : ElementGroup
                 float distacneAll = Vector2.Distance(start, end);
                 len = distacneAll / 2;
                 distance = distacneAll / (count - 1);
-                height = len / Mathf.Tan((float)(Mathf.Deg2Rad * -data.wholeAngle));
+                height = len / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isFan = true;
             }
             else
@@ -493,7 +493,7 @@ public class LightBeamELEGroup : ElementGroup
                 float distacneAll = Vector2.Distance(start, end);
                 len = distacneAll / 2;
                 distance = distacneAll / (count - 1);
-                height = len / Mathf.Tan((float)(Mathf.Deg2Rad * -data.wholeAngle));
+                height = len / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isFan = true;
             }
             else

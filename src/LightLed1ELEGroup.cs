@@ -131,19 +131,19 @@ public class LightLed1ELEGroup : ElementGroup
             k++;
         }
 
-        foreach (var child in left.transform)
+        foreach (Transform child in left.transform)
         {
-            if (((Transform)child).childCount == 0)
+            if (child.childCount == 0)
             {
-                UnityEngine.Object.Destroy(((Transform)child).gameObject);
+                UnityEngine.Object.Destroy(child.gameObject);
             }
         }
 
-        foreach (var child in right.transform)
+        foreach (Transform child in right.transform)
         {
-            if (((Transform)child).childCount == 0)
+            if (child.childCount == 0)
             {
-                UnityEngine.Object.Destroy(((Transform)child).gameObject);
+                UnityEngine.Object.Destroy(child.gameObject);
             }
         }
     }
