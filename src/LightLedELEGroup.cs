@@ -98,12 +98,12 @@ public class LightLedELEGroup : ElementGroup
         lightLed.Data.EulerAngles = new Vector3( eulerAngleX,0,0);
         lightLed.Data.Color = color;
         currentLed = lightLed;
-        int num = 0;
+        int index = 0;
         for (int i = 0; i < lightLed.transform.parent.childCount; i++)
         {
             if (lightLed.transform.parent.GetChild(i) == lightLed.transform)
             {
-                 num= i;
+                 index= i;
             }
         }
         Vector3 start = new Vector3(-currentLed.Data.ledWidth / 2, 0, 0);
@@ -115,14 +115,14 @@ public class LightLedELEGroup : ElementGroup
             {
                 createLedL(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
                 parent = right.transform.Find("Right" + lightLed.transform.parent.name.Substring(4));
-                currentLed = parent.GetChild(num).GetComponent<LightLedELE>();
+                currentLed = parent.GetChild(index).GetComponent<LightLedELE>();
                 createLedR(currentLed.Data, parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
             }
             else if (lightLed.transform.parent.name.Substring(0, 1) == "R")
             {
                 createLedR(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
                 parent = left.transform.Find("Left" + lightLed.transform.parent.name.Substring(5));
-                currentLed = parent.GetChild(num).GetComponent<LightLedELE>();
+                currentLed = parent.GetChild(index).GetComponent<LightLedELE>();
                 createLedL(currentLed.Data, parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
             }
         }
@@ -156,20 +156,20 @@ public class LightLedELEGroup : ElementGroup
         }
         foreach (var item in LedHud) Destroy(item.Value);
         LedHud.Clear();
-        int num = 0;
+        int index = 0;
         foreach (var item in Data.childDatas)
         {
             if (item.isMiddle)
             {
                 Transform left = GetContainer();
-                left.name = "Left" + num;
+                left.name = "Left" + index;
                 left.SetParent(this.left);
                 createLedL(item, left, item.Count, new Vector3(-item.ledWidth / 2, 0, 0), new Vector3(item.ledWidth / 2, 0, 0), item.Color);
                 Transform right = GetContainer();
-                right.name = "Right" + num;
+                right.name = "Right" + index;
                 right.SetParent(this.right);
                 createLedR(item, right, item.Count, new Vector3(-item.ledWidth / 2, 0, 0), new Vector3(item.ledWidth / 2, 0, 0), item.Color);
-                num++;
+                index++;
             }
             else
             {
@@ -405,15 +405,15 @@ public class LightLedELEGroup : ElementGroup
             return;
         }
         Data.childDatas.Remove(lightLed.Data);
-        int num = 0;
+        int index = 0;
         if (lightLed.transform.parent.name.Substring(0, 1)=="L")
         {
-            num = int.Parse(lightLed.transform.parent.name.Substring(4));
-            LightLedELE[] lightLeds = right.GetChild(num).GetComponentsInChildren<LightLedELE>();
-            if (LedHud.ContainsKey(right.transform.GetChild(num).transform))
+            index = int.Parse(lightLed.transform.parent.name.Substring(4));
+            LightLedELE[] lightLeds = right.GetChild(index).GetComponentsInChildren<LightLedELE>();
+            if (LedHud.ContainsKey(right.transform.GetChild(index).transform))
             {
-                GameObject ledHud = LedHud[right.transform.GetChild(num).transform];
-                LedHud.Remove(right.transform.GetChild(num).transform);
+                GameObject ledHud = LedHud[right.transform.GetChild(index).transform];
+                LedHud.Remove(right.transform.GetChild(index).transform);
                 Destroy(ledHud.gameObject);
             }
             foreach (var item in lightLeds)
@@ -423,12 +423,12 @@ public class LightLedELEGroup : ElementGroup
         }
         else
         {
-            num = int.Parse(lightLed.transform.parent.name.Substring(5));
-            LightLedELE[] lightLeds = left.GetChild(num).GetComponentsInChildren<LightLedELE>();
-            if (LedHud.ContainsKey(left.transform.GetChild(num).transform))
+            index = int.Parse(lightLed.transform.parent.name.Substring(5));
+            LightLedELE[] lightLeds = left.GetChild(index).GetComponentsInChildren<LightLedELE>();
+            if (LedHud.ContainsKey(left.transform.GetChild(index).transform))
             {
-                GameObject ledHud = LedHud[left.transform.GetChild(num).transform];
-                LedHud.Remove(left.transform.GetChild(num).transform);
+                GameObject ledHud = LedHud[left.transform.GetChild(index).transform];
+                LedHud.Remove(left.transform.GetChild(index).transform);
                 Destroy(ledHud.gameObject);
             }
             foreach (var item in lightLeds)

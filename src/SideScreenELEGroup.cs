@@ -52,12 +52,12 @@ public class SideScreenELEGroup : ElementGroup
         sideScreenELE.Data.Scale = scale;
         sideScreenELE.Data.EulerAngles = angle;
         sideScreenELE.Data.Position = position;
-        int num = 0;
+        int index = 0;
         for (int i = 0; i < sideScreenELE.transform.parent.childCount; i++)
         {
             if (sideScreenELE.transform.parent.GetChild(i) == sideScreenELE.transform)
             {
-                num = i;
+                index = i;
             }
         }
         
@@ -66,18 +66,18 @@ public class SideScreenELEGroup : ElementGroup
             sideScreenELE.transform.localPosition = new Vector3(-sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
             sideScreenELE.transform.localEulerAngles = new Vector3(0, -sideScreenELE.Data.EulerAngles.y, -sideScreenELE.Data.EulerAngles.z);
             sideScreenELE.transform.localScale = scale;
-            right.transform.GetChild(num).localPosition = new Vector3(sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
-            right.transform.GetChild(num).localEulerAngles = new Vector3(0, sideScreenELE.Data.EulerAngles.y, sideScreenELE.Data.EulerAngles.z);
-            right.transform.GetChild(num).localScale = scale;
+            right.transform.GetChild(index).localPosition = new Vector3(sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
+            right.transform.GetChild(index).localEulerAngles = new Vector3(0, sideScreenELE.Data.EulerAngles.y, sideScreenELE.Data.EulerAngles.z);
+            right.transform.GetChild(index).localScale = scale;
         }
         else if (sideScreenELE.transform.parent.name == "Right")
         {
             sideScreenELE.transform.localPosition = new Vector3(sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
             sideScreenELE.transform.localEulerAngles = new Vector3(0, sideScreenELE.Data.EulerAngles.y, sideScreenELE.Data.EulerAngles.z);
             sideScreenELE.transform.localScale = scale;
-            left.transform.GetChild(num).localPosition = new Vector3(-sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
-            left.transform.GetChild(num).localEulerAngles = new Vector3(0, -sideScreenELE.Data.EulerAngles.y, -sideScreenELE.Data.EulerAngles.z);
-            left.transform.GetChild(num).localScale = scale;
+            left.transform.GetChild(index).localPosition = new Vector3(-sideScreenELE.Data.Position.x, sideScreenELE.Data.Position.y, sideScreenELE.Data.Position.z);
+            left.transform.GetChild(index).localEulerAngles = new Vector3(0, -sideScreenELE.Data.EulerAngles.y, -sideScreenELE.Data.EulerAngles.z);
+            left.transform.GetChild(index).localScale = scale;
         }
         Change();
     }
@@ -85,24 +85,22 @@ public class SideScreenELEGroup : ElementGroup
     {
         if (sideScreenELE.Data.cantremove) return;
         Data.childDatas.Remove(sideScreenELE.Data);
-        int num = 0;
-        int num1 = 0;
+        int index = 0;
         for (int i = 0; i < sideScreenELE.transform.parent.childCount; i++)
         {
             if(sideScreenELE == sideScreenELE.transform.parent.GetChild(i).GetComponent<SideScreenELE>())
             {
-                num1 = i;
+                index = i;
             }
         }
         if (sideScreenELE.transform.parent.name.Substring(0, 1) == "L")
         {
-            num = num1;
-            SideScreenELE[] childs = right.transform.GetChild(num).GetComponentsInChildren<SideScreenELE>();
+            SideScreenELE[] childs = right.transform.GetChild(index).GetComponentsInChildren<SideScreenELE>();
 
-            if (SideScreenHud.ContainsKey(right.transform.GetChild(num).GetComponent<SideScreenELE>()))
+            if (SideScreenHud.ContainsKey(right.transform.GetChild(index).GetComponent<SideScreenELE>()))
             {
-                GameObject hud = SideScreenHud[right.transform.GetChild(num).GetComponent<SideScreenELE>()];
-                SideScreenHud.Remove(right.transform.GetChild(num).GetComponent<SideScreenELE>());
+                GameObject hud = SideScreenHud[right.transform.GetChild(index).GetComponent<SideScreenELE>()];
+                SideScreenHud.Remove(right.transform.GetChild(index).GetComponent<SideScreenELE>());
                 Destroy(hud.gameObject);
             }
 
@@ -113,13 +111,12 @@ public class SideScreenELEGroup : ElementGroup
         }
         else
         {
-            num = num1;
-            SideScreenELE[] childs = left.transform.GetChild(num).GetComponentsInChildren<SideScreenELE>();
+            SideScreenELE[] childs = left.transform.GetChild(index).GetComponentsInChildren<SideScreenELE>();
 
-            if (SideScreenHud.ContainsKey(left.transform.GetChild(num).GetComponent<SideScreenELE>()))
+            if (SideScreenHud.ContainsKey(left.transform.GetChild(index).GetComponent<SideScreenELE>()))
             {
-                GameObject hud = SideScreenHud[left.transform.GetChild(num).GetComponent<SideScreenELE>()];
-                SideScreenHud.Remove(left.transform.GetChild(num).GetComponent<SideScreenELE>());
+                GameObject hud = SideScreenHud[left.transform.GetChild(index).GetComponent<SideScreenELE>()];
+                SideScreenHud.Remove(left.transform.GetChild(index).GetComponent<SideScreenELE>());
                 Destroy(hud.gameObject);
             }
 
@@ -179,14 +176,14 @@ public class SideScreenELEGroup : ElementGroup
     void createScreens()
     {
         SideScreenELE[] oldLEle = left.GetComponentsInChildren<SideScreenELE>(true);
-        foreach (SideScreenELE soundELE in oldLEle)
+        foreach (SideScreenELE screenELE in oldLEle)
         {
-            RemoveElement(soundELE);
+            RemoveElement(screenELE);
         }
         SideScreenELE[] oldREle = right.GetComponentsInChildren<SideScreenELE>(true);
-        foreach (SideScreenELE soundELE in oldREle)
+        foreach (SideScreenELE screenELE in oldREle)
         {
-            RemoveElement(soundELE);
+            RemoveElement(screenELE);
         }
         foreach (var item in SideScreenHud) Destroy(item.Value);
         SideScreenHud.Clear();

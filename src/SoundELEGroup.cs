@@ -53,27 +53,27 @@ public class SoundELEGroup : ElementGroup
         sound.Data.EulerAngles = rotation;
         sound.Data.Scale = scale;
         currentSound = sound;
-        int num = 0;
+        int index = 0;
         for (int i = 0; i < sound.transform.parent.childCount; i++)
         {
             if (sound.transform.parent.GetChild(i) == sound.transform)
             {
-                num = i;
+                index = i;
             }
         }
         if(sound.transform.parent.name.Substring(0,1) == "L")
         {
             createSoundL(currentSound.Data, sound.transform.parent, currentSound.Data.Count);
-            Transform transform = right.Find("Right" + sound.transform.parent.name.Substring(4));
-            currentSound = transform.GetChild(num).GetComponent<SoundELE>();
-            createSoundR(currentSound.Data, transform, currentSound.Data.Count);
+            Transform container = right.Find("Right" + sound.transform.parent.name.Substring(4));
+            currentSound = container.GetChild(index).GetComponent<SoundELE>();
+            createSoundR(currentSound.Data, container, currentSound.Data.Count);
         }
          else if(sound.transform.parent.name.Substring(0, 1) == "R")
         {
             createSoundR(currentSound.Data, sound.transform.parent, currentSound.Data.Count);
-            Transform transform = left.transform.Find("Left" + sound.transform.parent.name.Substring(5));
-            currentSound = transform.GetChild(num).GetComponent<SoundELE>();
-            createSoundL(currentSound.Data, transform, currentSound.Data.Count);
+            Transform container = left.transform.Find("Left" + sound.transform.parent.name.Substring(5));
+            currentSound = container.GetChild(index).GetComponent<SoundELE>();
+            createSoundL(currentSound.Data, container, currentSound.Data.Count);
         }
         
         currentSound = null;
