@@ -112,20 +112,20 @@ public class LightBeam3ELEGroup : ElementGroup
         Vector3 end = new Vector3(currentBeam.Data.beamLightWidth / 2, 0, 0);
         if (lightBeam.Data.isMiddle)
         {
-            Transform right;
+            Transform mirror;
             if (lightBeam.transform.parent.name.Substring(0, 1) == "L")
             {
                 createBeamLightML(currentBeam.Data, lightBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                right = this.right.transform.Find("Right" + lightBeam.transform.parent.name.Substring(4));
-                currentBeam = right.GetChild(index).GetComponent<LightBeam3ELE>();
-                createBeamLightMR(lightBeam.Data, right, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
+                mirror = this.right.transform.Find("Right" + lightBeam.transform.parent.name.Substring(4));
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam3ELE>();
+                createBeamLightMR(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
             else if (lightBeam.transform.parent.name.Substring(0, 1) == "R")
             {
                 createBeamLightMR(currentBeam.Data, lightBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                right = left.transform.Find("Left" + lightBeam.transform.parent.name.Substring(5));
-                currentBeam = right.GetChild(index).GetComponent<LightBeam3ELE>();
-                createBeamLightML(lightBeam.Data, right, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
+                mirror = left.transform.Find("Left" + lightBeam.transform.parent.name.Substring(5));
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam3ELE>();
+                createBeamLightML(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
         }
         else
@@ -658,7 +658,7 @@ public class LightBeam3ELEGroup : ElementGroup
         {
             int i = int.Parse(beamLightEle.transform.parent.name.Substring(4));
 
-            LightBeam3ELE[] covery = right.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
+            LightBeam3ELE[] rightEles = right.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
             if (Beam3Hud.ContainsKey(right.transform.GetChild(i).transform))
             {
                 GameObject temp = Beam3Hud[right.transform.GetChild(i).transform];
@@ -666,7 +666,7 @@ public class LightBeam3ELEGroup : ElementGroup
                 Destroy(temp.gameObject);
             }
 
-            foreach (LightBeam3ELE ele in covery)
+            foreach (LightBeam3ELE ele in rightEles)
             {
                 RemoveElement(ele);
             }
@@ -674,7 +674,7 @@ public class LightBeam3ELEGroup : ElementGroup
         else
         {
             int i = int.Parse(beamLightEle.transform.parent.name.Substring(5));
-            LightBeam3ELE[] sidefloor = left.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
+            LightBeam3ELE[] leftEles = left.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
             if (Beam3Hud.ContainsKey(left.transform.GetChild(i).transform))
             {
                 GameObject temp = Beam3Hud[left.transform.GetChild(i).transform];
@@ -682,7 +682,7 @@ public class LightBeam3ELEGroup : ElementGroup
                 Destroy(temp.gameObject);
             }
 
-            foreach (LightBeam3ELE ele in sidefloor)
+            foreach (LightBeam3ELE ele in leftEles)
             {
                 RemoveElement(ele);
             }

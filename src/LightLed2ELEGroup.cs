@@ -77,29 +77,29 @@ public class LightLed2ELEGroup : ElementGroup
             }
         }
 
-        Vector3 s = new Vector3(-currentLed.Data.ledWidth / 2f, 0, 0);
+        Vector3 start = new Vector3(-currentLed.Data.ledWidth / 2f, 0, 0);
         Vector3 end = new Vector3(currentLed.Data.ledWidth / 2f, 0, 0);
         if (lightLed.Data.isMiddle == true)
         {
             if (lightLed.transform.parent.name.Substring(0, 1) == "L")
             {
-                createLedL(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, s, end, lightLed.Data.Color);
+                createLedL(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
                 Transform right1 = right.transform.Find("Right" + lightLed.transform.parent.name.Substring(4));
                 currentLed = right1.GetChild(index).GetComponent<LightLed2ELE>();
-                createLedR(currentLed.Data, right1, lightLed.Data.Count, s, end, lightLed.Data.Color);
+                createLedR(currentLed.Data, right1, lightLed.Data.Count, start, end, lightLed.Data.Color);
 
             }
             else if (lightLed.transform.parent.name.Substring(0, 1) == "R")
             {
-                createLedR(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, s, end, lightLed.Data.Color);
+                createLedR(currentLed.Data, lightLed.transform.parent, lightLed.Data.Count, start, end, lightLed.Data.Color);
                 Transform left1 = left.transform.Find("Left" + lightLed.transform.parent.name.Substring(5));
                 currentLed = left1.GetChild(index).GetComponent<LightLed2ELE>();
-                createLedL(currentLed.Data, left1, lightLed.Data.Count, s, end, lightLed.Data.Color);
+                createLedL(currentLed.Data, left1, lightLed.Data.Count, start, end, lightLed.Data.Color);
             }
         }
         else
         {
-            createLed(currentLed.Data, lightLed.transform.parent, currentLed.Data.Count, s, end, currentLed.Data.Color);
+            createLed(currentLed.Data, lightLed.transform.parent, currentLed.Data.Count, start, end, currentLed.Data.Color);
         }
 
         currentLed = null;
@@ -359,19 +359,19 @@ public class LightLed2ELEGroup : ElementGroup
 
         Data.childDatas.Remove(lightLed.Data);
 
-        int count;
+        int index;
 
         if (lightLed.transform.parent.name.Substring(0, 1) == "L")
         {
-            count = int.Parse(lightLed.transform.parent.name.Substring(4));
-            LightLed2ELE[] element2 = right.GetChild(count).GetComponentsInChildren<LightLed2ELE>();
-            if (Led2Hud.ContainsKey(right.transform.GetChild(count).transform))
+            index = int.Parse(lightLed.transform.parent.name.Substring(4));
+            LightLed2ELE[] mirrorElements = right.GetChild(index).GetComponentsInChildren<LightLed2ELE>();
+            if (Led2Hud.ContainsKey(right.transform.GetChild(index).transform))
             {
-                GameObject go = Led2Hud[right.transform.GetChild(count).transform];
-                Led2Hud.Remove(right.transform.GetChild(count).transform);
+                GameObject go = Led2Hud[right.transform.GetChild(index).transform];
+                Led2Hud.Remove(right.transform.GetChild(index).transform);
                 Destroy(go.gameObject);
             }
-            foreach (LightLed2ELE element in element2)
+            foreach (LightLed2ELE element in mirrorElements)
             {
                 RemoveElement(element);
             }
@@ -379,15 +379,15 @@ public class LightLed2ELEGroup : ElementGroup
         }
         else
         {
-            count = int.Parse(lightLed.transform.parent.name.Substring(5));
-            LightLed2ELE[] element2 = left.GetChild(count).GetComponentsInChildren<LightLed2ELE>();
-            if (Led2Hud.ContainsKey(left.transform.GetChild(count).transform))
+            index = int.Parse(lightLed.transform.parent.name.Substring(5));
+            LightLed2ELE[] mirrorElements = left.GetChild(index).GetComponentsInChildren<LightLed2ELE>();
+            if (Led2Hud.ContainsKey(left.transform.GetChild(index).transform))
             {
-                GameObject go = Led2Hud[left.transform.GetChild(count).transform];
-                Led2Hud.Remove(left.transform.GetChild(count).transform);
+                GameObject go = Led2Hud[left.transform.GetChild(index).transform];
+                Led2Hud.Remove(left.transform.GetChild(index).transform);
                 Destroy(go.gameObject);
             }
-            foreach (LightLed2ELE element in element2)
+            foreach (LightLed2ELE element in mirrorElements)
             {
                 RemoveElement(element);
             }

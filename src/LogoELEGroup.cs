@@ -82,10 +82,10 @@ public class LogoELEGroup : ElementGroup
     /// </summary>
     private void createLogos()
     {
-        LogoELE[] leds = main.GetComponentsInChildren<LogoELE>(true);
-        foreach (var led in leds)
+        LogoELE[] logos = main.GetComponentsInChildren<LogoELE>(true);
+        foreach (var logo in logos)
         {
-            this.RemoveElement(led);
+            this.RemoveElement(logo);
         }
         foreach (var item in Data.childDatas)
         {
@@ -117,8 +117,7 @@ public class LogoELEGroup : ElementGroup
         main.transform.localScale = new Vector3(1, StageElEGroup.current.Data.childDatas[0].Scale.y*2.5f,  StageElEGroup.current.Data.childDatas[0].Scale.y * 2.5f);
         foreach (Transform item in main.transform)
         {
-            Transform logoTran = item;
-            logoTran.GetComponent<LogoELE>().SetColor(StageElEGroup.current.Data.childDatas[0].Color);
+            item.GetComponent<LogoELE>().SetColor(StageElEGroup.current.Data.childDatas[0].Color);
         }
     }
     #region VR newModel

@@ -99,13 +99,13 @@ public class ScreenELEGroup : ElementGroup
         screen.transform.localEulerAngles = new Vector3(0, data.EulerAngles.y, -data.EulerAngles.z);
         this.AddElement(screen);
         SetPosition(StageElEGroup.current.Data.childDatas[0].Scale.y + StageElEGroup.current.Data.childDatas[0].Position.y);
-        Transform logoHudTran = screen.hudTran;
+        Transform screenHudTran = screen.hudTran;
         if (!ScreenHud.ContainsKey(screen))
         {
-            GameObject logHud = HudManager.instance.GetHud(logoHudTran, "主屏");
-            logHud.name = "ScreenHud";
-            UIEventListener.Get(logHud).onClick = changeScreen;
-            ScreenHud.Add(screen, logHud);
+            GameObject screenHud = HudManager.instance.GetHud(screenHudTran, "主屏");
+            screenHud.name = "ScreenHud";
+            UIEventListener.Get(screenHud).onClick = changeScreen;
+            ScreenHud.Add(screen, screenHud);
         }
     }
     public void SetPosition(float posY)

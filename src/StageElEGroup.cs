@@ -92,8 +92,8 @@ public class StageElEGroup : ElementGroup
         }
         foreach (Transform item in main)
         {
-            StageElE o = item.GetComponent<StageElE>();
-            o.SetColor(color);
+            StageElE stageElE = item.GetComponent<StageElE>();
+            stageElE.SetColor(color);
 
         }
         CreateStages();
