@@ -222,8 +222,8 @@ public class LightBeam2ELEGroup : ElementGroup
         }
         float wholeStartAngle = 0;
         float angleOffset = 0;
-        float width = 0, top = 0, bottom = 0;
-        bool useAngle = false,useAnglez=false;
+        float width = 0, halfWidth = 0, spacing = 0;
+        bool isFan = false,isStraight=false;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -235,19 +235,19 @@ public class LightBeam2ELEGroup : ElementGroup
             {
                 if (data.wholeAngle <= -89.5f)
                 {
-                    useAnglez=true;
+                    isStraight=true;
                 }
                 else
                 {
                     width = Vector2.Distance(start, end);
-                    top = width / 2;
-                    bottom = width / (count - 1);
-                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
-                    useAngle = true;
+                    halfWidth = width / 2;
+                    spacing = width / (count - 1);
+                    width = halfWidth / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    isFan = true;
                 }
             }
         }
-        float eGroupH = (count - 1) / 2f;
+        float middleIndex = (count - 1) / 2f;
         for (int index = 0; index < count; index++)
         {
             if (data != null)
@@ -267,29 +267,29 @@ public class LightBeam2ELEGroup : ElementGroup
                 lightBeamEle.SetIntension(currentELEData.intension);
                 fontLight.color= currentELEData.Color;
                 float y = wholeStartAngle - index * angleOffset;
-                if (useAngle)
+                if (isFan)
                 {
-                    if (Mathf.Abs(eGroupH - index) < 0.1f)
+                    if (Mathf.Abs(middleIndex - index) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = Mathf.Atan2(Mathf.Abs(top - bottom * index), width) * Mathf.Rad2Deg;
-                        y *= index < eGroupH ? -1 : 1;
+                        y = Mathf.Atan2(Mathf.Abs(halfWidth - spacing * index), width) * Mathf.Rad2Deg;
+                        y *= index < middleIndex ? -1 : 1;
                       
                         
                     }
                 }
-                if (useAnglez)
+                if (isStraight)
                 {
-                    if (Mathf.Abs(eGroupH - index) < 0.1f)
+                    if (Mathf.Abs(middleIndex - index) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = index < eGroupH ? -90 : 90;
+                        y = index < middleIndex ? -90 : 90;
                     }
                 }
                 lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
@@ -315,11 +315,11 @@ public class LightBeam2ELEGroup : ElementGroup
         container.localEulerAngles = new Vector3(0, currentELEData.hRotation, -currentELEData.vRotation);
         middle.gameObject.SetActive(Data.isShowM && LightFrameELEGroup.current.Data.isShowFront);
 
-        Vector3 centerHintPostion = container.localPosition;
-        centerHintPostion.z = currentELEData.Position.z;
-        centerHintPostion.x = currentELEData.Position.x;
-        centerHintPostion.y = currentELEData.Position.y;
-        container.localPosition = centerHintPostion;
+        Vector3 pos = container.localPosition;
+        pos.z = currentELEData.Position.z;
+        pos.x = currentELEData.Position.x;
+        pos.y = currentELEData.Position.y;
+        container.localPosition = pos;
         SetPosition();
        
         
@@ -341,8 +341,8 @@ public class LightBeam2ELEGroup : ElementGroup
         }
         float wholeStartAngle = 0;
         float angleOffset = 0;
-        float width = 0, top = 0, bottom = 0;
-        bool useAngle = false, useAnglez = false;
+        float width = 0, halfWidth = 0, spacing = 0;
+        bool isFan = false, isStraight = false;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -354,19 +354,19 @@ public class LightBeam2ELEGroup : ElementGroup
             {
                 if (data.wholeAngle <= -89.5f)
                 {
-                    useAnglez = true;
+                    isStraight = true;
                 }
                 else
                 {
                     width = Vector2.Distance(start, end);
-                    top = width / 2;
-                    bottom = width / (count - 1);
-                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
-                    useAngle = true;
+                    halfWidth = width / 2;
+                    spacing = width / (count - 1);
+                    width = halfWidth / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    isFan = true;
                 }
             }
         }
-        float eGroupH = (count - 1) / 2f;
+        float middleIndex = (count - 1) / 2f;
         for (int cindex = 0; cindex < count; cindex++)
         {
             if (data != null)
@@ -385,28 +385,28 @@ public class LightBeam2ELEGroup : ElementGroup
                 lightBeamEle.SetColor(currentELEData.Color);
                 lightBeamEle.SetIntension(currentELEData.intension);
                 float y = wholeStartAngle - cindex * angleOffset;
-                if (useAngle)
+                if (isFan)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = Mathf.Atan2(Mathf.Abs(top - bottom * cindex), width) * Mathf.Rad2Deg;
-                        y *= cindex < eGroupH ? -1 : 1;
+                        y = Mathf.Atan2(Mathf.Abs(halfWidth - spacing * cindex), width) * Mathf.Rad2Deg;
+                        y *= cindex < middleIndex ? -1 : 1;
                       
                     }
                 }
-                if (useAnglez)
+                if (isStraight)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = cindex < eGroupH ? -90 : 90;
+                        y = cindex < middleIndex ? -90 : 90;
                     }
                 }
                 lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
@@ -431,11 +431,11 @@ public class LightBeam2ELEGroup : ElementGroup
         container.localEulerAngles = new Vector3(0, -currentELEData.hRotation, currentELEData.vRotation);
         left.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
 
-        Vector3 centerHintPostion = container.localPosition;
-        centerHintPostion.z = currentELEData.Position.z;
-        centerHintPostion.x = -currentELEData.Position.x;
-        centerHintPostion.y = currentELEData.Position.y;
-        container.localPosition = centerHintPostion;
+        Vector3 pos = container.localPosition;
+        pos.z = currentELEData.Position.z;
+        pos.x = -currentELEData.Position.x;
+        pos.y = currentELEData.Position.y;
+        container.localPosition = pos;
         SetPosition();
         
     }
@@ -456,8 +456,8 @@ public class LightBeam2ELEGroup : ElementGroup
         }
         float wholeStartAngle = 0;
         float angleOffset = 0;
-        float width = 0, top = 0, bottom = 0;
-        bool useAngle = false, useAnglez = false;
+        float width = 0, halfWidth = 0, spacing = 0;
+        bool isFan = false, isStraight = false;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -469,19 +469,19 @@ public class LightBeam2ELEGroup : ElementGroup
             {
                 if (data.wholeAngle <= -89.5f)
                 {
-                    useAnglez = true;
+                    isStraight = true;
                 }
                 else
                 {
                     width = Vector2.Distance(start, end);
-                    top = width / 2;
-                    bottom = width / (count - 1);
-                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
-                    useAngle = true;
+                    halfWidth = width / 2;
+                    spacing = width / (count - 1);
+                    width = halfWidth / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    isFan = true;
                 }
             }
         }
-        float eGroupH = (count - 1) / 2f;
+        float middleIndex = (count - 1) / 2f;
         for (int cindex = 0; cindex < count; cindex++)
         {
             if (data != null)
@@ -500,27 +500,27 @@ public class LightBeam2ELEGroup : ElementGroup
                 lightBeamEle.SetColor(currentELEData.Color);
                 lightBeamEle.SetIntension(currentELEData.intension);
                 float y = wholeStartAngle - cindex * angleOffset;
-                if (useAngle)
+                if (isFan)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = Mathf.Atan2(Mathf.Abs(top - bottom * cindex), width) * Mathf.Rad2Deg;
-                        y *= cindex < eGroupH ? -1 : 1;
+                        y = Mathf.Atan2(Mathf.Abs(halfWidth - spacing * cindex), width) * Mathf.Rad2Deg;
+                        y *= cindex < middleIndex ? -1 : 1;
                     }
                 }
-                if (useAnglez)
+                if (isStraight)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = cindex < eGroupH ? -90 : 90;
+                        y = cindex < middleIndex ? -90 : 90;
                     }
                 }
                 lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
@@ -545,11 +545,11 @@ public class LightBeam2ELEGroup : ElementGroup
         container.localEulerAngles = new Vector3(0, currentELEData.hRotation, -currentELEData.vRotation);
         right.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
 
-        Vector3 centerHintPostion = container.localPosition;
-        centerHintPostion.z = currentELEData.Position.z;
-        centerHintPostion.x = currentELEData.Position.x;
-        centerHintPostion.y = currentELEData.Position.y;
-        container.localPosition = centerHintPostion;
+        Vector3 pos = container.localPosition;
+        pos.z = currentELEData.Position.z;
+        pos.x = currentELEData.Position.x;
+        pos.y = currentELEData.Position.y;
+        container.localPosition = pos;
         SetPosition();
     }
    

@@ -225,7 +225,7 @@ public class LightBeam3ELEGroup : ElementGroup
 
         float sumAngle = 0;
         float perAngle = 0;
-        float distance = 0, radiusBottom = 0, length = 0, avrLength = 0;
+        float height = 0, halfLength = 0, length = 0, spacing = 0;
         bool isCurve = false;
         bool isVertical = false;
 
@@ -241,9 +241,9 @@ public class LightBeam3ELEGroup : ElementGroup
             else if (data.wholeAngle > -89.5F)
             {
                 length = Vector2.Distance(start, end);
-                radiusBottom = length / 2f;
-                avrLength = length / (count - 1f);
-                distance = radiusBottom / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
+                halfLength = length / 2f;
+                spacing = length / (count - 1f);
+                height = halfLength / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isCurve = true;
             }
             else
@@ -279,7 +279,7 @@ public class LightBeam3ELEGroup : ElementGroup
                     }
                     else
                     {
-                        angleSelf = Mathf.Atan2(Mathf.Abs(radiusBottom - avrLength * i), distance) * Mathf.Rad2Deg;
+                        angleSelf = Mathf.Atan2(Mathf.Abs(halfLength - spacing * i), height) * Mathf.Rad2Deg;
                         angleSelf *= i < middle ? -1 : 1;
                     }
                 }
@@ -348,7 +348,7 @@ public class LightBeam3ELEGroup : ElementGroup
 
         float sumAngle = 0;
         float perAngle = 0;
-        float distance = 0, radiusBottom = 0, length = 0, avrLength = 0;
+        float height = 0, halfLength = 0, length = 0, spacing = 0;
         bool isCurve = false;
         bool isVertical = false;
 
@@ -364,9 +364,9 @@ public class LightBeam3ELEGroup : ElementGroup
             else if (data.wholeAngle > -89.5F)
             {
                 length = Vector2.Distance(start, end);
-                radiusBottom = length / 2f;
-                avrLength = length / (count - 1f);
-                distance = radiusBottom / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
+                halfLength = length / 2f;
+                spacing = length / (count - 1f);
+                height = halfLength / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isCurve = true;
             }
             else
@@ -401,7 +401,7 @@ public class LightBeam3ELEGroup : ElementGroup
                     }
                     else
                     {
-                        angleSelf = Mathf.Atan2(Mathf.Abs(radiusBottom - avrLength * i), distance) * Mathf.Rad2Deg;
+                        angleSelf = Mathf.Atan2(Mathf.Abs(halfLength - spacing * i), height) * Mathf.Rad2Deg;
                         angleSelf *= i < middle ? -1 : 1;
                     }
                 }
@@ -464,7 +464,7 @@ public class LightBeam3ELEGroup : ElementGroup
         }
         float sumAngle = 0;
         float perAngle = 0;
-        float distance = 0, radiusBottom = 0, length = 0, avrLength = 0;
+        float height = 0, halfLength = 0, length = 0, spacing = 0;
         bool isCurve = false;
         bool isVertical = false;
 
@@ -479,9 +479,9 @@ public class LightBeam3ELEGroup : ElementGroup
             else if (data.wholeAngle > -89.5F)
             {
                 length = Vector2.Distance(start, end);
-                radiusBottom = length / 2f;
-                avrLength = length / (count - 1f);
-                distance = radiusBottom / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
+                halfLength = length / 2f;
+                spacing = length / (count - 1f);
+                height = halfLength / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isCurve = true;
             }
             else
@@ -516,7 +516,7 @@ public class LightBeam3ELEGroup : ElementGroup
                     }
                     else
                     {
-                        angleSelf = Mathf.Atan2(Mathf.Abs(radiusBottom - avrLength * i), distance) * Mathf.Rad2Deg;
+                        angleSelf = Mathf.Atan2(Mathf.Abs(halfLength - spacing * i), height) * Mathf.Rad2Deg;
                         angleSelf *= i < middle ? -1 : 1;
                     }
                 }
