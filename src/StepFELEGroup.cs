@@ -23,7 +23,7 @@ public class StepFELEGroup : ElementGroup
         {
             m_Data = value;
             base.Data = value;
-            createStepSs();
+            createStepFs();
         }
     }
     /// <summary>
@@ -58,13 +58,13 @@ public class StepFELEGroup : ElementGroup
         stepF.Data.Position = position;
         stepF.Data.EulerAngles = rotation;
         stepF.Data.Scale = scale;
-        createStepSs();
+        createStepFs();
         Change();
     }
     /// <summary>
     /// 创建左右台级
     /// </summary>
-    private void createStepSs()
+    private void createStepFs()
     {
         StepFELE[] stepFLeft = left.GetComponentsInChildren<StepFELE>(true);
         foreach (var item in stepFLeft)
@@ -78,11 +78,11 @@ public class StepFELEGroup : ElementGroup
         }
         foreach (var item in Data.childDatas)
         {
-            createStepSL(item);
-            createStepSR(item);
+            createStepFL(item);
+            createStepFR(item);
         }
     }
-    private void createStepSL(StepFELEData data)
+    private void createStepFL(StepFELEData data)
     {
         if (StageElEGroup.current.Data == null)
         {
@@ -93,14 +93,14 @@ public class StepFELEGroup : ElementGroup
         int i;
         for (i = 0; i < n; i++)
         {
-            StepFELE stepSLEB = ElementManager.Get<StepFELE>(data.Id, data.Model);
-            stepSLEB.transform.SetParent(left.transform);
-            stepSLEB.Data = data;
-            stepSLEB.transform.localEulerAngles = Vector3.zero;
-            stepSLEB.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
-            stepSLEB.transform.localPosition = new Vector3(0, 0.2f * i, 0);
-            stepSLEB.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
-            AddElement(stepSLEB);
+            StepFELE step = ElementManager.Get<StepFELE>(data.Id, data.Model);
+            step.transform.SetParent(left.transform);
+            step.Data = data;
+            step.transform.localEulerAngles = Vector3.zero;
+            step.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
+            step.transform.localPosition = new Vector3(0, 0.2f * i, 0);
+            step.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
+            AddElement(step);
         }
         Vector3 pos = left.transform.localPosition;
         pos.x = -data.Position.x;
@@ -117,7 +117,7 @@ public class StepFELEGroup : ElementGroup
             StepFHud.Add(left.transform, hud);
         }
     }
-    private void createStepSR(StepFELEData data)
+    private void createStepFR(StepFELEData data)
     {
         if (StageElEGroup.current.Data == null)
         {
@@ -128,14 +128,14 @@ public class StepFELEGroup : ElementGroup
         int i;
         for (i = 0; i < n; i++)
         {
-            StepFELE stepSLEB = ElementManager.Get<StepFELE>(data.Id, data.Model);
-            stepSLEB.transform.SetParent(right.transform);
-            stepSLEB.Data = data;
-            stepSLEB.transform.localEulerAngles = Vector3.zero;
-            stepSLEB.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
-            stepSLEB.transform.localPosition = new Vector3(0, 0.2f * i, 0);
-            stepSLEB.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
-            AddElement(stepSLEB);
+            StepFELE step = ElementManager.Get<StepFELE>(data.Id, data.Model);
+            step.transform.SetParent(right.transform);
+            step.Data = data;
+            step.transform.localEulerAngles = Vector3.zero;
+            step.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
+            step.transform.localPosition = new Vector3(0, 0.2f * i, 0);
+            step.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
+            AddElement(step);
         }
         Vector3 pos = right.transform.localPosition;
         pos.x = data.Position.x;
@@ -164,8 +164,8 @@ public class StepFELEGroup : ElementGroup
         }
         foreach (var item in Data.childDatas)
         {
-            createStepSL(item);
-            createStepSR(item);
+            createStepFL(item);
+            createStepFR(item);
         }
     }
     public void SetPosition(float posY, float posZ)

@@ -94,14 +94,14 @@ public class StepSELEGroup : ElementGroup
         int i;
         for (i = 0; i < n; i++)
         {
-            StepSELE stepSLEB = ElementManager.Get<StepSELE>(data.Id, data.Model);
-            stepSLEB.transform.SetParent(left.transform);
-            stepSLEB.Data = data;
-            stepSLEB.transform.localEulerAngles = Vector3.zero;
-            stepSLEB.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
-            stepSLEB.transform.localPosition = new Vector3(0, 0.2f * i, 0);
-            stepSLEB.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
-            AddElement(stepSLEB);
+            StepSELE step = ElementManager.Get<StepSELE>(data.Id, data.Model);
+            step.transform.SetParent(left.transform);
+            step.Data = data;
+            step.transform.localEulerAngles = Vector3.zero;
+            step.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
+            step.transform.localPosition = new Vector3(0, 0.2f * i, 0);
+            step.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
+            AddElement(step);
         }
         Vector3 pos = left.transform.localPosition;
         pos.z = data.Position.z;
@@ -129,14 +129,14 @@ public class StepSELEGroup : ElementGroup
         int i;
         for (i = 0; i < n; i++)
         {
-            StepSELE stepSLEB = ElementManager.Get<StepSELE>(data.Id, data.Model);
-            stepSLEB.transform.SetParent(right.transform);
-            stepSLEB.Data = data;
-            stepSLEB.transform.localEulerAngles = Vector3.zero;
-            stepSLEB.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
-            stepSLEB.transform.localPosition = new Vector3(0, 0.2f * i, 0);
-            stepSLEB.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
-            AddElement(stepSLEB);
+            StepSELE step = ElementManager.Get<StepSELE>(data.Id, data.Model);
+            step.transform.SetParent(right.transform);
+            step.Data = data;
+            step.transform.localEulerAngles = Vector3.zero;
+            step.transform.localScale = new Vector3(data.Scale.x, 0.2f, 0.3f * (n - i));
+            step.transform.localPosition = new Vector3(0, 0.2f * i, 0);
+            step.SetColor(StageElEGroup.current.Data.childDatas[0].Color);
+            AddElement(step);
         }
         Vector3 pos = right.transform.localPosition;
         pos.z = data.Position.z;
