@@ -179,7 +179,7 @@ public class LightBeam1ELEGroup : ElementGroup
         float height = 0;
         bool isFan = false;
         bool isStraight = false;
-        float middleAngle = (count - 1) / 2.0f;
+        float middleIndex = (count - 1) / 2.0f;
         if (data.wholeAngle >= 0 || count <= 1)
         {
             firstAngle = count > 1 ? data.wholeAngle : 0;
@@ -218,25 +218,25 @@ public class LightBeam1ELEGroup : ElementGroup
             float currentAngle = firstAngle - i * eachAngle;
             if (isFan)
             {
-                if (Mathf.Abs(middleAngle - i) < 0.1f)
+                if (Mathf.Abs(middleIndex - i) < 0.1f)
                 {
                     currentAngle = 0;
                 }
                 else
                 {
                     currentAngle = Mathf.Atan2(Mathf.Abs(len - distance * i), height) * Mathf.Rad2Deg;
-                    currentAngle *= i < middleAngle ? -1 : 1;
+                    currentAngle *= i < middleIndex ? -1 : 1;
                 }
             }
             if (isStraight)
             {
-                if (Mathf.Abs(middleAngle - i) < 0.1f)
+                if (Mathf.Abs(middleIndex - i) < 0.1f)
                 {
                     currentAngle = 0;
                 }
                 else
                 {
-                    currentAngle = i < middleAngle ? -90 : 90;
+                    currentAngle = i < middleIndex ? -90 : 90;
                 }
             }
 

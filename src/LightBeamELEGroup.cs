@@ -245,7 +245,7 @@ public class LightBeamELEGroup : ElementGroup
         float height = 0;
         bool isFan = false;
         bool isStraight = false;
-        float middleAngle = (count - 1) / 2.0f;
+        float middleIndex = (count - 1) / 2.0f;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -290,26 +290,26 @@ public class LightBeamELEGroup : ElementGroup
                 float currentAngle = firstAngle - i * eachAngle;
                 if (isFan)
                 {
-                    if (Mathf.Abs(middleAngle - i) < 0.1f)
+                    if (Mathf.Abs(middleIndex - i) < 0.1f)
                     {
                         currentAngle = 0;
                     }
                     else
                     {
                         currentAngle = Mathf.Atan2(Mathf.Abs(len - distance * i), height) * Mathf.Rad2Deg;
-                        currentAngle *= i < middleAngle ? -1 : 1;
+                        currentAngle *= i < middleIndex ? -1 : 1;
                     }
 
                 }
                 if (isStraight)
                 {
-                    if (Mathf.Abs(middleAngle - i) < 0.1f)
+                    if (Mathf.Abs(middleIndex - i) < 0.1f)
                     {
                         currentAngle = 0;
                     }
                     else
                     {
-                        currentAngle = i < middleAngle ? -90 : 90;
+                        currentAngle = i < middleIndex ? -90 : 90;
                     }
                 }
 
@@ -364,7 +364,7 @@ public class LightBeamELEGroup : ElementGroup
         float height = 0;
         bool isFan = false;
         bool isStraight = false;
-        float middleAngle = (count - 1) / 2.0f;
+        float middleIndex = (count - 1) / 2.0f;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -408,26 +408,26 @@ public class LightBeamELEGroup : ElementGroup
                 float currentAngle = firstAngle - i * eachAngle;
                 if (isFan)
                 {
-                    if (Mathf.Abs(middleAngle - i) < 0.1f)
+                    if (Mathf.Abs(middleIndex - i) < 0.1f)
                     {
                         currentAngle = 0;
                     }
                     else
                     {
                         currentAngle = Mathf.Atan2(Mathf.Abs(len - distance * i), height) * Mathf.Rad2Deg;
-                        currentAngle *= i < middleAngle ? -1 : 1;
+                        currentAngle *= i < middleIndex ? -1 : 1;
                     }
 
                 }
                 if (isStraight)
                 {
-                    if (Mathf.Abs(middleAngle - i) < 0.1f)
+                    if (Mathf.Abs(middleIndex - i) < 0.1f)
                     {
                         currentAngle = 0;
                     }
                     else
                     {
-                        currentAngle = i < middleAngle ? -90 : 90;
+                        currentAngle = i < middleIndex ? -90 : 90;
                     }
                 }
 
@@ -480,7 +480,7 @@ public class LightBeamELEGroup : ElementGroup
         float height = 0;
         bool isFan = false;
         bool isStraight = false;
-        float middleAngle = (count - 1) / 2.0f;
+        float middleIndex = (count - 1) / 2.0f;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -524,26 +524,26 @@ public class LightBeamELEGroup : ElementGroup
                 float currentAngle = firstAngle - i * eachAngle;
                 if (isFan)
                 {
-                    if (Mathf.Abs(middleAngle - i) < 0.1f)
+                    if (Mathf.Abs(middleIndex - i) < 0.1f)
                     {
                         currentAngle = 0;
                     }
                     else
                     {
                         currentAngle = Mathf.Atan2(Mathf.Abs(len - distance * i), height) * Mathf.Rad2Deg;
-                        currentAngle *= i < middleAngle ? -1 : 1;
+                        currentAngle *= i < middleIndex ? -1 : 1;
                     }
 
                 }
                 if (isStraight)
                 {
-                    if (Mathf.Abs(middleAngle - i) < 0.1f)
+                    if (Mathf.Abs(middleIndex - i) < 0.1f)
                     {
                         currentAngle = 0;
                     }
                     else
                     {
-                        currentAngle = i < middleAngle ? -90 : 90;
+                        currentAngle = i < middleIndex ? -90 : 90;
                     }
                 }
 
