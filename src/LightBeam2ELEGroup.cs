@@ -31,10 +31,10 @@ public class LightBeam2ELEGroup : ElementGroup
             return;
         }
         isShowBeamlight = !isShowBeamlight;
-        Lightbeam[] beam= GetComponentsInChildren<Lightbeam>();
-        foreach(Lightbeam be in beam)
+        Lightbeam[] beams= GetComponentsInChildren<Lightbeam>();
+        foreach(Lightbeam beam in beams)
         {
-            be.GetComponent<MeshRenderer>().enabled = isShowBeamlight;
+            beam.GetComponent<MeshRenderer>().enabled = isShowBeamlight;
         }
 
 
@@ -94,23 +94,23 @@ public class LightBeam2ELEGroup : ElementGroup
         Vector3 end = new Vector3(currentBeam.Data.beamLightWidth / 2, 0);
         if (lightBeam.Data.isMiddle)
         {
-            Transform ltr;
+            Transform mirror;
             if (currentBeam.transform.parent.name.Substring(0, 1) == "L")
             {
                 createBeamLightML(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                     ltr = right.transform.Find("Right" + currentBeam.transform.parent.name.Substring(4));
-                currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
-                     createBeamLightMR(lightBeam.Data, ltr, lightBeam.Data.Count, start, end, lightBeam.Data.Color,index);
+                     mirror = right.transform.Find("Right" + currentBeam.transform.parent.name.Substring(4));
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam2ELE>();
+                     createBeamLightMR(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color,index);
             }
             else if (currentBeam.transform.parent.name.Substring(0, 1) == "R")
             {
                 createBeamLightMR(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                ltr = left.transform.Find("Left" + currentBeam.transform.parent.name.Substring(5));
+                mirror = left.transform.Find("Left" + currentBeam.transform.parent.name.Substring(5));
 
-                currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam2ELE>();
 
               
-                createBeamLightML(lightBeam.Data, ltr, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
+                createBeamLightML(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
         }
         else
@@ -182,25 +182,25 @@ public class LightBeam2ELEGroup : ElementGroup
                 
             updateAngle(beamLightELEData);
         }
-        foreach (Transform te in left.transform)
+        foreach (Transform child in left.transform)
         {
-            if (te.childCount == 0)
+            if (child.childCount == 0)
             {
-                Destroy(te.gameObject);
+                Destroy(child.gameObject);
             }
         }
-        foreach (Transform te in right.transform)
+        foreach (Transform child in right.transform)
         {
-            if (te.childCount == 0)
+            if (child.childCount == 0)
             {
-                Destroy(te.gameObject);
+                Destroy(child.gameObject);
             }
         }
-        foreach (Transform te in middle.transform)
+        foreach (Transform child in middle.transform)
         {
-            if (te.childCount == 0)
+            if (child.childCount == 0)
             {
-                Destroy(te.gameObject);
+                Destroy(child.gameObject);
             }
         }
        

@@ -108,18 +108,18 @@ public class LightLed2ELEGroup : ElementGroup
 
     private void createLeds()
     {
-        LightLed2ELE[] mes = middle.GetComponentsInChildren<LightLed2ELE>(true);
-        foreach (LightLed2ELE element in mes)
+        LightLed2ELE[] middleLeds = middle.GetComponentsInChildren<LightLed2ELE>(true);
+        foreach (LightLed2ELE element in middleLeds)
         {
             RemoveElement(element);
         }
-        LightLed2ELE[] les = left.GetComponentsInChildren<LightLed2ELE>(true);
-        foreach (LightLed2ELE element in les)
+        LightLed2ELE[] leftLeds = left.GetComponentsInChildren<LightLed2ELE>(true);
+        foreach (LightLed2ELE element in leftLeds)
         {
             RemoveElement(element);
         }
-        LightLed2ELE[] res = right.GetComponentsInChildren<LightLed2ELE>(true);
-        foreach (LightLed2ELE element in res)
+        LightLed2ELE[] rightLeds = right.GetComponentsInChildren<LightLed2ELE>(true);
+        foreach (LightLed2ELE element in rightLeds)
         {
             RemoveElement(element);
         }
@@ -209,10 +209,10 @@ public class LightLed2ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changeLed;
             Led2Hud.Add(container, go);
         }
-        AlignTool toll = container.GetComponent<AlignTool>();
-        toll.startAngle = currentELEData.EulerAngles;
-        toll.endAngle = currentELEData.EulerAngles;
-        toll.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
         container.name = "Middle";
         container.localEulerAngles = new Vector3(0, currentELEData.hRotation, -currentELEData.vRotation);
         middle.gameObject.SetActive(Data.isShowM && LightFrameELEGroup.current.Data.isShowFront);
@@ -260,10 +260,10 @@ public class LightLed2ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changLedS;
             Led2Hud.Add(container, go);
         }
-        AlignTool toll = container.GetComponent<AlignTool>();
-        toll.startAngle = currentELEData.EulerAngles;
-        toll.endAngle = currentELEData.EulerAngles;
-        toll.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
         container.localEulerAngles = new Vector3(0, -currentELEData.hRotation, -currentELEData.vRotation);
         left.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
         Vector3 temppos = container.localPosition;
@@ -310,10 +310,10 @@ public class LightLed2ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changLedS;
             Led2Hud.Add(container, go);
         }
-        AlignTool toll = container.GetComponent<AlignTool>();
-        toll.startAngle = currentELEData.EulerAngles;
-        toll.endAngle = currentELEData.EulerAngles;
-        toll.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
         container.localEulerAngles = new Vector3(0, currentELEData.hRotation, currentELEData.vRotation);
         right.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
         Vector3 temppos = container.localPosition;
