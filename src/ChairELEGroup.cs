@@ -201,7 +201,7 @@ public class ChairELEGroup : ElementGroup
                         m_total++;
                         createChair(right.transform, new Vector3(tempWidth, 0.2f, tempHeight), row, column);
                         m_total++;
-                        tempWidth += 0.5f;
+                        tempWidth += ChairELE.WIDTH;
                         if (i < column.count - 1)
                         {
                             tempWidth += Data.columnSpace;
@@ -218,12 +218,12 @@ public class ChairELEGroup : ElementGroup
     }
     private void createChair(Transform container,Vector3 position,ChairMatrixData row,ChairMatrixData column)
     {
-        ChairELE chair = ElementManager.Get<ChairELE>(Data.childId,("Element/Chair"));
+        ChairELE chair = ElementManager.Get<ChairELE>(Data.childId, ChairELE.MODEL);
         chair.transform.SetParent(container);
         //把行列的数据赋予chairele，用于计算
         chair.row = row;
         chair.column = column;
-        chair.Data = new ChairELEData(3, "椅子", "Element/Chair", 1, new Vector3(0.5f, 0.4f, 0.5f), position, Vector3.zero, Data.color, null, PanelName.Panel_Chair);
+        chair.Data = new ChairELEData(3, "椅子", ChairELE.MODEL, 1, new Vector3(0.5f, 0.4f, 0.5f), position, Vector3.zero, Data.color, null, PanelName.Panel_Chair);
         AddElement(chair);
         Transform hudTran = container.Find("HudTran");
         if (!chairHud.ContainsKey(hudTran))
