@@ -563,12 +563,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyDown(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.y -= 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.y -= 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension,original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -576,12 +576,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyUp(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.y += 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.y += 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -589,13 +589,13 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyLeft(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.x -= beamLightEle.Data.beamLightWidth + 2;
+        Vector3 position = original.Position;
+        position.x -= beamLightEle.Data.beamLightWidth + 2;
         //原位置移动
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
         currentBeam = null;
         createBeamLights();
     }
@@ -603,12 +603,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyRight(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.x += beamLightEle.Data.beamLightWidth + 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.x += beamLightEle.Data.beamLightWidth + 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -617,12 +617,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyFront(LightBeam2ELE lightBeam)
     {
         LightBeam2ELEData original = lightBeam.Data;
-        Vector3 csp = original.Position;
-        csp.z -= 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.z -= 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension,original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -630,12 +630,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyBehind(LightBeam2ELE lightBeam)
     {
         LightBeam2ELEData original = lightBeam.Data;
-        Vector3 csp = original.Position;
-        csp.z += 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.z += 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();

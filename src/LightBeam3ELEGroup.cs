@@ -310,10 +310,10 @@ public class LightBeam3ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changeBeam;
             Beam3Hud.Add(container, go);
         }
-        AlignTool t = container.GetComponent<AlignTool>();
-        t.startAngle = currentELEData.EulerAngles;
-        t.endAngle = currentELEData.EulerAngles;
-        t.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
 
 
         container.name = "Middle";
@@ -430,10 +430,10 @@ public class LightBeam3ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changeBeamS;
             Beam3Hud.Add(container, go);
         }
-        AlignTool t = container.GetComponent<AlignTool>();
-        t.startAngle = currentELEData.EulerAngles;
-        t.endAngle = currentELEData.EulerAngles;
-        t.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
 
         container.localEulerAngles = new Vector3(0f, -currentELEData.hRotation, currentELEData.vRotation);
         left.gameObject.SetActive(Data.isShowSide);
@@ -545,10 +545,10 @@ public class LightBeam3ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changeBeamS;
             Beam3Hud.Add(container, go);
         }
-        AlignTool t = container.GetComponent<AlignTool>();
-        t.startAngle = currentELEData.EulerAngles;
-        t.endAngle = currentELEData.EulerAngles;
-        t.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
 
         container.localEulerAngles = new Vector3(0f, currentELEData.hRotation, -currentELEData.vRotation);
         right.gameObject.SetActive(Data.isShowSide);
