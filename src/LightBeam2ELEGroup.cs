@@ -31,10 +31,10 @@ public class LightBeam2ELEGroup : ElementGroup
             return;
         }
         isShowBeamlight = !isShowBeamlight;
-        Lightbeam[] beam= GetComponentsInChildren<Lightbeam>();
-        foreach(Lightbeam be in beam)
+        Lightbeam[] beams= GetComponentsInChildren<Lightbeam>();
+        foreach(Lightbeam beam in beams)
         {
-            be.GetComponent<MeshRenderer>().enabled = isShowBeamlight;
+            beam.GetComponent<MeshRenderer>().enabled = isShowBeamlight;
         }
 
 
@@ -94,23 +94,23 @@ public class LightBeam2ELEGroup : ElementGroup
         Vector3 end = new Vector3(currentBeam.Data.beamLightWidth / 2, 0);
         if (lightBeam.Data.isMiddle)
         {
-            Transform ltr;
+            Transform mirror;
             if (currentBeam.transform.parent.name.Substring(0, 1) == "L")
             {
                 createBeamLightML(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                     ltr = right.transform.Find("Right" + currentBeam.transform.parent.name.Substring(4));
-                currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
-                     createBeamLightMR(lightBeam.Data, ltr, lightBeam.Data.Count, start, end, lightBeam.Data.Color,index);
+                     mirror = right.transform.Find("Right" + currentBeam.transform.parent.name.Substring(4));
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam2ELE>();
+                     createBeamLightMR(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color,index);
             }
             else if (currentBeam.transform.parent.name.Substring(0, 1) == "R")
             {
                 createBeamLightMR(currentBeam.Data, currentBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                ltr = left.transform.Find("Left" + currentBeam.transform.parent.name.Substring(5));
+                mirror = left.transform.Find("Left" + currentBeam.transform.parent.name.Substring(5));
 
-                currentBeam = ltr.GetChild(index).GetComponent<LightBeam2ELE>();
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam2ELE>();
 
               
-                createBeamLightML(lightBeam.Data, ltr, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
+                createBeamLightML(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
         }
         else
@@ -182,25 +182,25 @@ public class LightBeam2ELEGroup : ElementGroup
                 
             updateAngle(beamLightELEData);
         }
-        foreach (Transform te in left.transform)
+        foreach (Transform child in left.transform)
         {
-            if (te.childCount == 0)
+            if (child.childCount == 0)
             {
-                Destroy(te.gameObject);
+                Destroy(child.gameObject);
             }
         }
-        foreach (Transform te in right.transform)
+        foreach (Transform child in right.transform)
         {
-            if (te.childCount == 0)
+            if (child.childCount == 0)
             {
-                Destroy(te.gameObject);
+                Destroy(child.gameObject);
             }
         }
-        foreach (Transform te in middle.transform)
+        foreach (Transform child in middle.transform)
         {
-            if (te.childCount == 0)
+            if (child.childCount == 0)
             {
-                Destroy(te.gameObject);
+                Destroy(child.gameObject);
             }
         }
        
@@ -222,8 +222,8 @@ public class LightBeam2ELEGroup : ElementGroup
         }
         float wholeStartAngle = 0;
         float angleOffset = 0;
-        float width = 0, top = 0, bottom = 0;
-        bool useAngle = false,useAnglez=false;
+        float width = 0, halfWidth = 0, spacing = 0;
+        bool isFan = false,isStraight=false;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -235,19 +235,19 @@ public class LightBeam2ELEGroup : ElementGroup
             {
                 if (data.wholeAngle <= -89.5f)
                 {
-                    useAnglez=true;
+                    isStraight=true;
                 }
                 else
                 {
                     width = Vector2.Distance(start, end);
-                    top = width / 2;
-                    bottom = width / (count - 1);
-                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
-                    useAngle = true;
+                    halfWidth = width / 2;
+                    spacing = width / (count - 1);
+                    width = halfWidth / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    isFan = true;
                 }
             }
         }
-        float eGroupH = (count - 1) / 2f;
+        float middleIndex = (count - 1) / 2f;
         for (int index = 0; index < count; index++)
         {
             if (data != null)
@@ -267,29 +267,29 @@ public class LightBeam2ELEGroup : ElementGroup
                 lightBeamEle.SetIntension(currentELEData.intension);
                 fontLight.color= currentELEData.Color;
                 float y = wholeStartAngle - index * angleOffset;
-                if (useAngle)
+                if (isFan)
                 {
-                    if (Mathf.Abs(eGroupH - index) < 0.1f)
+                    if (Mathf.Abs(middleIndex - index) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = Mathf.Atan2(Mathf.Abs(top - bottom * index), width) * Mathf.Rad2Deg;
-                        y *= index < eGroupH ? -1 : 1;
+                        y = Mathf.Atan2(Mathf.Abs(halfWidth - spacing * index), width) * Mathf.Rad2Deg;
+                        y *= index < middleIndex ? -1 : 1;
                       
                         
                     }
                 }
-                if (useAnglez)
+                if (isStraight)
                 {
-                    if (Mathf.Abs(eGroupH - index) < 0.1f)
+                    if (Mathf.Abs(middleIndex - index) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = index < eGroupH ? -90 : 90;
+                        y = index < middleIndex ? -90 : 90;
                     }
                 }
                 lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
@@ -315,11 +315,11 @@ public class LightBeam2ELEGroup : ElementGroup
         container.localEulerAngles = new Vector3(0, currentELEData.hRotation, -currentELEData.vRotation);
         middle.gameObject.SetActive(Data.isShowM && LightFrameELEGroup.current.Data.isShowFront);
 
-        Vector3 centerHintPostion = container.localPosition;
-        centerHintPostion.z = currentELEData.Position.z;
-        centerHintPostion.x = currentELEData.Position.x;
-        centerHintPostion.y = currentELEData.Position.y;
-        container.localPosition = centerHintPostion;
+        Vector3 pos = container.localPosition;
+        pos.z = currentELEData.Position.z;
+        pos.x = currentELEData.Position.x;
+        pos.y = currentELEData.Position.y;
+        container.localPosition = pos;
         SetPosition();
        
         
@@ -341,8 +341,8 @@ public class LightBeam2ELEGroup : ElementGroup
         }
         float wholeStartAngle = 0;
         float angleOffset = 0;
-        float width = 0, top = 0, bottom = 0;
-        bool useAngle = false, useAnglez = false;
+        float width = 0, halfWidth = 0, spacing = 0;
+        bool isFan = false, isStraight = false;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -354,19 +354,19 @@ public class LightBeam2ELEGroup : ElementGroup
             {
                 if (data.wholeAngle <= -89.5f)
                 {
-                    useAnglez = true;
+                    isStraight = true;
                 }
                 else
                 {
                     width = Vector2.Distance(start, end);
-                    top = width / 2;
-                    bottom = width / (count - 1);
-                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
-                    useAngle = true;
+                    halfWidth = width / 2;
+                    spacing = width / (count - 1);
+                    width = halfWidth / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    isFan = true;
                 }
             }
         }
-        float eGroupH = (count - 1) / 2f;
+        float middleIndex = (count - 1) / 2f;
         for (int cindex = 0; cindex < count; cindex++)
         {
             if (data != null)
@@ -385,28 +385,28 @@ public class LightBeam2ELEGroup : ElementGroup
                 lightBeamEle.SetColor(currentELEData.Color);
                 lightBeamEle.SetIntension(currentELEData.intension);
                 float y = wholeStartAngle - cindex * angleOffset;
-                if (useAngle)
+                if (isFan)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = Mathf.Atan2(Mathf.Abs(top - bottom * cindex), width) * Mathf.Rad2Deg;
-                        y *= cindex < eGroupH ? -1 : 1;
+                        y = Mathf.Atan2(Mathf.Abs(halfWidth - spacing * cindex), width) * Mathf.Rad2Deg;
+                        y *= cindex < middleIndex ? -1 : 1;
                       
                     }
                 }
-                if (useAnglez)
+                if (isStraight)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = cindex < eGroupH ? -90 : 90;
+                        y = cindex < middleIndex ? -90 : 90;
                     }
                 }
                 lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
@@ -431,11 +431,11 @@ public class LightBeam2ELEGroup : ElementGroup
         container.localEulerAngles = new Vector3(0, -currentELEData.hRotation, currentELEData.vRotation);
         left.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
 
-        Vector3 centerHintPostion = container.localPosition;
-        centerHintPostion.z = currentELEData.Position.z;
-        centerHintPostion.x = -currentELEData.Position.x;
-        centerHintPostion.y = currentELEData.Position.y;
-        container.localPosition = centerHintPostion;
+        Vector3 pos = container.localPosition;
+        pos.z = currentELEData.Position.z;
+        pos.x = -currentELEData.Position.x;
+        pos.y = currentELEData.Position.y;
+        container.localPosition = pos;
         SetPosition();
         
     }
@@ -456,8 +456,8 @@ public class LightBeam2ELEGroup : ElementGroup
         }
         float wholeStartAngle = 0;
         float angleOffset = 0;
-        float width = 0, top = 0, bottom = 0;
-        bool useAngle = false, useAnglez = false;
+        float width = 0, halfWidth = 0, spacing = 0;
+        bool isFan = false, isStraight = false;
         if (data != null)
         {
             if (data.wholeAngle >= 0 || count <= 1)
@@ -469,19 +469,19 @@ public class LightBeam2ELEGroup : ElementGroup
             {
                 if (data.wholeAngle <= -89.5f)
                 {
-                    useAnglez = true;
+                    isStraight = true;
                 }
                 else
                 {
                     width = Vector2.Distance(start, end);
-                    top = width / 2;
-                    bottom = width / (count - 1);
-                    width = top / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
-                    useAngle = true;
+                    halfWidth = width / 2;
+                    spacing = width / (count - 1);
+                    width = halfWidth / Mathf.Tan(-data.wholeAngle * Mathf.Deg2Rad);
+                    isFan = true;
                 }
             }
         }
-        float eGroupH = (count - 1) / 2f;
+        float middleIndex = (count - 1) / 2f;
         for (int cindex = 0; cindex < count; cindex++)
         {
             if (data != null)
@@ -500,27 +500,27 @@ public class LightBeam2ELEGroup : ElementGroup
                 lightBeamEle.SetColor(currentELEData.Color);
                 lightBeamEle.SetIntension(currentELEData.intension);
                 float y = wholeStartAngle - cindex * angleOffset;
-                if (useAngle)
+                if (isFan)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = Mathf.Atan2(Mathf.Abs(top - bottom * cindex), width) * Mathf.Rad2Deg;
-                        y *= cindex < eGroupH ? -1 : 1;
+                        y = Mathf.Atan2(Mathf.Abs(halfWidth - spacing * cindex), width) * Mathf.Rad2Deg;
+                        y *= cindex < middleIndex ? -1 : 1;
                     }
                 }
-                if (useAnglez)
+                if (isStraight)
                 {
-                    if (Mathf.Abs(eGroupH - cindex) < 0.1f)
+                    if (Mathf.Abs(middleIndex - cindex) < 0.1f)
                     {
                         y = 0;
                     }
                     else
                     {
-                        y = cindex < eGroupH ? -90 : 90;
+                        y = cindex < middleIndex ? -90 : 90;
                     }
                 }
                 lightBeamEle.transform.Find("LightPart").localRotation = Quaternion.AngleAxis(data.rotation, Vector3.right) * Quaternion.AngleAxis(y, Vector3.up);
@@ -545,11 +545,11 @@ public class LightBeam2ELEGroup : ElementGroup
         container.localEulerAngles = new Vector3(0, currentELEData.hRotation, -currentELEData.vRotation);
         right.gameObject.SetActive(Data.isShowSide && LightFrameELEGroup.current.Data.isShowFront);
 
-        Vector3 centerHintPostion = container.localPosition;
-        centerHintPostion.z = currentELEData.Position.z;
-        centerHintPostion.x = currentELEData.Position.x;
-        centerHintPostion.y = currentELEData.Position.y;
-        container.localPosition = centerHintPostion;
+        Vector3 pos = container.localPosition;
+        pos.z = currentELEData.Position.z;
+        pos.x = currentELEData.Position.x;
+        pos.y = currentELEData.Position.y;
+        container.localPosition = pos;
         SetPosition();
     }
    
@@ -563,12 +563,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyDown(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.y -= 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.y -= 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension,original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -576,12 +576,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyUp(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.y += 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.y += 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -589,13 +589,13 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyLeft(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.x -= beamLightEle.Data.beamLightWidth + 2;
+        Vector3 position = original.Position;
+        position.x -= beamLightEle.Data.beamLightWidth + 2;
         //原位置移动
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
         currentBeam = null;
         createBeamLights();
     }
@@ -603,12 +603,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyRight(LightBeam2ELE beamLightEle)
     {
         LightBeam2ELEData original = beamLightEle.Data;
-        Vector3 csp = original.Position;
-        csp.x += beamLightEle.Data.beamLightWidth + 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.x += beamLightEle.Data.beamLightWidth + 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -617,12 +617,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyFront(LightBeam2ELE lightBeam)
     {
         LightBeam2ELEData original = lightBeam.Data;
-        Vector3 csp = original.Position;
-        csp.z -= 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.z -= 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension,original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -630,12 +630,12 @@ public class LightBeam2ELEGroup : ElementGroup
     public void CopyBehind(LightBeam2ELE lightBeam)
     {
         LightBeam2ELEData original = lightBeam.Data;
-        Vector3 csp = original.Position;
-        csp.z += 2;
-        LightBeam2ELEData csData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, csp
+        Vector3 position = original.Position;
+        position.z += 2;
+        LightBeam2ELEData newData = new LightBeam2ELEData(original.Id, original.Name, original.Model, original.Count, original.Scale, position
             , original.EulerAngles, original.Color, original.MapPath, original.Panel
             , original.beamLightWidth, original.hRotation, original.vRotation, original.rotation, original.angle, original.wholeAngle, original.angleZ, original.intension, original.isMiddle);
-        Data.childDatas.Add(csData);
+        Data.childDatas.Add(newData);
 
         currentBeam = null;
         createBeamLights();
@@ -716,7 +716,7 @@ public class LightBeam2ELEGroup : ElementGroup
     Transform GetContainer()
     {
 
-        GameObject containerGO = Instantiate(containerPre, this.transform) as GameObject;
+        GameObject containerGO = Instantiate(containerPre, this.transform);
         containerGO.transform.localPosition = Vector3.zero;
         containerGO.transform.localScale = Vector3.one;
         containerGO.AddComponent<AlignTool>();

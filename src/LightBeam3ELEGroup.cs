@@ -112,20 +112,20 @@ public class LightBeam3ELEGroup : ElementGroup
         Vector3 end = new Vector3(currentBeam.Data.beamLightWidth / 2, 0, 0);
         if (lightBeam.Data.isMiddle)
         {
-            Transform right;
+            Transform mirror;
             if (lightBeam.transform.parent.name.Substring(0, 1) == "L")
             {
                 createBeamLightML(currentBeam.Data, lightBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                right = this.right.transform.Find("Right" + lightBeam.transform.parent.name.Substring(4));
-                currentBeam = right.GetChild(index).GetComponent<LightBeam3ELE>();
-                createBeamLightMR(lightBeam.Data, right, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
+                mirror = this.right.transform.Find("Right" + lightBeam.transform.parent.name.Substring(4));
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam3ELE>();
+                createBeamLightMR(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
             else if (lightBeam.transform.parent.name.Substring(0, 1) == "R")
             {
                 createBeamLightMR(currentBeam.Data, lightBeam.transform.parent, currentBeam.Data.Count, start, end, currentBeam.Data.Color, index);
-                right = left.transform.Find("Left" + lightBeam.transform.parent.name.Substring(5));
-                currentBeam = right.GetChild(index).GetComponent<LightBeam3ELE>();
-                createBeamLightML(lightBeam.Data, right, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
+                mirror = left.transform.Find("Left" + lightBeam.transform.parent.name.Substring(5));
+                currentBeam = mirror.GetChild(index).GetComponent<LightBeam3ELE>();
+                createBeamLightML(lightBeam.Data, mirror, lightBeam.Data.Count, start, end, lightBeam.Data.Color, index);
             }
         }
         else
@@ -225,7 +225,7 @@ public class LightBeam3ELEGroup : ElementGroup
 
         float sumAngle = 0;
         float perAngle = 0;
-        float distance = 0, radiusBottom = 0, length = 0, avrLength = 0;
+        float height = 0, halfLength = 0, length = 0, spacing = 0;
         bool isCurve = false;
         bool isVertical = false;
 
@@ -241,9 +241,9 @@ public class LightBeam3ELEGroup : ElementGroup
             else if (data.wholeAngle > -89.5F)
             {
                 length = Vector2.Distance(start, end);
-                radiusBottom = length / 2f;
-                avrLength = length / (count - 1f);
-                distance = radiusBottom / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
+                halfLength = length / 2f;
+                spacing = length / (count - 1f);
+                height = halfLength / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isCurve = true;
             }
             else
@@ -279,7 +279,7 @@ public class LightBeam3ELEGroup : ElementGroup
                     }
                     else
                     {
-                        angleSelf = Mathf.Atan2(Mathf.Abs(radiusBottom - avrLength * i), distance) * Mathf.Rad2Deg;
+                        angleSelf = Mathf.Atan2(Mathf.Abs(halfLength - spacing * i), height) * Mathf.Rad2Deg;
                         angleSelf *= i < middle ? -1 : 1;
                     }
                 }
@@ -310,10 +310,10 @@ public class LightBeam3ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changeBeam;
             Beam3Hud.Add(container, go);
         }
-        AlignTool t = container.GetComponent<AlignTool>();
-        t.startAngle = currentELEData.EulerAngles;
-        t.endAngle = currentELEData.EulerAngles;
-        t.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
 
 
         container.name = "Middle";
@@ -348,7 +348,7 @@ public class LightBeam3ELEGroup : ElementGroup
 
         float sumAngle = 0;
         float perAngle = 0;
-        float distance = 0, radiusBottom = 0, length = 0, avrLength = 0;
+        float height = 0, halfLength = 0, length = 0, spacing = 0;
         bool isCurve = false;
         bool isVertical = false;
 
@@ -364,9 +364,9 @@ public class LightBeam3ELEGroup : ElementGroup
             else if (data.wholeAngle > -89.5F)
             {
                 length = Vector2.Distance(start, end);
-                radiusBottom = length / 2f;
-                avrLength = length / (count - 1f);
-                distance = radiusBottom / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
+                halfLength = length / 2f;
+                spacing = length / (count - 1f);
+                height = halfLength / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isCurve = true;
             }
             else
@@ -401,7 +401,7 @@ public class LightBeam3ELEGroup : ElementGroup
                     }
                     else
                     {
-                        angleSelf = Mathf.Atan2(Mathf.Abs(radiusBottom - avrLength * i), distance) * Mathf.Rad2Deg;
+                        angleSelf = Mathf.Atan2(Mathf.Abs(halfLength - spacing * i), height) * Mathf.Rad2Deg;
                         angleSelf *= i < middle ? -1 : 1;
                     }
                 }
@@ -430,10 +430,10 @@ public class LightBeam3ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changeBeamS;
             Beam3Hud.Add(container, go);
         }
-        AlignTool t = container.GetComponent<AlignTool>();
-        t.startAngle = currentELEData.EulerAngles;
-        t.endAngle = currentELEData.EulerAngles;
-        t.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
 
         container.localEulerAngles = new Vector3(0f, -currentELEData.hRotation, currentELEData.vRotation);
         left.gameObject.SetActive(Data.isShowSide);
@@ -464,7 +464,7 @@ public class LightBeam3ELEGroup : ElementGroup
         }
         float sumAngle = 0;
         float perAngle = 0;
-        float distance = 0, radiusBottom = 0, length = 0, avrLength = 0;
+        float height = 0, halfLength = 0, length = 0, spacing = 0;
         bool isCurve = false;
         bool isVertical = false;
 
@@ -479,9 +479,9 @@ public class LightBeam3ELEGroup : ElementGroup
             else if (data.wholeAngle > -89.5F)
             {
                 length = Vector2.Distance(start, end);
-                radiusBottom = length / 2f;
-                avrLength = length / (count - 1f);
-                distance = radiusBottom / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
+                halfLength = length / 2f;
+                spacing = length / (count - 1f);
+                height = halfLength / Mathf.Tan(Mathf.Deg2Rad * -data.wholeAngle);
                 isCurve = true;
             }
             else
@@ -516,7 +516,7 @@ public class LightBeam3ELEGroup : ElementGroup
                     }
                     else
                     {
-                        angleSelf = Mathf.Atan2(Mathf.Abs(radiusBottom - avrLength * i), distance) * Mathf.Rad2Deg;
+                        angleSelf = Mathf.Atan2(Mathf.Abs(halfLength - spacing * i), height) * Mathf.Rad2Deg;
                         angleSelf *= i < middle ? -1 : 1;
                     }
                 }
@@ -545,10 +545,10 @@ public class LightBeam3ELEGroup : ElementGroup
             UIEventListener.Get(go).onClick = changeBeamS;
             Beam3Hud.Add(container, go);
         }
-        AlignTool t = container.GetComponent<AlignTool>();
-        t.startAngle = currentELEData.EulerAngles;
-        t.endAngle = currentELEData.EulerAngles;
-        t.Realign(start, end);
+        AlignTool align = container.GetComponent<AlignTool>();
+        align.startAngle = currentELEData.EulerAngles;
+        align.endAngle = currentELEData.EulerAngles;
+        align.Realign(start, end);
 
         container.localEulerAngles = new Vector3(0f, currentELEData.hRotation, -currentELEData.vRotation);
         right.gameObject.SetActive(Data.isShowSide);
@@ -658,7 +658,7 @@ public class LightBeam3ELEGroup : ElementGroup
         {
             int i = int.Parse(beamLightEle.transform.parent.name.Substring(4));
 
-            LightBeam3ELE[] covery = right.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
+            LightBeam3ELE[] rightEles = right.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
             if (Beam3Hud.ContainsKey(right.transform.GetChild(i).transform))
             {
                 GameObject temp = Beam3Hud[right.transform.GetChild(i).transform];
@@ -666,7 +666,7 @@ public class LightBeam3ELEGroup : ElementGroup
                 Destroy(temp.gameObject);
             }
 
-            foreach (LightBeam3ELE ele in covery)
+            foreach (LightBeam3ELE ele in rightEles)
             {
                 RemoveElement(ele);
             }
@@ -674,7 +674,7 @@ public class LightBeam3ELEGroup : ElementGroup
         else
         {
             int i = int.Parse(beamLightEle.transform.parent.name.Substring(5));
-            LightBeam3ELE[] sidefloor = left.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
+            LightBeam3ELE[] leftEles = left.GetChild(i).GetComponentsInChildren<LightBeam3ELE>();
             if (Beam3Hud.ContainsKey(left.transform.GetChild(i).transform))
             {
                 GameObject temp = Beam3Hud[left.transform.GetChild(i).transform];
@@ -682,7 +682,7 @@ public class LightBeam3ELEGroup : ElementGroup
                 Destroy(temp.gameObject);
             }
 
-            foreach (LightBeam3ELE ele in sidefloor)
+            foreach (LightBeam3ELE ele in leftEles)
             {
                 RemoveElement(ele);
             }
@@ -703,7 +703,7 @@ public class LightBeam3ELEGroup : ElementGroup
 
     private Transform GetContainer()
     {
-        GameObject obj = GameObject.Instantiate(containerPre, transform) as GameObject;
+        GameObject obj = GameObject.Instantiate(containerPre, transform);
         //创建灯的容器
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale = Vector3.one;
