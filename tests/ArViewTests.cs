@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 using static HostRun;
 
-/// <summary>The AR view and the view switches (jobs 40-43): Panel_Ar, Panel_Start, CameraCtr's keys, Panel_Eye.</summary>
+/// <summary>The AR view and the view switches: Panel_Ar, Panel_Start, CameraCtr's keys, Panel_Eye.</summary>
 public class ArViewTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 using static HostRun;
 
-/// <summary>The stage-side element panels (jobs 11, 13-20 and 30-33): a tapped element opens its panel, whose controls
+/// <summary>The stage-side element panels: a tapped element opens its panel, whose controls
 /// change the group. Each run starts from the default design; edits count only 0.5 s after a panel opens, hence `wait 1`.</summary>
 public class ElementPanelTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static HostRun;
 
-/// <summary>The light panels (jobs 12 and 21-29): a tapped lamp or truss opens its panel, whose controls change the group.
+/// <summary>The light panels: a tapped lamp or truss opens its panel, whose controls change the group.
 /// Each run starts from the default design; edits count only 0.5 s after a panel opens, hence `wait 1`.</summary>
 public class LightPanelTests
 {

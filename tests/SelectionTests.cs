@@ -4,8 +4,8 @@ using Xunit;
 using static ElementPanelTests;
 using static HostRun;
 
-/// <summary>Selecting elements (job 9), the HUD labels and the top bar's FZ and GS switches (job 34), and the image pick
-/// of the six panels that offer one.</summary>
+/// <summary>Selecting elements, the HUD labels and the top bar's FZ and GS switches, and the image pick of the six panels
+/// that offer one.</summary>
 public class SelectionTests
 {
     [Fact]
