@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Slips that gave wrong results (issue 10, items 1-4), through the host where a user can reach them.</summary>
-public class SlipTests
+/// <summary>Faults that once gave wrong results, through the host where a user can reach them.</summary>
+public class RegressionTests
 {
     /// <summary>The LED row of the price list counts the LED rows: the main group's 8 and 2 × 3, the side group's
     /// 3 and the front group's (LightLed2's) 6, at 150 each.</summary>
@@ -78,10 +78,10 @@ public class InProcessScene
 public class InProcessSceneCollection : ICollectionFixture<InProcessScene> { }
 
 [Collection("In-process scene")]
-public class InProcessSlipTests
+public class InProcessRegressionTests
 {
     readonly InProcessScene scene;
-    public InProcessSlipTests(InProcessScene scene) { this.scene = scene; }
+    public InProcessRegressionTests(InProcessScene scene) { this.scene = scene; }
 
     /// <summary>Selecting another element sends the one selected before its unselect event (its group's
     /// ChildUnselect), not "selected" again.</summary>
