@@ -4,7 +4,7 @@ using LitJson;
 
 public class ElementBase : MonoBehaviour
 {
-    protected ElementDataBase dx;
+    protected ElementDataBase data;
     public ElementGroup group;
     protected string cacheMapPath;
 
@@ -13,8 +13,8 @@ public class ElementBase : MonoBehaviour
     public Action<ElementBase> OnUnselectEvent;
     public virtual ElementDataBase Data
     {
-        get { return dx; }
-        set { dx = value; ChangeItem(); }
+        get { return data; }
+        set { data = value; ChangeItem(); }
     }
     protected virtual void Awake()
     {
@@ -34,17 +34,17 @@ public class ElementBase : MonoBehaviour
     }
     public virtual void SetPosition(Vector3 position)
     {
-        dx.Position = position;
+        data.Position = position;
         transform.localPosition = position;
     }
     public virtual void SetEulerAngles(Vector3 eulerAngles)
     {
-        dx.EulerAngles = eulerAngles;
+        data.EulerAngles = eulerAngles;
         transform.localEulerAngles = eulerAngles;
     }
     public virtual void SetScale(Vector3 scale)
     {
-        dx.Scale = scale;
+        data.Scale = scale;
         transform.localScale = scale;
     }
     public virtual Texture2D SetMap(string mapPath)
@@ -62,10 +62,10 @@ public class ElementBase : MonoBehaviour
             {
                 m_Mat.mainTexture = tex2D;
             }
-            if (dx != null)
+            if (data != null)
             {
                 if (!string.IsNullOrEmpty(cacheMapPath)) FileTool.Delete(cacheMapPath);
-                dx.MapPath = mapPath;
+                data.MapPath = mapPath;
             }
             cacheMapPath = mapPath;
         }
@@ -78,15 +78,15 @@ public class ElementBase : MonoBehaviour
         {
             m_Mat.color = color;
         }
-        dx.Color = color;
+        data.Color = color;
     }
     public virtual void ChangeItem()
     {
-        SetScale(dx.Scale);
-        SetPosition(dx.Position);
-        SetEulerAngles(dx.EulerAngles);
-        SetColor(dx.Color);
-        SetMap(dx.MapPath);
+        SetScale(data.Scale);
+        SetPosition(data.Position);
+        SetEulerAngles(data.EulerAngles);
+        SetColor(data.Color);
+        SetMap(data.MapPath);
     }
     public void SendSelectedEvent()
     {
